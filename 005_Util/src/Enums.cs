@@ -1,0 +1,72 @@
+using System;
+
+public enum LevelType
+{
+    KillEnemy = 1,//击杀
+    Protect,//保卫
+    KillSpecialEnemy,//击杀带有指定属性的敌人，属性在敌人配置中指定
+    KillBoss,//击杀BOSS
+    HoldTime,//生存
+    GetPickUp,//收集
+    ChallengLv//进阶等级
+}
+
+/// <summary>
+/// Values are not in declaration order; TimeAdd is 2 and TimeLimit is 3, so order by value, not
+/// position.
+/// </summary>
+[Serializable]
+public enum UIModeType
+{//模式 等级
+    NormalShow = 1,//显示  不能选
+    TimeLimit = 3,//显示  能选 限时
+    TimeAdd = 2, //显示 能选 时间无限
+}
+
+
+[Serializable]
+public enum ModeDegree
+{
+    Easy = 0,
+    Normal = 1,
+    Hard = 2
+}
+
+/// <summary>
+/// Values are explicit; changing them would change any serialized data that uses them.
+/// </summary>
+[Serializable]
+public enum EnterGameResult
+{
+    Success = 0,
+    Last_Level_Not_Complete = 1,
+    Lock_Physical = 2,
+    Lock_Star = 3,
+
+}
+
+public enum PushMessageType
+{
+    none=0,
+    buyRole=1,
+    upgradeRole=2,
+    buyEquipment=3,
+    upgradeEquipment=4,
+    upgradeWeapon=5,
+    buyWeapon=6,
+    /// <summary>
+    /// vipUpgrade is 102, set apart from the sequential values.
+    /// </summary>
+    vipUpgrade=102,
+    buyPet=7,
+    upgradePet=8
+}
+
+public enum PageType
+{
+    upgradeRole=1,
+    equip=2,
+    weapon=3,
+    daojuLibap=4,
+    vip = 5,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// NODE is 0 and the default of an unset field.
+/// </summary>
+public enum SpawnOrientationMode
+{
+	NODE,
+	TANGENT
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using ProtoCoding.Info.User;
+using Howin.Net;
+
+public class DropElectricItemConfig
+{
+    //物品id
+    public int itemId;
+
+    //掉落概率
+    public int prablity;
+
+    //每日允许掉落次数
+    public int dailyCount;
+
+}

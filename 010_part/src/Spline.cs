@@ -1,0 +1,15 @@
+public enum SplineWrapMode
+{
+    /// <summary>
+    /// ONCE has value 0, so it is the default value.
+    /// </summary>
+    ONCE,
+    LOOP
+}
+
+public enum SplineEndPointsMode
+{
+    AUTO,
+    AUTOCLOSED,
+    EXPLICIT
+}
