@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameLibrary;
 using System.Collections.Generic;
 
 public delegate void ChangePageCallBack(int id);

@@ -1,0 +1,197 @@
+// Part of the engine stand-in (stands in for Unity's prefab assets and the inspector's values):
+// builds a GameObject hierarchy from a plain-text view, one line per object
+//   Root/child/path: ComponentType, ComponentType
+// and, where a value is needed that the editor would have set, one line per value
+//   Root/child/path.ComponentType.field = value
+// (numbers, text, true/false, enum names, (x, y, z) vectors and colours, a path in the same file
+// for a reference, [a, b] for a list). `path.GameObject.active = false` hides an object. Unset
+// public or [SerializeField] references to engine objects are then filled with blank
+// placeholders; serialized lists, arrays and strings are empty rather than null, as Unity has them.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class Prefab
+    {
+        static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+
+        internal static Type FindType(string name)
+        {
+            Type t;
+            if (types.TryGetValue(name, out t)) return t;
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] all;
+                try { all = a.GetTypes(); } catch (ReflectionTypeLoadException e) { all = e.Types.Where(x => x != null).ToArray(); }
+                t = all.FirstOrDefault(x => (x.FullName == name || x.Name == name) && typeof(Component).IsAssignableFrom(x));
+                if (t != null) break;
+            }
+            if (t == null) throw new InvalidOperationException("prefab: no component type " + name);
+            types[name] = t;
+            return t;
+        }
+
+        internal static GameObject Build(string[] lines, string assetName)
+        {
+            var objects = new Dictionary<string, GameObject>();
+            GameObject root = null;
+            var values = new List<string>();
+            foreach (string raw in lines)
+            {
+                string line = raw.Trim();
+                if (line.Length == 0 || line.StartsWith("#")) continue;
+                if (line.Contains(" = ")) { values.Add(line); continue; }
+                int colon = line.IndexOf(':');
+                string path = colon < 0 ? line : line.Substring(0, colon).Trim();
+                string[] comps = colon < 0 ? new string[0] : line.Substring(colon + 1).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()).ToArray();
+                GameObject go = GetOrCreate(objects, path, ref root);
+                foreach (string c in comps) go.AddComponent(FindType(c));
+            }
+            if (root == null) root = new GameObject(assetName, false);
+            root.isAsset = true;
+            foreach (string line in values) SetValue(objects, line);
+            FillUnset(root);
+            return root;
+        }
+
+        static GameObject GetOrCreate(Dictionary<string, GameObject> objects, string path, ref GameObject root)
+        {
+            GameObject go;
+            if (objects.TryGetValue(path, out go)) return go;
+            int slash = path.LastIndexOf('/');
+            go = new GameObject(slash < 0 ? path : path.Substring(slash + 1), false);
+            if (slash < 0) { if (root == null) root = go; }
+            else
+            {
+                GameObject parent = GetOrCreate(objects, path.Substring(0, slash), ref root);
+                go.transform.parentField = parent.transform;
+                parent.transform.children.Add(go.transform);
+            }
+            objects[path] = go;
+            return go;
+        }
+
+        static void SetValue(Dictionary<string, GameObject> objects, string line)
+        {
+            int eq = line.IndexOf(" = ");
+            string left = line.Substring(0, eq).Trim(), value = line.Substring(eq + 3).Trim();
+            int dot2 = left.LastIndexOf('.'), dot1 = left.LastIndexOf('.', dot2 - 1);
+            string path = left.Substring(0, dot1), typeName = left.Substring(dot1 + 1, dot2 - dot1 - 1), member = left.Substring(dot2 + 1);
+            GameObject go = objects[path];
+            if (typeName == "GameObject")
+            {
+                if (member == "active") go.SetActive(bool.Parse(value));
+                else if (member == "tag") go.tag = value;
+                else if (member == "layer") go.layer = int.Parse(value);
+                return;
+            }
+            Component comp = go.GetComponent(FindType(typeName));
+            if (comp == null) throw new InvalidOperationException("prefab: " + path + " has no " + typeName);
+            for (Type t = comp.GetType(); t != null; t = t.BaseType)
+            {
+                const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+                FieldInfo f = t.GetField(member, flags);
+                if (f != null) { f.SetValue(comp, Parse(value, f.FieldType, objects)); return; }
+                PropertyInfo p = t.GetProperty(member, flags);
+                if (p != null && p.CanWrite) { p.SetValue(comp, Parse(value, p.PropertyType, objects)); return; }
+            }
+            throw new InvalidOperationException("prefab: " + typeName + " has no field " + member);
+        }
+
+        static object Parse(string value, Type type, Dictionary<string, GameObject> objects)
+        {
+            if (value == "null") return null;
+            if (type == typeof(string)) return value.Length >= 2 && value[0] == '"' && value[value.Length - 1] == '"' ? value.Substring(1, value.Length - 2).Replace("\\n", "\n") : value;
+            if (type.IsEnum) return Enum.Parse(type, value);
+            if (type.IsPrimitive) return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+            if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Vector4) || type == typeof(Color))
+            {
+                float[] n = value.Trim('(', ')').Split(',').Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
+                float Get(int i) { return i < n.Length ? n[i] : (type == typeof(Color) ? 1f : 0f); }
+                if (type == typeof(Vector2)) return new Vector2(Get(0), Get(1));
+                if (type == typeof(Vector3)) return new Vector3(Get(0), Get(1), Get(2));
+                if (type == typeof(Vector4)) return new Vector4(Get(0), Get(1), Get(2), Get(3));
+                return new Color(Get(0), Get(1), Get(2), Get(3));
+            }
+            if (type == typeof(GameObject)) return objects[value];
+            if (typeof(Component).IsAssignableFrom(type)) return objects[value].GetComponent(type);
+            Type element = type.IsArray ? type.GetElementType() : (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null);
+            if (element != null)
+            {
+                List<object> items = SplitList(value).Select(s => Parse(s, element, objects)).ToList();
+                if (type.IsArray)
+                {
+                    Array arr = Array.CreateInstance(element, items.Count);
+                    for (int i = 0; i < items.Count; i++) arr.SetValue(items[i], i);
+                    return arr;
+                }
+                var list = (IList)Activator.CreateInstance(type);
+                foreach (object o in items) list.Add(o);
+                return list;
+            }
+            if (typeof(Object).IsAssignableFrom(type)) return Resources.Placeholder(value, type);
+            throw new InvalidOperationException("prefab: can't read a " + type.Name + " from " + value);
+        }
+
+        static IEnumerable<string> SplitList(string value)
+        {
+            string inner = value.Trim().TrimStart('[').TrimEnd(']');
+            int depth = 0, start = 0;
+            for (int i = 0; i <= inner.Length; i++)
+            {
+                if (i == inner.Length || (inner[i] == ',' && depth == 0))
+                {
+                    string item = inner.Substring(start, i - start).Trim();
+                    if (item.Length > 0) yield return item;
+                    start = i + 1;
+                }
+                else if (inner[i] == '(') depth++;
+                else if (inner[i] == ')') depth--;
+            }
+        }
+
+        // Unity's serialized defaults for what a view leaves unset
+        internal static void FillUnset(GameObject root)
+        {
+            foreach (GameObject go in root.AllDescendants().ToList())
+                foreach (Component c in go.components.ToList())
+                {
+                    if (c is Transform) continue;
+                    for (Type t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+                        foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        {
+                            if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
+                            if (f.GetValue(c) != null) continue;
+                            object v = Default(f, go);
+                            if (v != null) f.SetValue(c, v);
+                        }
+                }
+        }
+
+        static object Default(FieldInfo f, GameObject owner)
+        {
+            Type type = f.FieldType;
+            if (type == typeof(string)) return "";
+            if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
+            if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type.GetConstructor(Type.EmptyTypes) != null
+                && !typeof(Object).IsAssignableFrom(type)) return Activator.CreateInstance(type);
+            if (type.Assembly != typeof(Object).Assembly || type.IsAbstract) return null;
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                var go = new GameObject(f.Name, false);
+                go.transform.parentField = owner.transform;
+                owner.transform.children.Add(go.transform);
+                if (type == typeof(GameObject)) return go;
+                return go.AddComponent(type);
+            }
+            if (typeof(Object).IsAssignableFrom(type)) return Resources.Placeholder(f.Name, type);
+            return null;
+        }
+    }
+}
