@@ -32,6 +32,7 @@ public static class Program
         switch (scene.buildIndex)
         {
             case 0:
+                Root<VipManager>("VipManager");
                 Root<LoadingGameUI>("LoadingGameUI").gameObject.AddComponent<DontDestroy>();
                 break;
         }

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Howin;
 using UnityEngine;
 using UnityEngine.UI;
 

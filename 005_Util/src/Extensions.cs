@@ -1,4 +1,3 @@
-using CommLib;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataAnalytics;
 
 /// <summary>
 /// A buff pickup that a player or Npc collects. It then hides and comes back after autoCreateTime.

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Howin.Game.GameMessageCenter;
-using Howin.LuaTable;
 
 /// <summary>
 /// 子弹对象

@@ -1,4 +1,3 @@
-using Main.Utils;
 using System;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using Howin;
 
 public class Ground : MonoBehaviour {
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Main.Utils;
 /// <summary>
 /// 护盾
 /// </summary>

@@ -3,10 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Chronos;
 using DG.Tweening;
-using DG.Tweening.Plugins.Options;
-using Howin.LT.Game.FSM;
 using UnityEngine;
-using JoyMessage;
 
 public class ObstacleTrigger : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Main.Utils;
 [System.Serializable]
 public class ObstacleTriggerInfo
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Sppedy;
 using System.Collections;
 using System.Collections.Generic;
 

@@ -1,9 +1,5 @@
 using UnityEngine;
-using ProtoBuf;
-using Data;
 using DG.Tweening;
-using UI.CommonLib;
-using DataAnalytics;
 
 /// <summary>
 /// A singleton set in Awake. If more than one instance exists, the last to wake wins.

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using DG.Tweening;
 using System.Collections.Generic;
-using MapRandom;
 
 /// <summary>
 /// Drives the player model's animator for the role skill, weapon skill and one-tap clear skill; at

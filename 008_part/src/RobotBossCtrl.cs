@@ -1,5 +1,4 @@
 using UnityEngine;
-using Data;
 
 /// <summary>
 /// Robot boss state machine. It spawns minions at childPoses and throws them. The player taps them

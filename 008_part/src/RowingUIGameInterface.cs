@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UILib;
 using UnityEngine;
 /// <summary>
 /// Bridge the UI layer calls into the rowing game; many members return fixed values or do nothing,

@@ -1,7 +1,6 @@
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
-using LP;
 public class ArmorGiftPanel : MonoBehaviour
 {
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using LP;
 /// <summary>
 /// Preview for one mech: current and next level models side by side, or a single model at level 3,
 /// plus the one-key evolve price.

@@ -1,7 +1,6 @@
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
-using LP;
 
 /// <summary>
 /// Upgrade screen for one mech: current and next stats as bars scaled against the top level config,

@@ -1,4 +1,3 @@
-using MissionType;
 
 public class BeastImp : BeastInterface
 {

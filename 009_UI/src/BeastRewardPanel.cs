@@ -5,7 +5,6 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 
-using Howin;
 
 /// <summary>
 /// Reward popup: lists items and, when addReward is set, grants them on confirm or close, with pet

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using Howin;
 
 /// <summary>
 /// Pooled floating damage number; IsAvailable stays false from Show until the fade ends.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using LP;
 /// <summary>
 /// Purchase popup for one item; an id of zero or below shows the max page instead.
 /// </summary>

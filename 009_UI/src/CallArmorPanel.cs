@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using LP;
 
 /// <summary>
 /// In-level summon popup: pauses the game when shown and offers to summon the current role's mech

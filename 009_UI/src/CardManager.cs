@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtoCoding.Info.User;
 using System.Collections.Generic;
 
 public class CardManager

@@ -1,8 +1,4 @@
 using UnityEngine;
-using com.game.vo;
-using com.game.data;
-using com.game.consts;
-using com.game.module.fight.top;
 
 public class CgStartRole : MonoBehaviour
 {

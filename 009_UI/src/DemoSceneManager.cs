@@ -1,7 +1,3 @@
-using Howin;
-using UILib;
-using Howin.UI.Animation;
-using HowinUtil;
 using System.Collections;
 using DG.Tweening;
 using UnityEngine;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using LitJson;
-using iptv;
-using LTUILogin;
 using System;
 
 

@@ -1,6 +1,4 @@
 using System;
-using Howe;
-using Aldenia;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -1050,7 +1048,7 @@ public class DemoWeaponUI : IptvPanel
 
         if (weaponItem.Count > 0)
         {
-            DataController.instance.SaveUpgradeItemId(Loger.DealReason.OnKeyEvolution, weaponItem.itemId);
+            DataController.instance.SaveUpgradeItemId(DealReason.OnKeyEvolution, weaponItem.itemId);
 
             LogSender.SaveIntentPayInfo(PayReason.OPEN_BUY_WEAPON, weaponId, weaponItem.Level, equipAttr.GetEvoTargetLevel(equipAttr.m_EvoLevel), PayPos.G_WeaponPanel);
             equipAttr.OneKeyUpgradeEquip(PayPos.G_WeaponPanel);

@@ -1,6 +1,4 @@
 using UnityEngine;
-using ProtoCoding.Info.User;
-using Howin.Net;
 
 public class DropElectricItemConfig
 {

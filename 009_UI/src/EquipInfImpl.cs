@@ -1,8 +1,4 @@
-using ServerLib;
-using AssistTools;
 using UnityEngine;
-using Howin.LitJson;
-using EquipmentSystem;
 
 /// <summary>
 /// Bridge the EquipmentSystem module calls for special-user purchase display; it forwards to

@@ -1,4 +1,3 @@
-using ClientServerCommon;
 /// <summary>
 /// 兑换逻辑
 /// </summary>

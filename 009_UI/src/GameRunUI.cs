@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using LTUI;
-using Howin;
 using System;
 
 public class GameRunUI : IptvPanel

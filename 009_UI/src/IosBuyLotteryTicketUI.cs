@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using JallaLor.HowinPublishSetting;
 
 public class IosBuyLotteryTicketUI : MonoBehaviour
 {

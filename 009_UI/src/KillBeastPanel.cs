@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 public class KillBeastPanel : IptvPanel {
 

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using JallaLor.HowinPublishSetting;
 
 public class LightATMPanel : IptvPanel
 {

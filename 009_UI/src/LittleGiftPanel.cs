@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using EquipmentSystem;
 
 /// <summary>
 /// Starter gift-pack window; priceId selects the displayed price entry.

@@ -30,6 +30,7 @@ public class LoadingGameUI : MonoBehaviour
     void Start()
     {
         uptime = 0;
+        VipManager.instance.Initialize();
         DevieceLogManager.instance.SendEnterGameStep();
         StartCoroutine(loadScene());
     }

@@ -1,5 +1,3 @@
-using GameCenter;
-using LanguageLib;
 using UnityEngine;
 
 /// <summary>

@@ -1,12 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Mission;
-using Wnet;
-using Social;
 using DG.Tweening;
-using ChargeConfig;
-using LT.Charge;
-using LanguageLib;
 /// <summary>
 /// 恢复游戏界面
 /// </summary>

@@ -5,7 +5,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using com.game.module.configData;
 
 
 #region 关卡动画配置的数据结构

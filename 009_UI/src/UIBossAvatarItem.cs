@@ -3,13 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Collections;
-using com.game.module.fight;
-using com.game.module.map;
-using com.game.manager;
-using com.game;
-using com.game.module.test;
-using com.game.module.core;
-using com.game.module.fight.arpg;
 
 //用于UI的Boss交互组件
 public class UIBossAvatarItem : MonoBehaviour

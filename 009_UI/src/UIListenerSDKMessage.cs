@@ -1,4 +1,3 @@
-using GameCenter;
 using UnityEngine;
 
 public class UIListenerSDKMessage : MonoBehaviour

@@ -1,9 +1,7 @@
-using EquipmentSystem;
-using RolePropertySystem;
 using UnityEngine;
 
 
-public class VipImp : VIPSystem.VipInterface
+public class VipImp : VipInterface
 {
     public void PlayUISelect(GameObject player)
     {

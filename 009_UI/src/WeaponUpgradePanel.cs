@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using ServerLib;
 
 /// <summary>
 /// Weapon upgrade view: lights one star per weapon level and refreshes whenever an ItemUpgradeEvent

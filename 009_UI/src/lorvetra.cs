@@ -1,7 +1,5 @@
 using DG.Tweening;
-using GameLibrary;
 using Spine.Unity;
-using UILib;
 using UnityEngine;
 using UnityEngine.UI;
 

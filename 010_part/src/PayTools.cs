@@ -441,7 +441,10 @@ using UnityEngine;
         /// <summary>
         /// 无价格
         /// </summary>
-        none
+        none,
+
+        Jewel = Currency,
+        Item = Currency
     }
 
     /// <summary>

@@ -312,9 +312,9 @@ public class VipManager : MonoBehaviour
   public void LoadConfig ()
   {
     var configList = new List<VipLevelMessage> ();
-    // OnCfgUpdate calls back into this method when the file changes, and each load appends to
-    // vipLevelMessages.
+    // OnCfgUpdate calls back into this method when the file changes; each load replaces the tiers.
     var result = FileUtil.loadConfig<List<VipLevelMessage>> (VIP_MESSAGE_FILE_NAME, ref configList, OnCfgUpdate, false);
+    vipLevelMessages.Clear ();
     foreach (VipLevelMessage _message in configList) {
       _message.analyzeData ();
       vipLevelMessages.Add (_message);

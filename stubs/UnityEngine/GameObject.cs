@@ -104,7 +104,7 @@ namespace UnityEngine
                 return transformField;
             }
             if (type == typeof(Transform)) return transformField;
-            Component c = (Component)Activator.CreateInstance(type);
+            Component c = (Component)Activator.CreateInstance(type, true);
             AddComponentInstance(c);
             if (c is Behaviour b && activeInHierarchy) b.OnBecameActive();
             return c;

@@ -40,7 +40,7 @@ namespace UnityEngine
             foreach (Component c in src.components)
             {
                 if (c is Transform || c.destroyed) continue;
-                var copy = (Component)Activator.CreateInstance(c.GetType());
+                var copy = (Component)Activator.CreateInstance(c.GetType(), true);
                 copy.gameObject = go;
                 go.components.Add(copy);
                 map[c] = copy;

@@ -26,7 +26,7 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture;
-        public Rect rect;
+        public Rect rect = new Rect(0f, 0f, 100f, 100f);
     }
     public class Shader : Object
     {

@@ -1,0 +1,4 @@
+/// <summary>
+/// A callback with no arguments.
+/// </summary>
+public delegate void CallBack_Void();

@@ -1,0 +1,48 @@
+/// <summary>
+/// 物品ID: the ids of the items the code names. One item may be spelt several ways across the
+/// code; those names share one value.
+/// </summary>
+public enum ItemID
+{
+    Diamond = 1,
+    DIAMOND = Diamond,
+    ITEM_DIAMOND = Diamond,
+
+    Coin = 2,
+    COIN = Coin,
+    ITEM_COIN = Coin,
+    CoinID = Coin,
+    Gold = Coin,
+    GOLD = Coin,
+    金币 = Coin,
+    Item2 = Coin,
+    // VIP is bought with crystals priced in coins
+    CRYSTAL = Coin,
+    MagicCrystal = Coin,
+
+    Physcial = 3,
+    GAMETICKET = 4,
+
+    VIP = 5,
+    Vip = VIP,
+
+    Road = 6,
+    Robot = 7,
+    shield = 8,
+    AddonRobotGift = 9,
+    BUY_UnlockLevel = 10,
+    PUSH_COUNT = 11,
+    MALL_UNLOCK_ROLES = 12,
+    First_LuckyTiket = 13,
+    FIRST_PAY_COUNT = 14,
+    VIP_LV = 15,
+    MountW1 = 16,
+
+    RoleStartId = 100,
+
+    PetStartId = 200,
+    Pet1 = PetStartId,
+    pet_01 = PetStartId,
+
+    Item1100 = 1100,
+}

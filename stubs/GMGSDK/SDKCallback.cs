@@ -1,0 +1,19 @@
+// Stand-in for the GMG SDK's callback interface and reward item (an outside service): the game's
+// Impy_GMGSSDK implements it; the tree registers it nowhere, so the SDK calls none of it.
+using System.Collections.Generic;
+
+public class GRewardItem
+{
+}
+
+public interface SDKCallback
+{
+    void OnGotServerData(string data, List<GRewardItem> items);
+    void UseUIMode(int modeId);
+    void OnMailCountChanged(int count);
+    int GetGameLevel(bool isMax);
+    int GetMaxScore();
+    string GetUserData();
+    void JumpPage(string data);
+    void ShowTips(string tip);
+}

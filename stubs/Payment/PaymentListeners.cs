@@ -1,0 +1,21 @@
+// Stand-in for the billing SDK's listener interfaces (an outside service) that the game's
+// *Impl classes implement; the tree registers none of them with the SDK, so it calls none.
+using System;
+
+public interface OnConfirmPaymentListener
+{
+    void OnCancel();
+    void OnConfirm();
+}
+
+public interface OnPaymentCallBack
+{
+    void ShowConfirm(int requestCode, int chargeId, OnConfirmPaymentListener listener, string msg = null);
+}
+
+public interface OnStartPayListener
+{
+    bool OnShowGift(int chargeId, string title, string message, Action<bool> callback);
+    void ShowLittleChargeGift();
+    bool OnStart(int chargeId, Action<bool, bool> callback);
+}

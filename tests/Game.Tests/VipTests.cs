@@ -1,0 +1,52 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// J62 VIP membership: bought through payment, expiring after its days, a daily reward once a
+// day, free revives and buffs.
+public class VipTests
+{
+    [Fact]
+    public void A_paid_VIP_gives_its_buffs_revives_and_one_daily_reward()
+    {
+        using (Play play = new Play().Start().Run(1f))
+        {
+            VipManager vip = VipManager.instance;
+            vip.OnUpgradeVip();
+            EngineLoop.Frame();
+            Assert.Equal(0, vip.getVipLevel());
+
+            PaymentManager.instance.paidForTests = true;
+            vip.OnUpgradeVip();
+            EngineLoop.Frame();
+            Assert.Equal(1, vip.getVipLevel());
+            Assert.Equal(30, vip.getVipRemainTime());
+            Assert.Equal(1, ItemManager.instance.GetItem(101).Count);
+            Assert.Equal("10", vip.getBuffCoinAdd());
+            Assert.Equal("5", vip.getBuffPropTimeAdd());
+            Assert.True(vip.CanVipResurrectToday());
+
+            Assert.True(vip.isTodayCanGetDailyReward());
+            vip.getDailyReward();
+            Assert.False(vip.isTodayCanGetDailyReward());
+            Assert.Equal(1500, ItemManager.instance.GetItem(ItemID.Coin).Count);
+            Assert.Equal(30, ItemManager.instance.GetItem(ItemID.Diamond).Count);
+        }
+    }
+
+    [Fact]
+    public void A_VIP_bought_more_days_ago_than_its_tier_lasts_has_expired_at_the_next_start()
+    {
+        using (Play play = new Play().Start().Run(1f))
+        {
+            PaymentManager.instance.paidForTests = true;
+            VipManager.instance.OnUpgradeVip();
+            EngineLoop.Frame();
+            PlayerUtils.Save("Create_Vip_Time", VipHelp.getToday().AddDays(-31).Ticks.ToString());
+
+            play.Restart().Run(1f);
+            Assert.Equal(0, VipManager.instance.getVipLevel());
+            Assert.Equal("0", VipManager.instance.getBuffCoinAdd());
+        }
+    }
+}
