@@ -16,6 +16,19 @@ public static class GameEventDispatcher
         list.Add(listener);
     }
 
+    /// <summary>
+    /// Listens to the events named after a game value.
+    /// </summary>
+    public static void addListener(G_DataType name, OnGameEvent listener)
+    {
+        addListener(name.ToString(), listener);
+    }
+
+    public static void removeListener(G_DataType name, OnGameEvent listener)
+    {
+        removeListener(name.ToString(), listener);
+    }
+
     public static void removeListener(string name, OnGameEvent listener)
     {
         List<OnGameEvent> list;
