@@ -34,6 +34,33 @@ public static class Program
             case 0:
                 Root<VipManager>("VipManager");
                 Root<LoadingGameUI>("LoadingGameUI").gameObject.AddComponent<DontDestroy>();
+                // the equipment and role tables (002, 007), kept across scenes
+                GameObject tables = Root<UIArmorManager>("GameManagers").gameObject;
+                tables.AddComponent<UISkillManager>();
+                tables.AddComponent<DeviceManager>();
+                tables.AddComponent<RolePropertyManager>();
+                tables.AddComponent<MechPropertyManager>();
+                tables.AddComponent<RoleBulletPropertyManager>();
+                tables.AddComponent<DontDestroy>();
+                // the stages, their stories, offers and bosses (005, 009), kept across scenes
+                GameObject stages = Root<ModelLevelManager>("ModelLevelManager").gameObject;
+                stages.AddComponent<StoryManager>();
+                stages.AddComponent<UIPushManager>();
+                stages.AddComponent<UIBossActionManager>();
+                stages.AddComponent<DontDestroy>();
+                // the pets' models and egg rewards (006), kept across scenes (PetModelManager.Start);
+                // the scene has a Spine slot a pet, left empty (loaded from Resources)
+                PetModelManager pets = Root<PetModelManager>("PetModelManager");
+                pets.m_PetSpines = new GameObject[3];
+                pets.gameObject.AddComponent<PetRewardManager>();
+                break;
+            case 1:
+                // the menu's backdrop (StartSceneCtrl), which plays the opening video on a first run
+                GameObject menu = GameObject.Instantiate(Resources.Load<GameObject>("MenuScene"));
+                menu.name = "MenuScene";
+                menu.GetComponent<StartSceneCtrl>().CGStartPrefab = Resources.Load<GameObject>("CGStartPrefab");
+                Root<KillBeastManager>("KillBeastManager").RefreshTimeHour = new float[] { 2, 4, 8 };
+                Root<Online_Reward_Mananger>("Online_Reward_Mananger");
                 break;
         }
     }

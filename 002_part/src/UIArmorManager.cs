@@ -362,12 +362,11 @@ public class UIArmorManager : MonoBehaviour {
         return ConfigAnalyse.ChangeStringToItems(_item)[0];
     }
     /// <summary>
-    /// Returns true while the weapon can still level up, that is, while it is below the stage-3
-    /// cap.
+    /// Returns true once the weapon has reached the stage-3 cap and can no longer level up.
     /// </summary>
     public bool IsCurWeaponMaxLevel() {
         int _weaponId = GetCurWeaponId();
-        return CanWeaponUpgrade( _weaponId);
+        return !CanWeaponUpgrade( _weaponId);
     }
     /// <summary>
     /// 当前武器是否最大进阶
@@ -476,7 +475,7 @@ public class UIArmorManager : MonoBehaviour {
         _cfg.levelInfo = "5,10,15";
         _cfg.evoPrice = "15,15,15";
         _cfg.weaponModel = "Players/Weapon/Gun_1,Players/Weapon/Gun_2,Players/Weapon/Gun_3";
-        FileUtil.writeConfigToFile<UIArmorConfig>("UIWeaponConfig", _cfg);
+        FileUtil.writeConfigToFile<List<UIArmorConfig>>("UIArmorConfig", new List<UIArmorConfig> { _cfg });
     }
     [ContextMenu("修改装甲配置文件")]
     public void CreateLevelConfig() {
@@ -484,7 +483,7 @@ public class UIArmorManager : MonoBehaviour {
             levelConfigs[i].crit = i * 5;
             levelConfigs[i].penetration = i * 2;
         }
-        FileUtil.writeConfigToFile<List<UIArmorLevelConfig>>("UIWeaponLevelConfig",levelConfigs);
+        FileUtil.writeConfigToFile<List<UIArmorLevelConfig>>("UIArmorLevelConfig",levelConfigs);
     }
     [ContextMenu("修改武器配置文件")]
     public void ChangeWeaponConfig() {

@@ -160,7 +160,7 @@ public class MapLib
 
     public int GetDecorationID(int index)
     {
-        if (obstacleIDs == null || decorationIDs.Length == 0)
+        if (decorationIDs == null || decorationIDs.Length == 0)
         {
             ParseData();
         }

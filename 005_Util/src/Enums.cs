@@ -8,7 +8,8 @@ public enum LevelType
     KillBoss,//击杀BOSS
     HoldTime,//生存
     GetPickUp,//收集
-    ChallengLv//进阶等级
+    ChallengLv,//进阶等级
+    Coin = GetPickUp, Kill = KillEnemy, Challenge = ChallengLv,
 }
 
 /// <summary>
@@ -42,6 +43,7 @@ public enum EnterGameResult
     Last_Level_Not_Complete = 1,
     Lock_Physical = 2,
     Lock_Star = 3,
+    OK = Success, Locked = Last_Level_Not_Complete, EnergyNoEnough = Lock_Physical, NotEnoughStar = Lock_Star,
 
 }
 
@@ -59,14 +61,7 @@ public enum PushMessageType
     /// </summary>
     vipUpgrade=102,
     buyPet=7,
-    upgradePet=8
-}
-
-public enum PageType
-{
-    upgradeRole=1,
-    equip=2,
-    weapon=3,
-    daojuLibap=4,
-    vip = 5,
+    upgradePet=8,
+    NOType = none, Role = buyRole, UpRole = upgradeRole, Device = buyEquipment, UpDevice = upgradeEquipment,
+    Equip = upgradeWeapon, EquipNew = buyWeapon, Pet = buyPet, PetEquip = upgradePet, VIP = vipUpgrade, PUSH_TYPE_VIP = vipUpgrade,
 }

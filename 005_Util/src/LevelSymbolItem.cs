@@ -29,19 +29,21 @@ public class LevelSymbolItem : MonoBehaviour
     {
         num.text = message.id + "";
 
-        for (int i = 0; i < body.materials.Length; i++)
+        Material[] materials = body.materials;
+        for (int i = 0; i < materials.Length; i++)
         {
             if (message.isOpen)
             {
-                body.materials[i] = lightBody;
+                materials[i] = lightBody;
             }
             else
             {
-                body.materials[i] = darkBody;
+                materials[i] = darkBody;
                 body.material = darkBody;
             }
 
         }
+        body.materials = materials;
 
         // Levels with zero stars hide every star. Otherwise the first starNumber stars are lit and
         // the rest are dark.

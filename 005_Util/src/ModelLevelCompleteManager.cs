@@ -143,7 +143,7 @@ public class ModelLevelCompleteManager
             }
             for (int j = completeMessages.Count; j < ModelLevelManager.instance.getLevelNumber(); j++)
             {
-                completeMessages.Add(new ModelLevelCompleteMessage(j, false));
+                completeMessages.Add(new ModelLevelCompleteMessage(j + 1, false));
             }
         }
         else {

@@ -289,7 +289,7 @@ public class ModelLevelManager : MonoBehaviour
             // analyzeData must run before the entry is stored; the getters read the arrays it
             // builds.
             item.analyzeData();
-            levelMessages.Add(item.levelID, item);
+            levelMessages[item.levelID] = item;
         }
         // Completion progress initializes only after all stages are in levelMessages.
         ModelLevelCompleteManager.instance.Init();
@@ -405,8 +405,8 @@ public class ModelLevelManager : MonoBehaviour
     public int GetBigLevelCount()
     {
         // Chapters hold chapterLevelNums stages each. Example: 23 stages at 5 per chapter gives 5
-        // chapters. With an exact multiple such as 25, this gives 6 and the last holds 0.
-        return this.levelMessages.Count / chapterLevelNums + 1;
+        // chapters.
+        return (this.levelMessages.Count + chapterLevelNums - 1) / chapterLevelNums;
     }
 
     public string GetBigLvelName(int i)
@@ -416,7 +416,7 @@ public class ModelLevelManager : MonoBehaviour
 
     public int GetNowChapter()
     {
-        return curLevelID / chapterLevelNums + 1;
+        return (curLevelID - 1) / chapterLevelNums + 1;
     }
 
     public int GetChapterLevelNumber(int index)

@@ -29,6 +29,7 @@ public class Online_Reward_Mananger : MonoBehaviour {
         
 		List<OnlineRewardData> rewardList = new List<OnlineRewardData>();
         bool isload = FileUtil.loadConfig<List<OnlineRewardData>>(File_Name, ref rewardList,OnCfgUpdateResult);
+        rewardDatas.Clear();
         foreach (OnlineRewardData od in rewardList) {
             od.anaylseData();
             rewardDatas.Add(od);
@@ -130,7 +131,7 @@ public class Online_Reward_Mananger : MonoBehaviour {
 
     public static string getToday()
     {
-        return DateTime.Now.Year + "" + DateTime.Now.Month + "" + DateTime.Now.Day;
+        return DateTime.Now.ToString("yyyyMMdd");
     }
 
 

@@ -8,6 +8,7 @@ public enum ModelType
 {
     UI = 1,
     GAME,
+    UIModel = UI,
 }
 
 public enum PetState

@@ -6,4 +6,7 @@ public enum PetEvoQuality
     B,
     A,
     S,
+    Common = B,
+    Elite = A,
+    Epic = S,
 }

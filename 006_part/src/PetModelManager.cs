@@ -452,11 +452,11 @@ public class PetModelManager : MonoBehaviour
     public GameObject getPetSpine(int id)
     {
         GameObject _obj = null;
-        if (id > 31)
+        if (id >= 31)
             id -= 31;
-        if (m_PetSpines[id - 1] != null)
+        if (m_PetSpines[id] != null)
         {
-            _obj = Instantiate(m_PetSpines[id - 1]) as GameObject;
+            _obj = Instantiate(m_PetSpines[id]) as GameObject;
         }
         else
         {

@@ -254,19 +254,6 @@ public enum InputMode
 	CutTarget,
 }
 
-public enum LevelType
-{
-	/// <summary>
-	/// Starts at 1, so an unset LevelType (0) matches no case.
-	/// </summary>
-	KillEnemy = 1,
-	Protect,
-	KillSpecialEnemy,
-	KillBoss,
-	HoldTime,
-	GetPickup,
-}
-
 public enum LocalMoveType
 {
 	相对主角移动,

@@ -679,9 +679,8 @@ public class Ground : MonoBehaviour {
                 return this.transform.FindChild("Point_B");
             }
             else if (endPathID > 0) {
-                // endPathID indexes trackNodes directly, so value k selects trackNodes[k]. Only
-                // values above 0 take this branch.
-                return trackNodes[endPathID].nodes[trackNodes[endPathID].nodes.Length - 1];
+                // endPathID is 1-based like every road ID. Only values above 0 take this branch.
+                return trackNodes[endPathID - 1].nodes[trackNodes[endPathID - 1].nodes.Length - 1];
             }
             else
                 return trackNodes[defaultRoadID - 1].nodes[trackNodes[defaultRoadID - 1].nodes.Length - 1];

@@ -113,7 +113,7 @@ public class ArmorUpgradePanel : MonoBehaviour
 
         critAniItem.SetValue((float)levelConfig.penetration / (float)maxLevelConfig.penetration, (float)nextLevelConfig.penetration / (float)maxLevelConfig.penetration, !isFirst);
 
-        critText.text = "" + levelConfig.penetration;
+        critText.text = "" + levelConfig.crit;
         nextCrit.text = "" + nextLevelConfig.crit;
         // Progress is upgradeCount over the count needed for this level: 3 of 10 gives 0.3.
         upgradeAniItem.SetValue((float)upgradeCount / (float)levelConfig.upgradeCount, 0, !isFirst);

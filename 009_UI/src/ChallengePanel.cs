@@ -70,7 +70,7 @@ public class ChallengePanel : IptvPanel
 		ExtraRewards.DeleteAllChild ();
 		foreach (Item item in sLevelCfg.GetExtraRewards()) {
 			GameObject itemPref = ExtraRewards.AddChild (RewardsPrefab);
-			itemPref.GetComponent<ChItemPref> ().Show (item);
+			itemPref.GetComponent<ChItemPref> ().Show (item, false);
 		}
 	
 		createModel ();

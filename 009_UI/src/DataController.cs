@@ -57,4 +57,38 @@ public class DataController
     {
         return Flag("IsSmallBtnUI", false);
     }
+
+    /// <summary>
+    /// Whether this is an operator's (carrier's) build, where purchase buttons are hidden.
+    /// </summary>
+    public bool IsOperator()
+    {
+        return Flag("IsOperator", false);
+    }
+
+    /// <summary>
+    /// The server's switch for the operator layout; unset gives the default.
+    /// </summary>
+    public bool OperatorParamBool(bool defaultValue = false)
+    {
+        return ServerData.GetBoolParam("isOperator", defaultValue);
+    }
+
+    /// <summary>
+    /// Whether the result screen shows an offer.
+    /// </summary>
+    public bool IsShowPushInResult()
+    {
+        return Flag("IsShowPushInResult", true);
+    }
+
+    /// <summary>
+    /// iOS: whether the store's rating view is to be asked for once after a level.
+    /// </summary>
+    public static bool Is_ShowCommentView = false;
+
+    public void ShowCommentView()
+    {
+        Debug.Log("[ios] comment view");
+    }
 }

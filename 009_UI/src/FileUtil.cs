@@ -1,5 +1,8 @@
 using UnityEngine;
+using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Xml.Serialization;
 
 /// <summary>
@@ -35,7 +38,7 @@ public static class FileUtil
         }
         using (StringReader reader = new StringReader(text))
         {
-            value = (T)new XmlSerializer(typeof(T)).Deserialize(reader);
+            value = (T)Serializer(typeof(T)).Deserialize(reader);
         }
         return true;
     }
@@ -47,13 +50,41 @@ public static class FileUtil
     {
         using (StreamWriter writer = new StreamWriter(UpdatePath(name)))
         {
-            new XmlSerializer(typeof(T)).Serialize(writer, value);
+            Serializer(typeof(T)).Serialize(writer, value);
         }
     }
 
     public static void writeToFile(byte[] data, string path)
     {
         File.WriteAllBytes(path, data);
+    }
+
+    /// <summary>
+    /// A property whose setter is not public is left out, as the engine's serializer does (e.g.
+    /// RolePropertyConfig.Experience, kept in the save).
+    /// </summary>
+    private static XmlSerializer Serializer(Type type)
+    {
+        XmlAttributeOverrides overrides = new XmlAttributeOverrides();
+        IgnoreUnsettable(type, overrides, new HashSet<Type>());
+        return new XmlSerializer(type, overrides);
+    }
+
+    private static void IgnoreUnsettable(Type type, XmlAttributeOverrides overrides, HashSet<Type> seen)
+    {
+        if (type.IsArray)
+            type = type.GetElementType();
+        if (type.IsPrimitive || type == typeof(string) || !seen.Add(type))
+            return;
+        foreach (Type arg in type.GetGenericArguments())
+            IgnoreUnsettable(arg, overrides, seen);
+        foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
+            IgnoreUnsettable(field.FieldType, overrides, seen);
+        foreach (PropertyInfo property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
+        {
+            if (property.SetMethod != null && !property.SetMethod.IsPublic)
+                overrides.Add(type, property.Name, new XmlAttributes { XmlIgnore = true });
+        }
     }
 
     private static string UpdatePath(string name)

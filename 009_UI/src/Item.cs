@@ -15,6 +15,8 @@ public class Item
     public string description;
     public int Count;
     public int Level;
+    // 价格: the item's price id in PayConfig
+    public int price;
 
     [XmlIgnore]
     public string CountKey

@@ -40,7 +40,8 @@ public enum ItemID
 
     RoleStartId = 100,
 
-    PetStartId = 200,
+    // pets are the items from 31 (PetItemID.Pet1, PetChooseUI, PetModelManager)
+    PetStartId = 31,
     Pet1 = PetStartId,
     pet_01 = PetStartId,
 

@@ -163,7 +163,7 @@ public class KillBeastPanel : IptvPanel {
 		GameEventDispatcher.addListener("ItemCountChangeEvent",onItemCountChange);
 	}
 		
-	private void Destroy()
+	private void OnDestroy()
 	{
 		GameEventDispatcher.removeListener("ItemCountChangeEvent", onItemCountChange);
 	}
@@ -231,6 +231,7 @@ public class KillBeastPanel : IptvPanel {
 	void initPage()
 	{
 		beastMgr = KillBeastManager.instance;
+		beastMgr.SetBeastInf(new BeastImp());
 		CYCLE_TIME = beastMgr.GetRefreshCycleTime ();
 		BeastGameObj.SetActive (true);
 
@@ -722,7 +723,7 @@ public class KillBeastPanel : IptvPanel {
 	public void OnChestOpen()
 	{
 		TopText.gameObject.SetActive(false);
-		BeastRewardPanel.Show(beastCfg.GetBeastRewards(),true,LanguageManager.GetString("击杀奖励"),LanguageManager.GetString("领取"),BeastRewardItemBg.Gold,ChestOpenCallback,300);
+		BeastRewardPanel.Show(beastCfg.GetBeastRewards(),true,LanguageManager.GetString("击杀奖励"),LanguageManager.GetString("领取"),BeastRewardItemBg.金色,ChestOpenCallback,300);
 	}
 
 	private void ChestOpenCallback(bool result)

@@ -376,7 +376,7 @@ public class LevelItem : MonoBehaviour
         {
             result = atan + 90f;
         }
-        else if (end.y == start.y && end.x < start.y)//正x轴
+        else if (end.y == start.y && end.x < start.x)//正x轴
         {
             result = 0f;
         }

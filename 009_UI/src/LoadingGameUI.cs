@@ -30,7 +30,18 @@ public class LoadingGameUI : MonoBehaviour
     void Start()
     {
         uptime = 0;
+        VipManager.instance.SetVipInf(new VipImp());
         VipManager.instance.Initialize();
+        ModelLevelManager.instance.Initialize();
+        StoryManager.instance.Initialize();
+        UIPushManager.instance.Initialize();
+        UIBossActionManager.instance.Initialize();
+        RoleManager.instance.Initialize();
+        RolePropertyManager.instance.Initialize();
+        UIArmorManager.instance.Initialize();
+        UISkillManager.instance.Iniatialize();
+        LoginManager.instance.Initialize();
+        PetModelManager.SharedPetModelManager().Initialize();
         DevieceLogManager.instance.SendEnterGameStep();
         StartCoroutine(loadScene());
     }

@@ -12,7 +12,11 @@ public class PriceItem : MonoBehaviour
 
     public void Refresh(int priceId, string word = "")
     {
-        PayPrice price = PayTools.GetPrice(priceId);
+        Refresh(PayTools.GetPrice(priceId), word);
+    }
+
+    public void Refresh(PayPrice price, string word = "")
+    {
         if (price.payType == PayType.Currency)
         {
             priceLabel.text = (int)price.payNum + word;

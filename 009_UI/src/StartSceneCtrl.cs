@@ -154,7 +154,6 @@ public class StartSceneCtrl : MonoBehaviour
         if (!LTUIInterface.instance.IsCgStartPlay) {
             Instantiate(CGStartPrefab);
         }
-        LTUIInterface.instance.mInf.playHumanHello(player1);
         PlayArrayAnim(PlayerArray1);
         isCameraMove = LTUIInterface.instance.isCameraMove;
         if (!isCameraMove) {
@@ -248,6 +247,7 @@ public class StartSceneCtrl : MonoBehaviour
 		}
 		if(player2!=null){
 			player1 = player2;
+			LTUIInterface.instance.mInf.playHumanHello(player1);
 		}
 	}
 
@@ -314,10 +314,10 @@ public class StartSceneCtrl : MonoBehaviour
 	}
 
     void LookRide() {
-        StartCoroutine("PlayLookRide");
+        isLookRide = true; StartCoroutine("WaitAndStop");
     }
     void LookXiaoxinFromRide() {
-        StartCoroutine("PlayBackFromRide");
+        isLookXiaoxinFromeRide = true; StartCoroutine("WaitAndStop");
     }
     void LookPet() {
         isLookPet = true;
@@ -355,7 +355,7 @@ public class StartSceneCtrl : MonoBehaviour
         // The previous pet is destroyed before a new one is fetched; on the first call Pet is
         // null.
         Destroy(Pet);
-        Pet = PetModelManager.SharedPetModelManager().GetPetModel(id, MyColorData.ModelType.UI);
+        Pet = PetModelManager.SharedPetModelManager().GetPetModel(id, ModelType.UI);
         GameObject pos = transform.FindChild("Pet/PetPosition").gameObject;
         // ChangeDress waits 0.01 seconds so the pet model is parented and set up before it gets
         // its id and dress messages.
@@ -481,7 +481,7 @@ public class StartSceneCtrl : MonoBehaviour
          }
 
         // The modulo keeps AnimaIndex inside the five-entry animations array.
-        StartCoroutine("PlayerChoice", animations[AnimaIndex % 5]);
+        sceneCamera.GetComponent<Animation>().Play(animations[AnimaIndex % 5]);
     }
 
     /// <summary>

@@ -7,7 +7,7 @@ public static class UIManagerExtension
     /// showSingle destroys every existing tip; otherwise existing tips are pushed upward to make
     /// room before the new one is added.
     /// </summary>
-    public static void showMyTips(this UIManager um, string tips, bool showSingle)
+    public static void showMyTips(this UIManager um, string tips, bool showSingle = false)
     {
         int childCount = um.AlertTipPanel.transform.childCount;
         if (childCount > 0)

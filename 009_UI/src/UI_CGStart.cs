@@ -20,6 +20,7 @@ public class UI_CGStart : MonoBehaviour
         LTUIInterface.instance.IsCgStartPlay = true;
         HowinLog.Log("cgisplay");
         MusicManager.instance.TurnVolumeDown();
+        UIManager.instance.ShowPanel(PanelNames.MainPanel, 0);
 
     }
 

@@ -92,17 +92,17 @@ public class WeaponUpgradePanel : MonoBehaviour
 
     void CreateWeaponModel()
     {
-        if (weaponModel != null)
+        if (weaponModel == null)
         {
             return;
         }
 
-        if (nowWeaponModel != null)
+        if (nowWeaponModel == null)
         {
             return;
         }
 
-        if (nextWeaponModel != null)
+        if (nextWeaponModel == null)
         {
             return;
         }

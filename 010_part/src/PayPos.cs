@@ -20,4 +20,7 @@ public enum PayPos
     GuideIPTVRobot,
     BattleUseProp,
     GetArmorPanel = 56,
+    礼包推送左,
+    礼包推送右,
+    弹出一键满级人物界面,
 }

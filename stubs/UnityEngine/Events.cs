@@ -1,5 +1,7 @@
 // Stand-in for UnityEngine.Events (Unity engine): UnityAction delegates and UnityEvent with
-// runtime listeners, invoked in the order they were added.
+// runtime listeners, invoked in the order they were added, after the persistent ones the editor
+// sets (in a view: `path.Type.event = target/path.Component.Method`, a method without arguments;
+// they are copied with the object, the target pointing at the copy).
 using System;
 using System.Collections.Generic;
 
@@ -13,8 +15,21 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         internal readonly List<Delegate> listeners = new List<Delegate>();
+        [SerializeField] internal List<PersistentCall> persistent = new List<PersistentCall>();
         public void RemoveAllListeners() { listeners.Clear(); }
-        public int GetPersistentEventCount() { return 0; }
+        public int GetPersistentEventCount() { return persistent.Count; }
+        internal void InvokePersistent()
+        {
+            foreach (PersistentCall c in persistent.ToArray())
+                if (c.target != null) c.target.GetType().GetMethod(c.method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(c.target, null);
+        }
+    }
+
+    [Serializable]
+    internal class PersistentCall
+    {
+        public Object target;
+        public string method;
     }
 
     [Serializable]
@@ -22,20 +37,20 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) { listeners.Add(call); }
         public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void Invoke() { foreach (Delegate d in listeners.ToArray()) ((UnityAction)d)(); }
+        public void Invoke() { InvokePersistent(); foreach (Delegate d in listeners.ToArray()) ((UnityAction)d)(); }
     }
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-        public void Invoke(T0 arg0) { foreach (Delegate d in listeners.ToArray()) ((UnityAction<T0>)d)(arg0); }
+        public void Invoke(T0 arg0) { InvokePersistent(); foreach (Delegate d in listeners.ToArray()) ((UnityAction<T0>)d)(arg0); }
     }
     [Serializable]
     public class UnityEvent<T0, T1> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1> call) { listeners.Add(call); }
         public void RemoveListener(UnityAction<T0, T1> call) { listeners.Remove(call); }
-        public void Invoke(T0 arg0, T1 arg1) { foreach (Delegate d in listeners.ToArray()) ((UnityAction<T0, T1>)d)(arg0, arg1); }
+        public void Invoke(T0 arg0, T1 arg1) { InvokePersistent(); foreach (Delegate d in listeners.ToArray()) ((UnityAction<T0, T1>)d)(arg0, arg1); }
     }
 }

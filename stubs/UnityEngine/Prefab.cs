@@ -4,7 +4,9 @@
 // and, where a value is needed that the editor would have set, one line per value
 //   Root/child/path.ComponentType.field = value
 // (numbers, text, true/false, enum names, (x, y, z) vectors and colours, a path in the same file
-// for a reference, [a, b] for a list). `path.GameObject.active = false` hides an object. Unset
+// for a reference, [a, b] for a list, path.Component.Method for a UnityEvent's persistent call,
+// (field: value, field: value) for an object of a [Serializable] class).
+// `path.GameObject.active = false` hides an object. Unset
 // public or [SerializeField] references to engine objects are then filled with blank
 // placeholders; serialized lists, arrays and strings are empty rather than null, as Unity has them.
 using System;
@@ -133,6 +135,27 @@ namespace UnityEngine
                 var list = (IList)Activator.CreateInstance(type);
                 foreach (object o in items) list.Add(o);
                 return list;
+            }
+            if (typeof(Events.UnityEventBase).IsAssignableFrom(type))
+            {
+                var ev = (Events.UnityEventBase)Activator.CreateInstance(type);
+                foreach (string call in SplitList(value))
+                {
+                    int m = call.LastIndexOf('.'), c = call.LastIndexOf('.', m - 1);
+                    ev.persistent.Add(new Events.PersistentCall { target = objects[call.Substring(0, c)].GetComponent(FindType(call.Substring(c + 1, m - c - 1))), method = call.Substring(m + 1) });
+                }
+                return ev;
+            }
+            if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && value.StartsWith("("))
+            {
+                object o = Activator.CreateInstance(type);
+                foreach (string pair in SplitList(value.Substring(1, value.Length - 2)))
+                {
+                    int colon = pair.IndexOf(':');
+                    FieldInfo f = type.GetField(pair.Substring(0, colon).Trim());
+                    f.SetValue(o, Parse(pair.Substring(colon + 1).Trim(), f.FieldType, objects));
+                }
+                return o;
             }
             if (typeof(Object).IsAssignableFrom(type)) return Resources.Placeholder(value, type);
             throw new InvalidOperationException("prefab: can't read a " + type.Name + " from " + value);

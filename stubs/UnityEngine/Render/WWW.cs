@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.WWW and AssetBundle (Unity engine): there is no network here. A local
-// file (a path or a file:// URL) is read at once; any other URL ends at once with an error. An
+// file (a path or a file:// URL) is read at once; any other URL goes to the asset server's
+// stand-in (stubs/AssetServer), which answers failed. An
 // asset bundle's assets are missing art: blank placeholders named after the asset.
 using System;
 using System.IO;
@@ -21,7 +22,7 @@ namespace UnityEngine
                 try { data = File.ReadAllBytes(path); }
                 catch (Exception e) { error = e.Message; }
             }
-            else error = "no network in the engine stand-in: " + url;
+            else error = AssetServer.Download(url);
         }
         public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
 

@@ -1,0 +1,7 @@
+/// <summary>
+/// 开蛋来源
+/// </summary>
+public enum OpenEggFrom
+{
+    LOTTERY,
+}
