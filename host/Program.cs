@@ -53,12 +53,26 @@ public static class Program
                 PetModelManager pets = Root<PetModelManager>("PetModelManager");
                 pets.m_PetSpines = new GameObject[3];
                 pets.gameObject.AddComponent<PetRewardManager>();
+                // the store's and gifts' services (009), kept across scenes: the iOS test switch,
+                // the gift pop-ups, the monthly gift, and the remote control's navigation, whose UI
+                // camera looks at the UI from in front and is no scene camera
+                GameObject services = Root<TestIOS>("UIServices").gameObject;
+                services.AddComponent<GiftsPushManager>();
+                services.AddComponent<MonthGiftMgr>();
+                IptvManager iptv = services.AddComponent<IptvManager>();
+                services.AddComponent<DontDestroy>();
+                EngineLoop.FillUnsetReferences(services);
+                iptv.UICamera.enabled = false;
+                iptv.UICamera.transform.position = new Vector3(0f, 0f, -1000f);
                 break;
             case 1:
                 // the menu's backdrop (StartSceneCtrl), which plays the opening video on a first run
                 GameObject menu = GameObject.Instantiate(Resources.Load<GameObject>("MenuScene"));
                 menu.name = "MenuScene";
                 menu.GetComponent<StartSceneCtrl>().CGStartPrefab = Resources.Load<GameObject>("CGStartPrefab");
+                // the menu's 3D preview stage (DemoSceneManager, its PreviewBox and the role render)
+                GameObject stage = GameObject.Instantiate(Resources.Load<GameObject>("DemoScene"));
+                stage.name = "DemoScene";
                 Root<KillBeastManager>("KillBeastManager").RefreshTimeHour = new float[] { 2, 4, 8 };
                 Root<Online_Reward_Mananger>("Online_Reward_Mananger");
                 break;

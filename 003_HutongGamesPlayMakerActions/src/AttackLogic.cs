@@ -156,7 +156,7 @@ namespace HutongGames.PlayMaker.Actions
                 self = Fsm.GetOwnerDefaultTarget(gameObject).transform;
             }
 
-            if (targetTrans == null)
+            if (targetObject.Value == null)
             {
                 targetTrans = PlayerControl.Instance.transform;
             }

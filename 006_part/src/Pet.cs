@@ -9,6 +9,11 @@ public enum ModelType
     UI = 1,
     GAME,
     UIModel = UI,
+    Show = UI,
+    UILib = UI,
+    CHOOSE = UI,
+    ui_model = UI,
+    MODEL_PUSH = UI,
 }
 
 public enum PetState

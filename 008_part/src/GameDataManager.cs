@@ -57,6 +57,11 @@ public static class GameDataManager
         costItems[itemId].Count += count;
     }
 
+    public static void addCostItem(ItemID itemId, int count)
+    {
+        addCostItem((int)itemId, count);
+    }
+
     /// <summary>
     /// The chosen role; the first role (id 100) until one is chosen.
     /// </summary>

@@ -91,6 +91,7 @@ public enum BulletOwner
 {
 	玩家,
 	怪物,
+	Enemy = 怪物,
 }
 
 public enum BulletType
@@ -106,6 +107,7 @@ public enum BulletType
 	水平曲线,
 	直线销毁,
 	曲线,
+	紫色直接扔 = 曲线, 直线抛物线 = 抛物线, 绿色直线左右 = 水平曲线, 白色直线 = 直线,
 }
 
 public enum CPExMotionType
@@ -274,6 +276,7 @@ public enum MonsterAttakType
 {
 	近战,
 	远程,
+	近战攻击 = 近战, 远程攻击 = 远程,
 }
 
 public enum ObstacleAnimType

@@ -31,7 +31,7 @@ public class ObjectSpawn : MonoBehaviour
         // moves on.
         for (int i = 0; i < objPosition.Length; i++)
         {
-            obj = SpawnManager.Instance.GetObjectFromPool((int)type);
+            obj = SpawnManager.Instance.GetObjectFromPool((int)type + 1);
             if (obj != null)
             {
                 obj.transform.parent = transform;

@@ -1010,7 +1010,7 @@ public class ObstacleGroup : MonoBehaviour
             {
                 if (obstacleContainers[i] != null && obstacleContainers[i].containerId == id)
                 {
-                    if (obstacleContainers[i].type == Enum_ObstacleContainerPlayingType.FOLLOW_MOVE || !isPlaying)
+                    if (obstacleContainers[i].type == ObstacleContainerType.两点移动 || !isPlaying)
                         return obstacleContainers[i].transform;
                     else
                     {

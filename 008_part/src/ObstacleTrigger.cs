@@ -203,7 +203,7 @@ public class ObstacleTrigger : MonoBehaviour
 		case ExecuteType.跑酷新手引导:
 			if (cfg.gesture != Gesture.Jump && cfg.gesture != Gesture.FireBall)
 			{
-				TutorialManager.Instance.ShowTutorial(cfg.gesture);
+				TutorialManager.Instance.ShowTutorial(cfg.gesture, null);
 			}
 			TutorialManager.Instance.ShowTutorialTip(LanguageManager.GetString(cfg.tutorialTextString), cfg.tutorialShowTime);
 			break;

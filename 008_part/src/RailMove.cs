@@ -24,7 +24,7 @@ public class RailMove : CharacterState {
 		{
 			disTotal += Time.deltaTime*PlayerControl.Instance.currentSpeed;
 	
-			spline.GetPointAtDistance (disTotal, ref pos, ref rot);
+			spline.GetPointAtDistance (disTotal, out pos, out rot);
 			
 			PlayerControl.Instance.trans.rotation = rot;
 			// Spline points are local to the rail, so they are converted to world space.

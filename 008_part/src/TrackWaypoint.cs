@@ -12,4 +12,10 @@ public class TrackWaypoint
     /// 半路宽
     /// </summary>
     public float halfWidth;
+    /// <summary>
+    /// 世界坐标: the point in the world once its chunk and segment are placed (worked out by the
+    /// reader, not stored)
+    /// </summary>
+    [NonSerialized]
+    public Vector3 ModelPosition;
 }

@@ -92,7 +92,7 @@ public class UIActivityManager
         {
             int itemTop = 0;
             itemCount = 3 - above.Count;
-            while (above.Count < 3 || itemTop >= mRankData.rankItems.Count)
+            while (above.Count < 3 && itemTop < mRankData.rankItems.Count)
             {
                 if (!above.Contains(mRankData.rankItems[itemTop]))
                 {

@@ -91,4 +91,108 @@ public class DataController
     {
         Debug.Log("[ios] comment view");
     }
+
+    /// <summary>
+    /// The buy button's word: "购买" in the validation (standard) layout, "领取" otherwise;
+    /// defaultValue stands for the layout flag when the data file lacks it.
+    /// </summary>
+    public string GetButtonWord(bool defaultValue = true)
+    {
+        return LanguageManager.GetString(UseValidateUI(defaultValue) ? "购买" : "领取");
+    }
+
+    /// <summary>
+    /// The word after a price on a buy button: none in the validation layout (the button says
+    /// 购买), "领取" otherwise.
+    /// </summary>
+    public string AddButtonWord(bool defaultValue = true)
+    {
+        return UseValidateUI(defaultValue) ? "" : LanguageManager.GetString("领取");
+    }
+
+    /// <summary>
+    /// Keeps the items a paid quick upgrade or one-key evolution was bought for, under the
+    /// reason's name ("UpgradeItemId_OnKeyEvolution": "852,31"), so a later reward order can
+    /// raise them again.
+    /// </summary>
+    public void SaveUpgradeItemId(DealReason reason, int itemId)
+    {
+        string key = "UpgradeItemId_" + reason;
+        string ids = PlayerUtils.GetString(key, "");
+        if (("," + ids + ",").Contains("," + itemId + ","))
+            return;
+        PlayerUtils.Save(key, ids.Length == 0 ? itemId + "" : ids + "," + itemId);
+    }
+
+    /// <summary>
+    /// 超惠礼包 (gift 1021): offered unless the server turns it off; bought once its item is owned.
+    /// </summary>
+    public static bool IsShowSuperPrivilegeGift()
+    {
+        return ServerData.GetBoolParam("isShowSuperPrivilegeGift", true);
+    }
+
+    public static bool IsSuperPrivilegeBought()
+    {
+        return ItemManager.instance.GetItem(1021).Count > 0;
+    }
+
+    /// <summary>
+    /// 专属礼包 (gift 1050): bought once its contents, items 31, 304 and 854, are all owned.
+    /// </summary>
+    public static bool IsBoughtZhuanshuGift()
+    {
+        return ItemManager.instance.GetItem(31).Count > 0 && ItemManager.instance.GetItem(304).Count > 0 && ItemManager.instance.GetItem(854).Count > 0;
+    }
+
+    /// <summary>
+    /// 人民币价格, e.g. "6元".
+    /// </summary>
+    public string GetChinesePrice(float money)
+    {
+        return money + "元";
+    }
+
+    /// <summary>
+    /// The negative (free video) ad slots the server opens; none while its params are unset.
+    /// </summary>
+    public static System.Collections.Generic.List<int> hasVideoPos = new System.Collections.Generic.List<int>();
+
+    /// <summary>
+    /// 推广: whether the promotion ad buttons are shown (服务器控制).
+    /// </summary>
+    public static bool IsPromotion
+    {
+        get { return ServerData.GetBoolParam("isPromotion", false); }
+    }
+
+    /// <summary>
+    /// iOS: heroes 101 then 106 are won by watching videos, one nine-grid piece a video
+    /// (LightATMPanel); the hero being won is the first of them not owned.
+    /// </summary>
+    public bool IsIOSVideoGetRole()
+    {
+        return IsIos && ItemManager.instance.GetItem(GetIOSVideoCurrentRoleID()).Count <= 0;
+    }
+
+    public int GetIOSVideoCurrentRoleID()
+    {
+        return ItemManager.instance.GetItem(101).Count <= 0 ? 101 : 106;
+    }
+
+    /// <summary>
+    /// The hero the next videos unlock.
+    /// </summary>
+    public int IOSNexunlockRole()
+    {
+        return GetIOSVideoCurrentRoleID();
+    }
+
+    /// <summary>
+    /// Videos needed for a hero: the nine pieces unless the server says otherwise.
+    /// </summary>
+    public int GetIOSVideoCurrentRoleCount()
+    {
+        return ServerData.GetIntParam("iosVideoRoleCount", 9);
+    }
 }

@@ -350,7 +350,7 @@ public class DemoWeaponUI : IptvPanel
                 DemoSceneManager.instance.ClearPos();
                 UIFightValuePanel.Show((int) GameDataManager.getCurrentRoleId());
                 DemoSceneManager.instance.SetChoiceRole((int) GameDataManager.getCurrentRoleId());
-                DemoSceneManager.instance.ToggleCameraAni(true);
+                DemoSceneManager.instance.ToggleCameraAni(true, false);
             }
             else if (enterFrom == OpenUIFrom.UISelectRole)
             {

@@ -52,7 +52,7 @@ public static class GMGSDKAssist
 
     }
 
-    public static void AndroidPlayVideo(int _pos, int _itemId, int _itemCount, CallBack_Void_B _callBack)
+    public static void AndroidPlayVideo(int _pos, int _itemId = 0, int _itemCount = 0, CallBack_Void_B _callBack = null)
     {
         if (Application.isEditor)
         {

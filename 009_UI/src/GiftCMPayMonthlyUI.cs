@@ -19,6 +19,7 @@ public class GiftCMPayMonthlyUI : IptvPanel
     }
     public override void OnEnable()
     {
+        base.OnEnable();
         MonthGiftManager.AddMonthGiftUIText(textBuyBtn);
         MonthGiftManager.AddMonthGiftUIButton(objBuyBtn);
     }

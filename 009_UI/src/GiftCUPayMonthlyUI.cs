@@ -20,6 +20,7 @@ public class GiftCUPayMonthlyUI : IptvPanel
 
     public override void OnEnable()
     {
+        base.OnEnable();
         MonthGiftManager.AddMonthGiftUIText(textBuyBtn);
         MonthGiftManager.AddMonthGiftUIButton(objBuyBtn);
     }

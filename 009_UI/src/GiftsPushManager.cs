@@ -168,8 +168,8 @@ public class GiftsPushManager : MonoBehaviour
             case PushGiftType.联通包月礼包:
                 bool _b =!DataController.IsIos && 
                     !TestIOS.instance.isTestIOS && 
-                    GiftCMPayMonthlyUI.IsCanShow();
-                return _b;
+                    GiftCUPayMonthlyUI.IsCanShow();
+                return !_b;
 
             //白嫖钻石及黑洞大礼包
             case PushGiftType.FreeDiamondGift:

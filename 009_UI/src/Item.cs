@@ -17,6 +17,8 @@ public class Item
     public int Level;
     // 价格: the item's price id in PayConfig
     public int price;
+    // 品质: the item's quality grade
+    public int quality;
 
     [XmlIgnore]
     public string CountKey

@@ -36,10 +36,33 @@ public class LTUIInterface
     }
 
     /// <summary>
+    /// Whether the newbie gift (LittleGiftPanel) is still on offer, not yet bought; kept in the save.
+    /// </summary>
+    public bool UINewPlayerGifFirst
+    {
+        get { return PlayerPrefs.GetInt("UINewPlayerGifFirst", 1) == 1; }
+        set { PlayerPrefs.SetInt("UINewPlayerGifFirst", value ? 1 : 0); }
+    }
+
+    /// <summary>
+    /// The depth of the top panel shown.
+    /// </summary>
+    public int GetTopDepth()
+    {
+        return UIManager.instance.GetTopPanelZ();
+    }
+
+    /// <summary>
     /// Whether the menu scene's camera moves from role to role (the row of role models) instead of
     /// showing the chosen role on the boat; off in this build.
     /// </summary>
     public bool isCameraMove = false;
+
+    /// <summary>
+    /// The difficulty chosen in the menus for the next level (0, the normal one, in this build);
+    /// the preview stage's StartGame stores it for the level scene.
+    /// </summary>
+    public int UIGameDifficulty = 0;
 
     /// <summary>
     /// The chosen role's item id (100 and up).
@@ -108,6 +131,24 @@ public class LTUIInterface
     {
         UIManager.instance.ShowPanel(PanelNames.DemoRolesPanel, 0);
     }
+
+    /// <summary>
+    /// Whether the in-level gift pack (GameGiftsPanel) has been bought; kept in the save, set only
+    /// by a paid purchase.
+    /// </summary>
+    public bool HasGotGameGifts()
+    {
+        return PlayerPrefs.GetInt("HasGotGameGifts", 0) == 1;
+    }
+
+    /// <summary>
+    /// Whether a level's gift event may offer the gift pack; the server's "ShowGameGifts" switch,
+    /// off while unset.
+    /// </summary>
+    public bool IsShowGameGifts()
+    {
+        return ServerData.GetBoolParam("ShowGameGifts", false);
+    }
     #endregion
 
     #region 装备界面 (gear)
@@ -151,6 +192,140 @@ public class LTUIInterface
         if (tag == "equip")
             return Resources.Load<GameObject>("Equip/" + itemId);
         return UIArmorManager.instance.GetLevelPrefab(itemId, ItemManager.instance.GetItem(itemId).Level);
+    }
+    #endregion
+
+    #region 关卡中的角色 (player in the level)
+    /// <summary>
+    /// A role's level (its item's level; roleId 100 and up).
+    /// </summary>
+    public int GetRoleLevel(int roleId)
+    {
+        return ItemManager.instance.GetItem(roleId).Level;
+    }
+
+    /// <summary>
+    /// The weapon pose of a role (by index): 1 when the role's weapon is owned, 0 bare-handed.
+    /// </summary>
+    public int GetWeaponPos(int roleIndex)
+    {
+        return ItemManager.instance.GetItem(EquipManagerV2.instance.GetEquipidByRole(100 + roleIndex)).Count > 0 ? 1 : 0;
+    }
+
+    /// <summary>
+    /// The player's health changed: the game panel shows it.
+    /// </summary>
+    public void OnPlayerHurt(int health)
+    {
+        GameObject panel = UIManager.instance.GetPanel(PanelNames.GameRun);
+        if (panel != null)
+            panel.SendMessage("OnPlayerHurt", health, SendMessageOptions.DontRequireReceiver);
+    }
+
+    /// <summary>
+    /// The player died: the revive panel opens.
+    /// </summary>
+    public void ShowResurrect()
+    {
+        UIManager.instance.ShowPanel(PanelNames.GameResurrectPanel);
+    }
+
+    /// <summary>
+    /// A level trigger turned skills off: the game panel hides its skill buttons.
+    /// </summary>
+    public void HideSkillBtn()
+    {
+        GameObject panel = UIManager.instance.GetPanel(PanelNames.GameRun);
+        if (panel != null)
+            panel.SendMessage("HideSkillBtn", SendMessageOptions.DontRequireReceiver);
+    }
+
+    /// <summary>
+    /// The pet tutorial's trigger: the pet panel of the game panel opens.
+    /// </summary>
+    public void ShowTestPetPanl()
+    {
+        GameObject panel = UIManager.instance.GetPanel(PanelNames.GameRun);
+        if (panel != null)
+            panel.SendMessage("ShowPetUI", SendMessageOptions.DontRequireReceiver);
+    }
+    #endregion
+
+    #region 战斗 (monsters, bosses, shooting)
+    /// <summary>
+    /// Whether the level is running (not paused, not over): the game panel's buttons work only then.
+    /// </summary>
+    public bool IsGameRunState()
+    {
+        return mInf.IsGameRunState();
+    }
+
+    /// <summary>
+    /// Pauses the level (for a purchase or the pause panel); false when it cannot pause now.
+    /// </summary>
+    public bool PauseGame()
+    {
+        return mInf.PauseGame();
+    }
+
+    /// <summary>
+    /// 技能可用: off while a pet boss's skill scene runs.
+    /// </summary>
+    public bool SkillAvailable = true;
+
+    void SendToGamePanel(string method, object value = null)
+    {
+        GameObject panel = UIManager.instance.GetPanel(PanelNames.GameRun);
+        if (panel != null)
+            panel.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
+    }
+
+    /// <summary>
+    /// The crosshair of the free-direction shooting shows or hides.
+    /// </summary>
+    public void SetIsShowCross(bool isShow)
+    {
+        SendToGamePanel("SetCrossShow", isShow);
+    }
+
+    public void HideBossHealth()
+    {
+        SendToGamePanel("HideBossHealth");
+    }
+
+    public void ShowBossWarning()
+    {
+        SendToGamePanel("ShowBossWarningAni");
+    }
+
+    public void ShowBossHurtInfo(BossHurtInfo hurtInfo)
+    {
+        SendToGamePanel("ShowBossHurtInfo", hurtInfo);
+    }
+
+    public void ShowDriverButton()
+    {
+        SendToGamePanel("ShowDriverButton");
+    }
+
+    /// <summary>
+    /// 单人守卫战: the game panel turns to its tower look (a panel without one stays as it is).
+    /// </summary>
+    public void ChangeTowerUIModel()
+    {
+        SendToGamePanel("ChangeTowerUIModel");
+    }
+
+    /// <summary>
+    /// 召唤援助: the assist bought on the game panel comes in: a mech (ids 1100 and up, by role
+    /// index) or another hero (role ids 100 and up).
+    /// </summary>
+    public void CallAssitById(int id)
+    {
+        if (id >= 1100)
+            mInf.CallMechNPC(id - 1100);
+        else
+            mInf.CallGuoBaoNPC(id - 100);
     }
     #endregion
 }

@@ -268,7 +268,7 @@ public class LightATMPanel : IptvPanel
             ItemManager.instance.AddItem(DataController.instance.GetIOSVideoCurrentRoleID(), 1 - item.Count);
             // Runs a coroutine named by string, so it must match a method on this component
             // exactly.
-            StartCoroutine("onen");
+            StartCoroutine("ShowModel");
 
             // Reset after granting, so a later hero starts its count again from zero.
             CurrentUnlockRoleCount = 0;
@@ -285,8 +285,9 @@ public class LightATMPanel : IptvPanel
         }
     }
 
-    public void OnEnable()
+    public override void OnEnable()
     {
+        base.OnEnable();
         // Owning hero 106 means no further hero to move on to, so the next button is hidden.
         if(ItemManager.instance.GetItem(106).Count > 0)
             IsGetNextRoleAward();

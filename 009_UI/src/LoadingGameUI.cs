@@ -42,6 +42,13 @@ public class LoadingGameUI : MonoBehaviour
         UISkillManager.instance.Iniatialize();
         LoginManager.instance.Initialize();
         PetModelManager.SharedPetModelManager().Initialize();
+        PaymentManager.instance.SetOnCostCurrencyListener(new OnCostCurrencyListenerImpl());
+        PaymentManager.instance.SetOnPaymentCallBack(new OnPaymentCallBackImpl());
+        PaymentManager.instance.SetOnStartPayListener(new OnStartPayListenerImp());
+        PaymentManager.instance.SetEquipInf(new EquipInfImpl());
+        GiftsPushManager.instance.InitGiftsPool();
+        MonthGiftMgr.instance.Initialize();
+        UIActivityManager.Instance.Initialize();
         DevieceLogManager.instance.SendEnterGameStep();
         StartCoroutine(loadScene());
     }

@@ -51,6 +51,10 @@ public enum UITutorialType
     Shoot,
     Skill,
     Enengy,
+    //关卡事件的射击引导用的名字: 点屏射击 / 按钮闪烁 / 点击目标
+    SifPoint = Shoot,
+    OneBlink = Skill,
+    ClickTutorial = Skill,
 }
 
 public interface IDownTexture
@@ -304,7 +308,8 @@ public enum GameModel
 {
     NormalType = 1,
     LevelModel = 2,
-    活动 =3
+    活动 =3,
+    NPC = 活动, Happy = 活动
 }
 
 
@@ -335,13 +340,15 @@ public enum BossType
 {
     Boss1,
     Boss2,
-    Boss3
+    Boss3,
+    巨人BOSS = Boss1
 }
 
 public enum AttackBossType
 {
     加速攻击,
-    小球攻击
+    小球攻击,
+    NORMAL = 加速攻击, BALL = 小球攻击
 }
 
 /// <summary>
@@ -372,7 +379,12 @@ public enum Gesture
     Down,
     Click,
     ShowTip,
-    None
+    None,
+    //跑酷引导不单独提示的动作 (跳跃, 火球)
+    Jump,
+    FireBall,
+    //关卡事件配置用的名字
+    swipeLeft = Left,
 }
 
 public enum TipMoveState
@@ -434,6 +446,12 @@ public enum PropType
     missile = 1300,
     superBomb = 1301,
     FrozenBomb = 3020,
+
+    //关卡里技能管理用的名字 (SkillManager.UseProp); Frank 是坐骑
+    MAGNET = Magnet,
+    SHIELD = Shield,
+    RIDE_DRIVER = StartRideShark,
+    Frank = StartRideShark,
 }
 
 /// <summary>

@@ -23,8 +23,9 @@ public class NoticeUI : IptvPanel
     public SimpleTweenAni[] OpenAnis;
 	public PlayFreeVideoButton getFreeItemBtn;
     public Text getFreeBtnText;
-    public void OnEnable()
+    public override void OnEnable()
     {
+        base.OnEnable();
         Debug.LogError("NoticeUI");
     }
     public static void Show(string message, CallBack_Void_B callback, PayConfigItem payItem, bool showCurrency,int depth = 0)

@@ -19,4 +19,6 @@ public enum PayReason
     OPEN_BUY_WEAPON,
     SHOP,
     Shop = SHOP,
+    道具,
+    龙穴,
 }

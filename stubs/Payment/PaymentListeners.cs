@@ -1,5 +1,6 @@
 // Stand-in for the billing SDK's listener interfaces (an outside service) that the game's
-// *Impl classes implement; the tree registers none of them with the SDK, so it calls none.
+// *Impl classes implement; LoadingGameUI.Start registers them with PaymentManager, which asks
+// them before a purchase (see PaymentManager.cs).
 using System;
 
 public interface OnConfirmPaymentListener

@@ -60,6 +60,14 @@ namespace UnityEngine
             else if (was && !now) Deactivate();
         }
 
+        // Unity's old form: sets this object and every child below it active or not.
+        public void SetActiveRecursively(bool state)
+        {
+            for (int i = 0; i < transformField.childCount; i++)
+                transformField.GetChild(i).gameObject.SetActiveRecursively(state);
+            SetActive(state);
+        }
+
         // Awake (once) and OnEnable for every behaviour that is now active in the hierarchy.
         internal void Activate()
         {

@@ -6,7 +6,8 @@
 // (numbers, text, true/false, enum names, (x, y, z) vectors and colours, a path in the same file
 // for a reference, [a, b] for a list, path.Component.Method for a UnityEvent's persistent call,
 // (field: value, field: value) for an object of a [Serializable] class).
-// `path.GameObject.active = false` hides an object. Unset
+// `path.GameObject.active = false` hides an object; `path.Type[1].field` sets the second of two
+// components of one type. Unset
 // public or [SerializeField] references to engine objects are then filled with blank
 // placeholders; serialized lists, arrays and strings are empty rather than null, as Unity has them.
 using System;
@@ -92,7 +93,11 @@ namespace UnityEngine
                 else if (member == "layer") go.layer = int.Parse(value);
                 return;
             }
-            Component comp = go.GetComponent(FindType(typeName));
+            // Type[n]: the n-th (from 0) of several components of one type on the object
+            int nth = 0, bracket = typeName.IndexOf('[');
+            if (bracket > 0) { nth = int.Parse(typeName.Substring(bracket + 1).TrimEnd(']')); typeName = typeName.Substring(0, bracket); }
+            Component[] all = go.GetComponents(FindType(typeName));
+            Component comp = nth < all.Length ? all[nth] : null;
             if (comp == null) throw new InvalidOperationException("prefab: " + path + " has no " + typeName);
             for (Type t = comp.GetType(); t != null; t = t.BaseType)
             {
@@ -163,18 +168,24 @@ namespace UnityEngine
 
         static IEnumerable<string> SplitList(string value)
         {
-            string inner = value.Trim().TrimStart('[').TrimEnd(']');
+            // one pair of brackets is the list's own; lists and objects nested in an item, and
+            // commas inside "text", stay in that item
+            string inner = value.Trim();
+            if (inner.StartsWith("[") && inner.EndsWith("]")) inner = inner.Substring(1, inner.Length - 2);
             int depth = 0, start = 0;
+            bool quoted = false;
             for (int i = 0; i <= inner.Length; i++)
             {
-                if (i == inner.Length || (inner[i] == ',' && depth == 0))
+                if (i == inner.Length || (inner[i] == ',' && depth == 0 && !quoted))
                 {
                     string item = inner.Substring(start, i - start).Trim();
                     if (item.Length > 0) yield return item;
                     start = i + 1;
                 }
-                else if (inner[i] == '(') depth++;
-                else if (inner[i] == ')') depth--;
+                else if (inner[i] == '"') quoted = !quoted;
+                else if (quoted) continue;
+                else if (inner[i] == '(' || inner[i] == '[') depth++;
+                else if (inner[i] == ')' || inner[i] == ']') depth--;
             }
         }
 

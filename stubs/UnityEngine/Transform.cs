@@ -145,6 +145,11 @@ namespace UnityEngine
             Quaternion q = Quaternion.AngleAxis(angle, relativeTo == Space.Self ? TransformDirection(axis) : axis);
             rotation = q * rotation;
         }
+        // Unity's old form: turns about a local axis by angle in radians (a zero axis turns nothing).
+        public void RotateAroundLocal(Vector3 axis, float angle)
+        {
+            if (axis.sqrMagnitude > 0f) Rotate(axis, angle * 57.29578f, Space.Self);
+        }
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
             Quaternion q = Quaternion.AngleAxis(angle, axis);

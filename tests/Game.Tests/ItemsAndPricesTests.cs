@@ -36,9 +36,15 @@ public class ItemsAndPricesTests
     {
         using (Play play = new Play().Start().Run(1f))
         {
-            // too few diamonds: the shortfall is offered for money, which stays unpaid
+            // too few diamonds: the player is asked to buy the shortfall, which stays unpaid
             Assert.True(ItemManager.instance.UseItem(ItemID.Diamond, 15));
-            Assert.False(Buy(Weapon, 2));
+            bool? topUp = null;
+            PayTools.BuyItem(Weapon, 2, 1, PayPos.SHOP, ok => topUp = ok);
+            EngineLoop.Frame();
+            Assert.Null(topUp);
+            NoticeUI.instance.OnConfirm();
+            EngineLoop.Run(0.2f);
+            Assert.False(topUp);
             Assert.Equal(5, ItemManager.instance.GetItem(ItemID.Diamond).Count);
             // a money price is unpaid
             Assert.False(Buy(Weapon, 3));

@@ -23,6 +23,7 @@ public class MusicManager : MonoBehaviour
 
     private AudioSource bgm;
     private AudioSource ui;
+    private AudioSource game;
 
     void Awake()
     {
@@ -41,6 +42,14 @@ public class MusicManager : MonoBehaviour
     public void PlayMenuBGM()
     {
         PlayBGM("MenuBGM");
+    }
+
+    /// <summary>
+    /// The race's music, from the start of a level run.
+    /// </summary>
+    public void PlayBGM1()
+    {
+        PlayBGM("BGM1");
     }
 
     /// <summary>
@@ -86,6 +95,21 @@ public class MusicManager : MonoBehaviour
         if (instance.ui == null)
             instance.ui = instance.gameObject.AddComponent<AudioSource>();
         AudioSource source = instance.ui;
+        source.mute = !instance.IsMusicOn;
+        if (stopLast)
+            source.Stop();
+        source.PlayOneShot(Resources.Load<AudioClip>("Sound/" + soundName + "_" + index));
+    }
+
+    /// <summary>
+    /// 播放游戏音效 (关卡里的撞击、爆炸、怪物声): like PlayOneShotUI, on its own source so UI sounds
+    /// don't cut it.
+    /// </summary>
+    public static void PlayOneShotGame(string soundName, bool stopLast = false, int index = 0)
+    {
+        if (instance.game == null)
+            instance.game = instance.gameObject.AddComponent<AudioSource>();
+        AudioSource source = instance.game;
         source.mute = !instance.IsMusicOn;
         if (stopLast)
             source.Stop();
@@ -146,6 +170,27 @@ public class MusicManager : MonoBehaviour
     }
 
     /// <summary>
+    /// 关卡里的射击引导语音: 点屏射击 / 神光棒技能 / BOSS战
+    /// </summary>
+    public void PlayShootTutorial()
+    {
+        if (IsMusicOn)
+            PlayOneShotUI("ShootTutorial", true);
+    }
+
+    public void PlayPlayerSkillTutorial()
+    {
+        if (IsMusicOn)
+            PlayOneShotUI("PlayerSkillTutorial", true);
+    }
+
+    public void PlayBossFightTutorial()
+    {
+        if (IsMusicOn)
+            PlayOneShotUI("BossFightTutorial", true);
+    }
+
+    /// <summary>
     /// 未拥有机甲音效
     /// </summary>
     public void PlayNotArmor()
@@ -161,5 +206,124 @@ public class MusicManager : MonoBehaviour
     {
         if (IsMusicOn)
             PlayOneShotUI("WeaponGift");
+    }
+
+    /// <summary>
+    /// 武器选中 / 购买 / 升级音效: index is the weapon's place in the weapons (0 for weapon 850).
+    /// </summary>
+    public void PlayEquipSelect(int index)
+    {
+        if (IsMusicOn)
+            PlayOneShotUI("EquipSelect", true, index);
+    }
+
+    public void PlayBuyWeapon(int weaponId)
+    {
+        if (IsMusicOn)
+            PlayOneShotUI("BuyWeapon", true, weaponId - EquipManagerV2.instance.EquipStartId);
+    }
+
+    public void PlayWeaponUpgrade(int weaponId)
+    {
+        if (IsMusicOn)
+            PlayOneShotUI("WeaponUpgrade", true, weaponId - EquipManagerV2.instance.EquipStartId);
+    }
+
+    /// <summary>
+    /// 神光棒界面音效: the entry line on the first visit, then one select line per device
+    /// (index 0 for device 300).
+    /// </summary>
+    public void PlayFirstEnterDevicePanel()
+    {
+        if (IsMusicOn)
+            PlayOneShotUI("DeviceSceneIn", true);
+    }
+
+    public void PlayDeviceSelect(int index)
+    {
+        if (IsMusicOn)
+            PlayOneShotUI("DeviceSelect", true, index);
+    }
+
+    /// <summary>
+    /// VIP推送音效: played when the VIP panel shows to a player without VIP.
+    /// </summary>
+    public void PlayVipPushSound()
+    {
+        if (IsMusicOn)
+            PlayOneShotUI("VipPush");
+    }
+
+    /// <summary>
+    /// 新手礼包音效
+    /// </summary>
+    public void PlayNewPlayerGiftSound()
+    {
+        if (IsMusicOn)
+            PlayOneShotUI("NewPlayerGift");
+    }
+
+    /// <summary>
+    /// 机甲礼包音效
+    /// </summary>
+    public void PlayRobotGiftSound()
+    {
+        if (IsMusicOn)
+            PlayOneShotUI("RobotGift");
+    }
+
+    /// <summary>
+    /// 宠物礼包音效
+    /// </summary>
+    public void PlayPetGiftSound()
+    {
+        if (IsMusicOn)
+            PlayOneShotUI("PetGift");
+    }
+
+    /// <summary>
+    /// 人物礼包音效
+    /// </summary>
+    public void PlayRoleGiftSound()
+    {
+        if (IsMusicOn)
+            PlayOneShotUI("RoleGift");
+    }
+
+    /// <summary>
+    /// 炸弹 / 导弹爆炸音效 (超级炸弹、冰冻炸弹、防御导弹)
+    /// </summary>
+    public void PlayBombBoom()
+    {
+        if (IsMusicOn)
+            PlayOneShotGame("BombBoom");
+    }
+
+    public void PlayMissileBoom()
+    {
+        if (IsMusicOn)
+            PlayOneShotGame("MissileBoom");
+    }
+
+    /// <summary>
+    /// 技能音效: the weapon's and the device's skill one clip per role (index = role index), the
+    /// pet's one per pet.
+    /// </summary>
+    public void PlayWeaponSkill(int roleIndex)
+    {
+        if (IsMusicOn)
+            PlayOneShotGame("WeaponSkill", true, roleIndex);
+    }
+
+    public void PlayDeviceSkill(int roleIndex)
+    {
+        if (IsMusicOn)
+            PlayOneShotGame("DeviceSkill", true, roleIndex);
+    }
+
+    public void PlayPetSkill(int petIndex)
+    {
+        if (IsMusicOn)
+            PlayOneShotGame("PetSkill", true, petIndex);
     }
 }

@@ -1,0 +1,51 @@
+using UnityEngine;
+
+/// <summary>
+/// 虚弱点: a weak point shown on a boss (MonsterControl.ShowRandomWeakPoints). Bullets hit it
+/// (OnBulletHurt); at zero health it is gone and tells the boss (onDestroy). It keeps its world
+/// size on the boss's scaled model. After changeColorTime seconds (when set) it turns to its
+/// warning colour, hurryColor.
+/// </summary>
+public class AttackPointCtrl : MonoBehaviour
+{
+    public float Health = 1f;
+    public float changeColorTime;
+    public Color hurryColor = Color.red;
+
+    CallBack_Void onDestroy;
+    float showTime;
+    bool isDestroyed;
+
+    public void Init(CallBack_Void onDestroy, float modelScale, Transform monsterTrans)
+    {
+        this.onDestroy = onDestroy;
+        if (modelScale > 0)
+            transform.localScale = Vector3.one / modelScale;
+        showTime = 0;
+        isDestroyed = false;
+    }
+
+    void Update()
+    {
+        if (changeColorTime <= 0 || showTime > changeColorTime)
+            return;
+        showTime += Time.deltaTime;
+        if (showTime > changeColorTime)
+        {
+            Renderer render = GetComponentInChildren<Renderer>();
+            if (render != null) render.material.color = hurryColor;
+        }
+    }
+
+    public void OnBulletHurt(float damage)
+    {
+        if (isDestroyed) return;
+        Health -= damage;
+        if (Health <= 0)
+        {
+            isDestroyed = true;
+            if (onDestroy != null) onDestroy();
+            Destroy(gameObject);
+        }
+    }
+}

@@ -1,0 +1,127 @@
+using UnityEngine;
+
+/// <summary>
+/// 关卡模式: the in-level side of a stage: which level is played (the one entered from the level
+/// map, G_DataType.SCENE_TEST), its target as the level UI shows it, and the end of the level: the
+/// state turns LevelComplete once, and after the finish delay the result screen gets the round's
+/// points (ModelLevelManager.GameFinish).
+/// </summary>
+public class LevelModelManager : MonoBehaviour
+{
+    static LevelModelManager instance;
+    public static LevelModelManager Instance
+    {
+        get
+        {
+            if (instance == null) instance = FindObjectOfType<LevelModelManager>();
+            return instance;
+        }
+    }
+
+    public int levelID = 1;
+    /// <summary>
+    /// 结束动画: whether the finish is played out (finishDelay seconds) before the result screen.
+    /// </summary>
+    public bool showFinishCGAnim = true;
+    public float finishDelay = 2f;
+    [HideInInspector]
+    public bool isComplete;
+    /// <summary>
+    /// 剩余目标: the level's target count still to go (the first star's condition).
+    /// </summary>
+    [HideInInspector]
+    public int targetNum;
+    [HideInInspector]
+    public Vector3 lastDieMonsterPos;
+
+    ModelLevelGameMessage levelMessage;
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    public void Initialize()
+    {
+        int id = GameDataManager.getVali(G_DataType.SCENE_TEST);
+        if (id > 0) levelID = id;
+        isComplete = false;
+        showFinishCGAnim = true;
+        targetNum = 0;
+        levelMessage = ModelLevelManager.instance != null ? ModelLevelManager.instance.getModelLevelGameMessage() : null;
+        if (levelMessage != null && levelMessage.starConditions != null && levelMessage.starConditions.Length > 0)
+            targetNum = levelMessage.starConditions[0];
+        HowinLog.Log("LevelModelManager Initialize: level " + levelID);
+    }
+
+    /// <summary>
+    /// 关卡界面: after the opening, the level's target is shown on the game UI.
+    /// </summary>
+    public void InitLevelModelUI()
+    {
+        if (GameRunUI.instance != null && GameRunUI.instance.gameObject.activeSelf && GameRunUI.instance.message != null)
+            GameRunUI.instance.showLevelTargetAni();
+    }
+
+    /// <summary>
+    /// 新手引导后: the level goes on as a normal run.
+    /// </summary>
+    public void StartLevelAfterTutorial()
+    {
+        Master.SetState(GameState.Running);
+        Master.SetGameMode(GameMode.NormalRun);
+        Master.canPause = true;
+        InitLevelModelUI();
+    }
+
+    public void ReduceTargetNum(int num)
+    {
+        targetNum -= num;
+        if (targetNum < 0) targetNum = 0;
+    }
+
+    /// <summary>
+    /// 关卡结束 (the end trigger, the last monster, a scripted end): once per level.
+    /// </summary>
+    public void OnLevelEnd(bool dontShowFinishCG)
+    {
+        if (isComplete) return;
+        isComplete = true;
+        Master.SetState(GameState.LevelComplete);
+        Master.canPause = false;
+        HowinLog.Log("OnLevelEnd: level " + levelID);
+        if (dontShowFinishCG || !showFinishCGAnim)
+            DoLevelComplete();
+        else
+            Invoke("DoLevelComplete", finishDelay);
+    }
+
+    /// <summary>
+    /// 结算: the round's points by the level's kind (coins picked up, monsters killed; a level of
+    /// another kind counts as its full target reached).
+    /// </summary>
+    public void DoLevelComplete()
+    {
+        CancelInvoke("DoLevelComplete");
+        float point = 0;
+        if (levelMessage != null)
+        {
+            switch (levelMessage.levelType)
+            {
+                case LevelType.Coin:
+                    point = GameDataManager.getVali(G_DataType.Coin);
+                    break;
+                case LevelType.Kill:
+                case LevelType.KillSpecialEnemy:
+                    point = GameDataManager.getVali(G_DataType.KillMonsterNum);
+                    break;
+                default:
+                    if (levelMessage.starConditions != null && levelMessage.starConditions.Length > 0)
+                        point = levelMessage.starConditions[levelMessage.starConditions.Length - 1];
+                    break;
+            }
+        }
+        if (ModelLevelManager.instance != null)
+            ModelLevelManager.instance.GameFinish(point);
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// 曲线类型
+/// </summary>
+public enum SRSplineType
+{
+    SRCatmullRomSpline,
+}

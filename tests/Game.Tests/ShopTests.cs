@@ -1,0 +1,257 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The commerce and service screens: the store (J25), gift packs (J26) and their pop-ups (J27),
+// the monthly gift (J28), the billing callbacks (J29), videos (J31), iOS extras (J32), the
+// activity ranking (J33) and the remote control (J34).
+public class ShopTests
+{
+    static int Count(int itemId) { return ItemManager.instance.GetItem(itemId).Count; }
+    static int Tips { get { return UIManager.instance.AlertTipPanel.transform.childCount; } }
+    static bool Shown(string panel) { GameObject p = UIManager.instance.GetPanel(panel); return p != null && p.activeSelf; }
+    static StoreItem Entry(string name) { return StoreUI.instance.transform.Find("Content/" + name).GetComponent<StoreItem>(); }
+
+    [Fact]
+    public void The_store_sells_a_prop_for_coins_and_leaves_a_money_pack_unpaid()
+    {
+        using (Play play = new Play().Start().Run(2f))
+        {
+            StoreUI.Show();
+            EngineLoop.Run(1f);
+            Assert.Equal("0元", Entry("Diamonds").priceText.text);
+            Assert.Equal("60钻石", Entry("Diamonds").contentTex.text);
+            Assert.False(Entry("FreeDiamond").gameObject.activeSelf);
+
+            Entry("Shield").OnPropClick();
+            Assert.Equal(800, Count(2));
+            Assert.Equal(4, Count(8));
+
+            Entry("Diamonds").OnClick();
+            EngineLoop.Frame();
+            Assert.Equal(20, Count(1));
+
+            StoreUI.instance.OnClose();
+            EngineLoop.Frame();
+            Assert.False(Shown(PanelNames.StorePanel));
+        }
+    }
+
+    [Fact]
+    public void A_store_gift_is_hidden_once_bought_and_stays_hidden()
+    {
+        using (Play play = new Play().Start().Run(2f))
+        {
+            StoreUI.Show();
+            Entry("SuperGift").OnClick();
+            EngineLoop.Frame();
+            Assert.True(Entry("SuperGift").gameObject.activeSelf);
+
+            PaymentManager.instance.paidForTests = true;
+            Entry("SuperGift").OnClick();
+            EngineLoop.Frame();
+            Assert.False(Entry("SuperGift").gameObject.activeSelf);
+            Assert.Equal(6000, Count(2));
+
+            UIManager.instance.HidePanel(PanelNames.StorePanel);
+            StoreUI.Show();
+            Assert.False(Entry("SuperGift").gameObject.activeSelf);
+            Assert.True(Entry("ZhuanshuGift").gameObject.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void Gift_packs_stay_unpaid_and_give_nothing()
+    {
+        using (Play play = new Play().Start().Run(2f))
+        {
+            jueselibao.Show(100);
+            UIManager.instance.GetPanel(PanelNames.jueselibao).GetComponent<jueselibao>().OnBuy();
+            chongwulibao.Show(200);
+            UIManager.instance.GetPanel(PanelNames.chongwulibao).GetComponent<chongwulibao>().OnBuy();
+            LittleGiftPanel.Show(300);
+            UIManager.instance.GetPanel(PanelNames.LittleGiftPanel).GetComponent<LittleGiftPanel>().OnBuy();
+            SuperPrivilegeGift.Show(400);
+            UIManager.instance.GetPanel(PanelNames.SuperPrivilegeGift).GetComponent<SuperPrivilegeGift>().OnBuy();
+            EngineLoop.Frame();
+
+            Assert.Equal(0, Count(101));
+            Assert.Equal(0, Count(32));
+            Assert.Equal(0, Count(16));
+            Assert.True(LTUIInterface.instance.UINewPlayerGifFirst);
+            Assert.True(Shown(PanelNames.jueselibao) && Shown(PanelNames.LittleGiftPanel) && Shown(PanelNames.SuperPrivilegeGift));
+
+            FreeDiamondGiftPanel.Show(500);
+            UIManager.instance.GetPanel(PanelNames.FreeDiamondGiftPanel).GetComponent<FreeDiamondGiftPanel>().OnClose();
+            Assert.False(Shown(PanelNames.FreeDiamondGiftPanel));
+        }
+    }
+
+    [Fact]
+    public void A_gift_pops_up_on_its_page_up_to_its_limit_and_the_unicom_monthly_gift_never()
+    {
+        using (Play play = new Play().Start().Run(2f))
+        {
+            GiftsPushManager push = GiftsPushManager.instance;
+            push.CheckIsShowGift(62);
+            EngineLoop.Run(1.5f);
+            Assert.False(Shown(PanelNames.zhuanshulibao));
+
+            push.Is_Test = true;
+            push.m_test = "3_62_100_1,3_7_100_1";
+            push.CheckIsShowGift(62);
+            EngineLoop.Run(1.5f);
+            Assert.True(Shown(PanelNames.zhuanshulibao));
+
+            UIManager.instance.HidePanel(PanelNames.zhuanshulibao, true);
+            push.CheckIsShowGift(62);
+            EngineLoop.Run(1.5f);
+            Assert.False(Shown(PanelNames.zhuanshulibao));
+
+            // no carrier plan: the Unicom monthly gift counts as bought, not to be shown
+            Assert.True(push.CheckGiftIsBuy(PushGiftType.联通包月礼包));
+        }
+    }
+
+    [Fact]
+    public void The_monthly_gift_answers_not_bought()
+    {
+        using (Play play = new Play().Start().Run(2f))
+        {
+            Assert.False(MonthGiftMgr.instance.IsShowMonthGiftBtn());
+            GiftCUPayMonthlyUI.Show();
+            int tips = Tips;
+            GiftCUPayMonthlyUI.instance.OnButtonReceive();
+            EngineLoop.Frame();
+            Assert.Equal(tips + 1, Tips);
+
+            bool? bought = null;
+            DialogUI_MonthGift.Show("订购", "", ok => bought = ok);
+            DialogUI_MonthGift.instance.OnClickCancelBtn();
+            Assert.False(bought);
+        }
+    }
+
+    [Fact]
+    public void The_billing_sdk_asks_the_game_before_a_currency_top_up_and_it_stays_unpaid()
+    {
+        using (Play play = new Play().Start().Run(2f))
+        {
+            Assert.True(ItemManager.instance.UseItem(ItemID.Diamond, 15));
+            bool? result = null;
+            PayTools.BuyItem(1101, 2, 1, PayPos.SHOP, ok => result = ok);
+            EngineLoop.Frame();
+            Assert.Null(result);
+            Assert.Equal("钻石不足，是否立即购买?", NoticeUI.instance.labMessage.text);
+
+            NoticeUI.instance.OnConfirm();
+            EngineLoop.Frame();
+            Assert.False(result);
+            Assert.Equal(0, Count(1101));
+
+            // closed: refused at once
+            result = null;
+            PayTools.BuyItem(1101, 2, 1, PayPos.SHOP, ok => result = ok);
+            EngineLoop.Frame();
+            NoticeUI.instance.Close();
+            EngineLoop.Frame();
+            Assert.False(result);
+
+            // an upgrade for money tells the game which item a special user pays for
+            PayTools.UpgradeItem(1101, 3, 2, PayPos.MechinaPanel);
+            Assert.True(PayTools.Is_ShowSpecialUserBuyItem);
+            Assert.Equal(PayReason.UpEquip, PayTools.SpecialUser_PayReason);
+
+            bool? special = null;
+            DialogUISpecial.Show("", "", ok => special = ok);
+            DialogUISpecial.instance.OnClickBuyBtn();
+            Assert.True(special);
+        }
+    }
+
+    [Fact]
+    public void No_video_is_watched_so_no_reward_is_given()
+    {
+        using (Play play = new Play().Start().Run(2f))
+        {
+            NoticeUI.Show("", null, null, false);
+            NoticeUI.instance.getFreeItemBtn.giveDiamondNum = 10;
+            NoticeUI.instance.getFreeItemBtn.OnClickPlayVideo(-1);
+            bool? watched = null;
+            IosFreeVideoManager.PlayVideo(-3, 1, 10, ok => watched = ok);
+            EngineLoop.Frame();
+            Assert.Equal(20, Count(1));
+            Assert.False(watched);
+            Assert.False(GMGSDKAssist.isAdsOpen());
+        }
+    }
+
+    [Fact]
+    public void The_ios_extras_restore_nothing()
+    {
+        using (Play play = new Play().Start().Run(2f))
+        {
+            TestIOS.instance.isTestIOS = true;
+            new GameObject("Recover").AddComponent<RecoverPlayerData>().OnClickToRecoverPlayerData();
+            new GameObject("FuLi").AddComponent<GetFuLiBtn>().OnClickToGetFuLi();
+            EngineLoop.Frame();
+            Assert.Equal(0, PlayerPrefs.GetInt("Restore_Transcation", 0));
+            Assert.Equal(0, Count(101));
+        }
+    }
+
+    [Fact]
+    public void The_ranking_has_no_data_from_the_server_and_picks_three_rivals_from_parsed_data()
+    {
+        using (Play play = new Play().Start().Run(2f))
+        {
+            UIActivityManager ranking = UIActivityManager.Instance;
+            Assert.False(ranking.HaveData());
+            Assert.Empty(ranking.GetChanllenges(null));
+            Assert.Equal(3, UIAvatarManager.GetAllAvatars().Count);
+
+            // the player ranks first: the three rivals come from the top of the list
+            ranking.ParseData("{\"status\":1,\"data\":{\"id\":7,\"endTime\":0,\"fightRank\":{" +
+                "\"a\":{\"uid\":11,\"fight\":100,\"score\":50,\"rank\":2,\"nickname\":\"A\"}," +
+                "\"b\":{\"uid\":12,\"fight\":90,\"score\":40,\"rank\":3,\"nickname\":\"B\"}," +
+                "\"c\":{\"uid\":13,\"fight\":80,\"score\":30,\"rank\":4,\"nickname\":\"C\"}}," +
+                "\"myRank\":{\"uid\":7,\"fight\":200,\"score\":90,\"rank\":1,\"nickname\":\"Me\"}}}");
+            Assert.True(ranking.HaveData());
+            Assert.Equal(1, ranking.GetSelfRankData().rank);
+            Assert.Equal(3, ranking.GetChanllenges(null).Count);
+        }
+    }
+
+    [Fact]
+    public void With_a_remote_control_arrows_move_between_a_panels_buttons_and_enter_presses_them()
+    {
+        using (Play play = new Play().Start().Run(2f))
+        {
+            DataController.IsIPTV = true;
+            try
+            {
+                LittleGiftPanel.Show(300);
+                Press(KeyCode.RightArrow);
+                Press(KeyCode.Return);
+                Assert.True(Shown(PanelNames.LittleGiftPanel));
+
+                Press(KeyCode.LeftArrow);
+                Press(KeyCode.Return);
+                EngineLoop.Frame();
+                Assert.False(Shown(PanelNames.LittleGiftPanel));
+            }
+            finally
+            {
+                DataController.IsIPTV = false;
+            }
+        }
+    }
+
+    static void Press(KeyCode key)
+    {
+        Input.Press(key);
+        EngineLoop.Frame();
+        Input.Release(key);
+        EngineLoop.Frame();
+    }
+}
