@@ -34,6 +34,8 @@ public static class Program
             case 0:
                 Root<VipManager>("VipManager");
                 Root<LoadingGameUI>("LoadingGameUI").gameObject.AddComponent<DontDestroy>();
+                // the reward orders the SDK sends by message ("MissionOrders"), kept across scenes
+                Root<MissionOrderLogic>("MissionOrderLogic").gameObject.AddComponent<DontDestroy>();
                 // the equipment and role tables (002, 007), kept across scenes
                 GameObject tables = Root<UIArmorManager>("GameManagers").gameObject;
                 tables.AddComponent<UISkillManager>();

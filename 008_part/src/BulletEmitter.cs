@@ -50,6 +50,14 @@ public class BulletEmitter : MonoBehaviour
     }
 
     /// <summary>
+    /// 切换弹幕: the game panel's bullet buttons (0 单粒子弹, 1 自由方向弹幕, 2 水平旋转弹幕).
+    /// </summary>
+    public void ChangeShootBulletType(int bulletType)
+    {
+        type = (BulletEmitterType)bulletType;
+    }
+
+    /// <summary>
     /// 重置射击节奏: the next shot waits a full interval.
     /// </summary>
     public void ResetFireWave()

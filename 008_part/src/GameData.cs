@@ -7,4 +7,6 @@ public class GameData
 {
     //玩家tranform
     public static Transform playerTrans;
+    //存档键名
+    public enum Task { UIDailyRewardIndex }
 }

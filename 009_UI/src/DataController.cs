@@ -125,6 +125,24 @@ public class DataController
     }
 
     /// <summary>
+    /// The items kept by SaveUpgradeItemId under a reason's name, at most count of them, in the
+    /// order they were bought; none when nothing was kept.
+    /// </summary>
+    public System.Collections.Generic.List<int> GetUpgradeItemId(string reason, int count)
+    {
+        var list = new System.Collections.Generic.List<int>();
+        foreach (string id in PlayerUtils.GetString("UpgradeItemId_" + reason, "").Split(','))
+            if (id.Length > 0 && list.Count < count)
+                list.Add(int.Parse(id));
+        return list;
+    }
+
+    /// <summary>
+    /// Whether the channel SDK's sign-in succeeded (its stand-in never signs in).
+    /// </summary>
+    public static bool s_Is_LoginSuccess;
+
+    /// <summary>
     /// 超惠礼包 (gift 1021): offered unless the server turns it off; bought once its item is owned.
     /// </summary>
     public static bool IsShowSuperPrivilegeGift()

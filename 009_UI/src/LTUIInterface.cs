@@ -65,6 +65,26 @@ public class LTUIInterface
     public int UIGameDifficulty = 0;
 
     /// <summary>
+    /// The main menu's choice for the next level: the game model, and whether it is the random-role
+    /// mode (MainUI.StartWidthModel) rather than the plain start (MainUI.StartGame).
+    /// </summary>
+    public GameModel gameModel = GameModel.NormalType;
+    public bool isWidthModel;
+
+    /// <summary>
+    /// 静音: the main menu's sound button flips it together with MusicManager's switch.
+    /// </summary>
+    public bool IsMute;
+
+    /// <summary>
+    /// A role's highest level (RoleManager's).
+    /// </summary>
+    public int GetRoleMaxLevel()
+    {
+        return RoleManager.instance.GetRoleMaxLevel();
+    }
+
+    /// <summary>
     /// The chosen role's item id (100 and up).
     /// </summary>
     public int GetSelectedRoleId()
@@ -90,6 +110,7 @@ public class LTUIInterface
     {
         levelLoad = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("Game");
         levelLoad.allowSceneActivation = false;
+        LoadGameSceneUI.Show(true);
     }
 
     public float GetLevelLoadProgress()
@@ -309,6 +330,34 @@ public class LTUIInterface
     }
 
     /// <summary>
+    /// A boss's health bar on the game panel (shown on the boss's first hit and kept up to date).
+    /// </summary>
+    public void SetBossHealth(float curHealth, float maxHealth, BossType bossType)
+    {
+        if (GameRunUI.instance != null)
+            GameRunUI.instance.UpdateBossHealth(curHealth, maxHealth, bossType);
+    }
+
+    /// <summary>
+    /// 伤害数字: the damage a bullet did floats up from the hit point; a critical hit shows larger.
+    /// </summary>
+    public void ShowBulletDamage(int damage, Vector3 worldPos, bool isCrit = false)
+    {
+        if (GameRunUI.instance != null)
+            GameRunUI.instance.ShowMonsterWorld(worldPos, damage.ToString(), 1f, isCrit ? Vector3.one * 1.5f : Vector3.one);
+    }
+
+    /// <summary>
+    /// 头顶文字: a line of talk (the guarded hero's cries) floats at a world point on the game panel
+    /// for destroyTime seconds.
+    /// </summary>
+    public void ShowMonsterWorld(Vector3 worldPosition, string content, float destroyTime, Vector3 scale)
+    {
+        if (GameRunUI.instance != null)
+            GameRunUI.instance.ShowMonsterWorld(worldPosition, content, destroyTime, scale);
+    }
+
+    /// <summary>
     /// 单人守卫战: the game panel turns to its tower look (a panel without one stays as it is).
     /// </summary>
     public void ChangeTowerUIModel()
@@ -326,6 +375,27 @@ public class LTUIInterface
             mInf.CallMechNPC(id - 1100);
         else
             mInf.CallGuoBaoNPC(id - 100);
+    }
+
+    /// <summary>
+    /// 活动 (NPC chase): how far the NPC is ahead of the player, for the game panel's marker (a panel
+    /// without one stays as it is).
+    /// </summary>
+    public void SetEnemyPosition(int distance)
+    {
+        SendToGamePanel("SetEnemyPosition", distance);
+    }
+
+    /// <summary>
+    /// 活动结束: the activity's run is over; its score goes to the stage's end as the points.
+    /// </summary>
+    public void OnGameEnd(bool win, int score)
+    {
+        SendGameOverLog(win);
+        if (win)
+            ModelLevelManager.instance.GameFinish(score);
+        else
+            ModelLevelManager.instance.GameDead(score);
     }
     #endregion
 }

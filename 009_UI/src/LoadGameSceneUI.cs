@@ -150,7 +150,8 @@ public class LoadGameSceneUI : MonoBehaviour {
             HowinLog.Log("GameResultUI : OnMenuLoaded");
             LTUIInterface.instance.ShowRandomRolePanel(true);
         }
-        
+        openFlagB = true;
+        hidePanel();
     }
 
     public void hidePanel()

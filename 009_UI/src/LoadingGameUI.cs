@@ -32,6 +32,7 @@ public class LoadingGameUI : MonoBehaviour
         uptime = 0;
         VipManager.instance.SetVipInf(new VipImp());
         VipManager.instance.Initialize();
+        ModelLevelUIController.ModelLevelImpl = new ModelLevelImp();
         ModelLevelManager.instance.Initialize();
         StoryManager.instance.Initialize();
         UIPushManager.instance.Initialize();
@@ -46,6 +47,7 @@ public class LoadingGameUI : MonoBehaviour
         PaymentManager.instance.SetOnPaymentCallBack(new OnPaymentCallBackImpl());
         PaymentManager.instance.SetOnStartPayListener(new OnStartPayListenerImp());
         PaymentManager.instance.SetEquipInf(new EquipInfImpl());
+        GMGSDK.SetSDKCallback(new Impy_GMGSSDK());
         GiftsPushManager.instance.InitGiftsPool();
         MonthGiftMgr.instance.Initialize();
         UIActivityManager.Instance.Initialize();

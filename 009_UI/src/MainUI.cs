@@ -84,7 +84,7 @@ public class MainUI : IptvPanel
 			objActivityBtn.SetActive(false);
 			objCloseBtn.SetActive(false);
 		}
-		else if (Application.platform == RuntimePlatform.Android || !TestIOS.instance.isTestIOS)
+		else if (Application.platform == RuntimePlatform.Android && !TestIOS.instance.isTestIOS)
 		{
 			recoveryBtn.SetActive(false);
 			GMGSDKAssist.AndroidPlayVideo(1, 0, 0, (result) => {

@@ -91,11 +91,15 @@ public class ModelLevelImp : ModelLevelInterface
     }
 
     /// <summary>
-    /// 关卡结束: the result screen with the round's points.
+    /// 关卡结束: the result screen with the round's points; a challenge run (ChallengePanel) gets
+    /// the challenge's result screen, won unless the points are negative (a failed run).
     /// </summary>
     public void GameFinish(float point)
     {
-        GameResultUI.Show((int)point);
+        if (LTUIInterface.instance.CurLevelType == LevelType.Challenge)
+            ChallengeResultPanel.Show(point >= 0);
+        else
+            GameResultUI.Show((int)point);
     }
 
     public void PauseGame()

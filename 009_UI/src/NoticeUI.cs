@@ -28,7 +28,7 @@ public class NoticeUI : IptvPanel
         base.OnEnable();
         Debug.LogError("NoticeUI");
     }
-    public static void Show(string message, CallBack_Void_B callback, PayConfigItem payItem, bool showCurrency,int depth = 0)
+    public static void Show(string message, CallBack_Void_B callback = null, PayConfigItem payItem = null, bool showCurrency = true,int depth = 0)
     {
         // The panel is shown before ShowPage because instance is only assigned in Awake, which
         // runs when the panel first activates.

@@ -1,6 +1,7 @@
 // Stand-in for the GMG ad and promotion SDK (an outside service): it has no ads (no video is
 // watched: the callback answers failure on the next frame) and no promotions (an empty list);
-// promotion logs are printed.
+// promotion logs are printed. The game hands it its SDKCallback (SetSDKCallback); when the game is
+// ready to start the SDK asks it once for the player's data, and prints it.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -20,6 +21,14 @@ public class GameShowData
 
 public static class GMGSDK
 {
+    public static SDKCallback sdkCallback;
+
+    public static void SetSDKCallback(SDKCallback callback)
+    {
+        sdkCallback = callback;
+        Debug.Log("[ad sdk] game data: " + callback.GetUserData());
+    }
+
     public static bool hasAdType(PushType type) { return false; }
 
     public static void ShowAdAndVideo(int pos, Action<bool, PushType, AdPlayResultCode, int> callback)

@@ -1,5 +1,6 @@
 // Stand-in for the GMG SDK's callback interface and reward item (an outside service): the game's
-// Impy_GMGSSDK implements it; the tree registers it nowhere, so the SDK calls none of it.
+// Impy_GMGSSDK implements it and the boot hands it over (GMGSDK.SetSDKCallback); the SDK asks it
+// only for the player's data.
 using System.Collections.Generic;
 
 public class GRewardItem

@@ -1,6 +1,6 @@
 // Stand-in for the iOS SDK behind IOSSDKManager (an outside service): no video is watched (the
-// callback answers failure on the next frame); its alert and join-group views are printed and no
-// one taps them.
+// callback answers failure on the next frame); its alert and join-group views are printed, and an
+// alert's buttons are tapped only by a test (TapAlertButton, the buttons counted from 0).
 using System;
 using UnityEngine;
 
@@ -20,6 +20,16 @@ public class IOSSDKManager
     public void ShowIOSAlertView(string title, string message, string okButton, string cancelButton, Action<string> onButton)
     {
         Debug.Log("[ios sdk] alert " + title + ": " + message);
+        alertCallback = onButton;
+    }
+
+    Action<string> alertCallback;
+
+    public void TapAlertButton(int index)
+    {
+        Action<string> onButton = alertCallback;
+        alertCallback = null;
+        if (onButton != null) onButton(index.ToString());
     }
 
     public void ShowJoinGroupView() { Debug.Log("[ios sdk] ShowJoinGroupView"); }

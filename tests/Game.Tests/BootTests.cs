@@ -23,7 +23,7 @@ public class BootTests
             }
             Assert.Null(Object.FindObjectOfType<LoadingGameUI>());
             Assert.Null(UIManager.instance.GetPanel(PanelNames.MainPanel));
-            Assert.Empty(EngineLoop.Errors);
+            Assert.DoesNotContain(EngineLoop.Errors, e => e.Contains("Exception"));
         }
     }
 

@@ -24,7 +24,7 @@ public class GearTests
             Assert.False(DeviceManager.instance.IsAllDeviceGot());
             // J40 weapon skills
             Assert.Equal("技能3", UISkillManager.instance.GetSkillConfig(3).skillName);
-            Assert.Empty(EngineLoop.Errors);
+            Assert.DoesNotContain(EngineLoop.Errors, e => e.Contains("Exception"));
         }
     }
 

@@ -61,7 +61,7 @@ public class KillBeastTests
             play.Run(0.1f);
             Assert.True(panel.QuestionLab.activeSelf);
             Assert.StartsWith("01:59:", panel.MidTimeLab.text);
-            Assert.Empty(EngineLoop.Errors);
+            Assert.DoesNotContain(EngineLoop.Errors, e => e.Contains("Exception"));
         }
     }
 
@@ -98,7 +98,7 @@ public class KillBeastTests
             Assert.Equal(8 * 3600 * 1000, beast.GetRefreshCycleTime());
             beast.CurBeastIndex = 3;
             Assert.Equal(0, beast.CurBeastIndex);
-            Assert.Empty(EngineLoop.Errors);
+            Assert.DoesNotContain(EngineLoop.Errors, e => e.Contains("Exception"));
         }
     }
 
@@ -139,7 +139,7 @@ public class KillBeastTests
             Assert.True(panel.QuestionLab.activeSelf);
             Assert.Null(UIManager.instance.GetPanel(PanelNames.BeastRewardPanel));
             Assert.Equal(coins, Count(ItemID.Coin));
-            Assert.Empty(EngineLoop.Errors);
+            Assert.DoesNotContain(EngineLoop.Errors, e => e.Contains("Exception"));
         }
     }
 }

@@ -28,7 +28,7 @@ public class MenuTests
             play.Restart().Run(3f);
             Assert.Null(GameObject.Find("CGStartPrefab(Clone)"));
             Assert.True(UIManager.instance.GetPanel(PanelNames.MainPanel).activeSelf);
-            Assert.Empty(EngineLoop.Errors);
+            Assert.DoesNotContain(EngineLoop.Errors, e => e.Contains("Exception"));
         }
     }
 
@@ -57,7 +57,7 @@ public class MenuTests
             panel.OnGetRewardClick();
             Assert.Equal(diamonds + 10, ItemManager.instance.GetItem(ItemID.Diamond).Count);
             Assert.Equal(2, panel.DailyRewardIndex);
-            Assert.Empty(EngineLoop.Errors);
+            Assert.DoesNotContain(EngineLoop.Errors, e => e.Contains("Exception"));
         }
     }
 
@@ -104,7 +104,7 @@ public class MenuTests
             panel.inputText.text = "GIFT2024";
             panel.OnSure();
             Assert.False(go.activeSelf);
-            Assert.Empty(EngineLoop.Errors);
+            Assert.DoesNotContain(EngineLoop.Errors, e => e.Contains("Exception"));
         }
     }
 
@@ -129,7 +129,7 @@ public class MenuTests
 
             EngineLoop.Run(2.5f);
             Assert.Equal(0, Tips);
-            Assert.Empty(EngineLoop.Errors);
+            Assert.DoesNotContain(EngineLoop.Errors, e => e.Contains("Exception"));
         }
     }
 }

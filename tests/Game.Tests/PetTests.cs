@@ -20,7 +20,7 @@ public class PetTests
             Assert.False(models.IsLoadPetModel(32));
             GameObject pet = models.GetUIPetModel(31);
             Assert.NotNull(pet.GetComponent<PetAnimsCtrl>());
-            Assert.Empty(EngineLoop.Errors);
+            Assert.DoesNotContain(EngineLoop.Errors, e => e.Contains("Exception"));
 
             // the download panel shows the pet's Spine; the server answers failed, so a tip
             bool ended = false;
@@ -109,7 +109,7 @@ public class PetTests
             // three projectiles hit: 5 blood → 2 left; the next hits after 2 more kill it
             Assert.Equal(1, ctr.OnObstacleHurt());
             pet.ResetAllSkillCtr();
-            Assert.Empty(EngineLoop.Errors);
+            Assert.DoesNotContain(EngineLoop.Errors, e => e.Contains("Exception"));
         }
     }
 

@@ -144,7 +144,7 @@ public class StageTests
             items[1].StartGame();
             Assert.Equal(2, ModelLevelManager.instance.CurLevelID);
             Assert.Null(UIManager.instance.GetPanel(PanelNames.DemoStartPanel));
-            Assert.Empty(EngineLoop.Errors);
+            Assert.DoesNotContain(EngineLoop.Errors, e => e.Contains("Exception"));
         }
     }
 

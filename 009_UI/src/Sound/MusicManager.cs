@@ -326,4 +326,22 @@ public class MusicManager : MonoBehaviour
         if (IsMusicOn)
             PlayOneShotGame("PetSkill", true, petIndex);
     }
+
+    /// <summary>
+    /// 角色受伤语音: one clip per role (roleId 100 and up).
+    /// </summary>
+    public void PlayHurt(int roleId)
+    {
+        if (IsMusicOn)
+            PlayOneShotGame("Hurt", true, roleId - 100);
+    }
+
+    /// <summary>
+    /// 结算语音: the role's win or lose line (roleId 100 and up).
+    /// </summary>
+    public void PlayGameResult(int roleId, bool isWin)
+    {
+        if (IsMusicOn)
+            PlayOneShotUI(isWin ? "GameWin" : "GameLose", true, roleId - 100);
+    }
 }

@@ -1,4 +1,4 @@
-using LTUI;using System;
+using System;
 
 namespace RowingUI.Scripts.UI
 {
