@@ -78,6 +78,12 @@ public static class Program
                 Root<KillBeastManager>("KillBeastManager").RefreshTimeHour = new float[] { 2, 4, 8 };
                 Root<Online_Reward_Mananger>("Online_Reward_Mananger");
                 break;
+            case 2:
+                // the level: GameControl and its managers, the player, the camera (GameScene.prefab),
+                // and the levels' roads (GameScene/LevelConfigManager)
+                GameObject.Instantiate(Resources.Load<GameObject>("GameScene/LevelConfigManager")).name = "LevelConfigManager";
+                GameObject.Instantiate(Resources.Load<GameObject>("GameScene")).name = "GameScene";
+                break;
         }
     }
 

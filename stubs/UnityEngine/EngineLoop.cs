@@ -223,6 +223,7 @@ namespace UnityEngine
             pendingScene = -1; activeScene = -1;
             Errors.Clear();
             Time.ResetClock();
+            Input.Clear();
             PlayerPrefs.Flush();
             PlayerPrefs.Reload();
         }

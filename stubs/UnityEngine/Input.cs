@@ -33,6 +33,7 @@ namespace UnityEngine
         public static void Press(KeyCode key) { held.Add(key); downAt[key] = Time.frameCount + 1; }
         public static void Release(KeyCode key) { held.Remove(key); upAt[key] = Time.frameCount + 1; }
         public static void SetTouches(params Touch[] current) { touches.Clear(); touches.AddRange(current); }
+        internal static void Clear() { held.Clear(); downAt.Clear(); upAt.Clear(); touches.Clear(); mousePosition = Vector3.zero; }
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { int f; return downAt.TryGetValue(key, out f) && f == Time.frameCount; }
