@@ -32,6 +32,8 @@ public static class Program
         switch (scene.buildIndex)
         {
             case 0:
+                // registers the game's side of the UI bridge and keeps itself across scenes
+                Root<ProjectControl>("ProjectControl");
                 Root<VipManager>("VipManager");
                 Root<LoadingGameUI>("LoadingGameUI").gameObject.AddComponent<DontDestroy>();
                 // the reward orders the SDK sends by message ("MissionOrders"), kept across scenes
@@ -82,7 +84,13 @@ public static class Program
                 // the level: GameControl and its managers, the player, the camera (GameScene.prefab),
                 // and the levels' roads (GameScene/LevelConfigManager)
                 GameObject.Instantiate(Resources.Load<GameObject>("GameScene/LevelConfigManager")).name = "LevelConfigManager";
-                GameObject.Instantiate(Resources.Load<GameObject>("GameScene")).name = "GameScene";
+                GameObject game = GameObject.Instantiate(Resources.Load<GameObject>("GameScene"));
+                game.name = "GameScene";
+                // the opening cutscene's clip (missing art) on its Animation, as long as the HUD
+                // takes to come up
+                StartCGCtrl cg = game.GetComponentInChildren<StartCGCtrl>();
+                cg.anim.clip = cg.CGAnim;
+                cg.CGAnim.length = 5f;
                 break;
         }
     }

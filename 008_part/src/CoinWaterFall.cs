@@ -66,7 +66,10 @@ public class CoinWaterFall : MonoBehaviour
         foreach(Transform magnetPosItem in magnetPos)
         {
             // Each magnet is placed at its marker and attached to the next ground piece.
-            GameObject go = Instantiate(SpawnManager.Instance.GetSpawnObjectByPrefab(magnetPrefab), magnetPosItem.position, magnetPosItem.rotation) as GameObject;
+            GameObject go = SpawnManager.Instance.GetSpawnObjectByPrefab(magnetPrefab);
+            go.SetActive(true);
+            go.transform.position = magnetPosItem.position;
+            go.transform.rotation = magnetPosItem.rotation;
             go.transform.parent = GroundManager.Instance.curGround.nextGround.transform;
 
         }

@@ -47,6 +47,14 @@ public class GroundManager : MonoBehaviour
     [HideInInspector]
     public Ground FirstGround;
 
+    /// <summary>
+    /// 当前场景: the scene (1-based) of the ground the player is on; the skybox follows it.
+    /// </summary>
+    public int SceneID
+    {
+        get { return curGround != null ? curGround.SceneID : 1; }
+    }
+
     Ground lastGround;
     MapConfig lastConfig;
     TrackInfo trackInfo = new TrackInfo();

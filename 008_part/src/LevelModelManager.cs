@@ -97,6 +97,14 @@ public class LevelModelManager : MonoBehaviour
     }
 
     /// <summary>
+    /// 宝箱之后 (LevelRewardBoxControl, tapped open or timed out): on to the success result.
+    /// </summary>
+    public void GotoSucessResult()
+    {
+        DoLevelComplete();
+    }
+
+    /// <summary>
     /// 结算: the round's points by the level's kind (coins picked up, monsters killed; a level of
     /// another kind counts as its full target reached).
     /// </summary>

@@ -75,7 +75,7 @@ public class PetBossSkillPar : MonoBehaviour {
                         {
                             cpar.decoratePar.GetComponent<PetBossFireCtrl>().StartMove(hit.point, cpar.speed);
                         }
-                        cpar = null;
+                        decoratePar[i] = null;
                     }
                 }
             }

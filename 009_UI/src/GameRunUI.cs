@@ -1138,9 +1138,7 @@ public class GameRunUI : IptvPanel
             {
                 //.. 道具技能
                 float cd = DeviceManager.instance.GetCurDeviceCD();
-                // This uses the device skill and then fires the weapon skill. The cooldown starts
-                // only if the first call succeeds and the second returns false.
-                if (ltuiInterface.mInf.UsePlayerSkill() && !ltuiInterface.mInf.UseWeaponSkill())
+                if (ltuiInterface.mInf.UsePlayerSkill())
                 {
                     DeviceSCItem.StartSkill(cd, 0);
                 }
@@ -1191,9 +1189,7 @@ public class GameRunUI : IptvPanel
             else
             {
                 float cd = EquipManagerV2.instance.GetEquipAttribute(weaponId).GetSkillCD(weaponItem.Level);
-                // This is the mirror of the device case. The cooldown starts only if the weapon
-                // skill fires and the player skill returns false.
-                if (ltuiInterface.mInf.UseWeaponSkill() && !ltuiInterface.mInf.UsePlayerSkill())
+                if (ltuiInterface.mInf.UseWeaponSkill())
                     WeaponSCItem.StartSkill(cd, 0);
                 else
                     UIManager.instance.showMyTips("技能不可使用");

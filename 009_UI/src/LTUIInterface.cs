@@ -339,6 +339,63 @@ public class LTUIInterface
     }
 
     /// <summary>
+    /// 怪兽血条 (Golza): the boss's health on the game panel; (0, 0) at its death closes the bar.
+    /// </summary>
+    public void UpdateBossBlood(float curBlood, float maxBlood)
+    {
+        if (maxBlood <= 0)
+            HideBossHealth();
+        else
+            SetBossHealth(curBlood, maxBlood, BossType.Boss1);
+    }
+
+    /// <summary>
+    /// 打怪兽引导 (Golza, level 2): the tutorial panel points at the attack point to tap; closed
+    /// after the first break.
+    /// </summary>
+    public void ShowBossGuidUI()
+    {
+        UIManager.instance.ShowPanel(PanelNames.TutorialPanel, 0).GetComponent<TutorialUI>().ShowClick();
+    }
+
+    public void CloseBossGuidUI()
+    {
+        UIManager.instance.HidePanel(PanelNames.TutorialPanel);
+    }
+
+    /// <summary>
+    /// 机器人BOSS: a thrown robot was tapped down (1 the right one, 2 the left one); the game panel's
+    /// tap marker of that side goes (a panel without one stays as it is).
+    /// </summary>
+    public void TapClickItem(int index)
+    {
+        SendToGamePanel("TapClickItem", index);
+    }
+
+    /// <summary>
+    /// 奥特曼礼包 (the showcase, ATMShow): the gift pack is offered through the billing SDK; a paid
+    /// purchase is kept in the save (HasGotGameGifts); onChoose gets whether it was bought.
+    /// </summary>
+    public void ShowGameGifts(CallBack_Void_B onChoose)
+    {
+        PaymentManager.instance.StartBuyItem(-1, (int)SpecialItemID.购买奥特曼礼包推送, 1, (result, cid, num) =>
+        {
+            if (result)
+                PlayerPrefs.SetInt("HasGotGameGifts", 1);
+            onChoose(result);
+        });
+    }
+
+    /// <summary>
+    /// 结算宝箱打开: the level's reward box was opened; its fragment gift has no panel of its own in
+    /// this build, so the stage's success result follows, as on the box's timeout.
+    /// </summary>
+    public void ShowFragGifPanel()
+    {
+        LevelModelManager.Instance.GotoSucessResult();
+    }
+
+    /// <summary>
     /// 伤害数字: the damage a bullet did floats up from the hit point; a critical hit shows larger.
     /// </summary>
     public void ShowBulletDamage(int damage, Vector3 worldPos, bool isCrit = false)
