@@ -82,6 +82,7 @@ public class DefenseProtectObj : MonoBehaviour {
 
 	public void Init()
 	{
+		HPBar.SetHPLevels (Health);
 		HPBar.SetInitValue (1, 1);
 		HPBar.gameObject.SetActive (true);
 		//随机自己本次出现的形象

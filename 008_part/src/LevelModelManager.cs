@@ -3,8 +3,9 @@ using UnityEngine;
 /// <summary>
 /// 关卡模式: the in-level side of a stage: which level is played (the one entered from the level
 /// map, G_DataType.SCENE_TEST), its target as the level UI shows it, and the end of the level: the
-/// state turns LevelComplete once, and after the finish delay the result screen gets the round's
-/// points (ModelLevelManager.GameFinish).
+/// state turns LevelComplete once, after the finish delay the reward box (LevelRewardBoxControl)
+/// comes, and when it is opened or timed out the result screen gets the round's points
+/// (ModelLevelManager.GameFinish).
 /// </summary>
 public class LevelModelManager : MonoBehaviour
 {
@@ -91,9 +92,24 @@ public class LevelModelManager : MonoBehaviour
         Master.canPause = false;
         HowinLog.Log("OnLevelEnd: level " + levelID);
         if (dontShowFinishCG || !showFinishCGAnim)
-            DoLevelComplete();
+            ShowRewardBox();
         else
-            Invoke("DoLevelComplete", finishDelay);
+            Invoke("ShowRewardBox", finishDelay);
+    }
+
+    /// <summary>
+    /// 结算宝箱: the box waits for a tap while the game runs (a pause stops its countdown). On
+    /// level 1 it waits for the tutorial's tap, which is not in this build: the result follows once
+    /// the box has moved in.
+    /// </summary>
+    void ShowRewardBox()
+    {
+        Master.SetState(GameState.Running);
+        Master.canPause = true;
+        LevelRewardBoxControl box = Instantiate(Resources.Load<GameObject>("LevelRewardBox")).GetComponent<LevelRewardBoxControl>();
+        box.Init(this);
+        if (levelID == 1)
+            Invoke("GotoSucessResult", box.MoveTime);
     }
 
     /// <summary>
@@ -110,7 +126,9 @@ public class LevelModelManager : MonoBehaviour
     /// </summary>
     public void DoLevelComplete()
     {
-        CancelInvoke("DoLevelComplete");
+        CancelInvoke("GotoSucessResult");
+        Master.SetState(GameState.LevelComplete);
+        Master.canPause = false;
         float point = 0;
         if (levelMessage != null)
         {

@@ -79,6 +79,37 @@ public static class RoadModelConfig
             }
         }
         root.gameObject.AddComponent<Spline>();
+        CreateObstacleGroups(segment.id, root);
+    }
+
+    /// <summary>
+    /// 障碍方案: the segment's obstacle groups are the texts Resources/ObstacleGroups/segment_N
+    /// (ObstacleGroupData, N from 1); each becomes a hidden child "N-segment" of the root with the
+    /// text on its DataSerializableProxyBehavior and the ObstacleGroup built from it, listed on the
+    /// root's Obstacles in that order (the map's obstacleID picks one, 1-based).
+    /// </summary>
+    static void CreateObstacleGroups(string segmentName, Transform root)
+    {
+        List<GameObject> groups = new List<GameObject>();
+        TextAsset text;
+        while ((text = Resources.Load("ObstacleGroups/" + segmentName + "_" + (groups.Count + 1), typeof(TextAsset)) as TextAsset) != null)
+        {
+            GameObject obj = new GameObject((groups.Count + 1) + "-" + segmentName);
+            obj.SetActive(false);
+            obj.transform.parent = root;
+            obj.transform.localPosition = Vector3.zero;
+            obj.transform.localRotation = Quaternion.identity;
+            obj.transform.localScale = Vector3.one;
+            DataSerializableProxyBehavior proxy = obj.AddComponent<DataSerializableProxyBehavior>();
+            proxy.data = text.text;
+            ObstacleGroup group = obj.AddComponent<ObstacleGroup>();
+            group.CreateObstacleGroup((ObstacleGroupData)proxy.GetDataSerializable(), true);
+            groups.Add(obj);
+        }
+        if (groups.Count == 0) return;
+        Obstacles obstacles = root.gameObject.AddComponent<Obstacles>();
+        obstacles.obstacle = groups.ToArray();
+        obstacles.build = new GameObject[0];
     }
 
     static void CreateTrigger(SegmentTrigger info, Transform root)
@@ -100,6 +131,11 @@ public static class RoadModelConfig
                 break;
             case "LevelEndTrigger":
                 t.gameObject.AddComponent<LevelEndTrigger>();
+                break;
+            case "BossSpawn":
+                BossSpawn boss = t.gameObject.AddComponent<BossSpawn>();
+                boss.ID = info.args[0];
+                boss.bornAfterMonsterKilledNum = info.args[1];
                 break;
         }
     }

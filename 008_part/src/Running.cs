@@ -51,7 +51,8 @@ public class Running : CharacterState
 			hitAccTime -= dt;
 			curSpeed = Mathf.Max(curSpeed, hitAccSpeed);
 		}
-		Vector3 pos = trans.position + moveDirect * curSpeed * speedMultiplier * dt;
+		// 反向的角色 (Character.isReverse, 如面朝玩家的格尔扎) 逆着轨道方向前进
+		Vector3 pos = trans.position + (character.isReverse ? -moveDirect : moveDirect) * curSpeed * speedMultiplier * dt;
 
 		// 横向: 移向所在车道的中线, changeTrackTime 内移过一条车道
 		if (trackInfo != null)

@@ -682,7 +682,7 @@ public class GameRunUI : IptvPanel
                 pushPetId = pushList[UnityEngine.Random.Range(0, pushList.Count)];
             }
             PushPetPos.DeleteAllChild();
-            GameObject pet = PetModelManager.SharedPetModelManager().GetPetModel(pushPetId, ModelType.MODEL_PUSH);
+            GameObject pet = PetModelManager.SharedPetModelManager().GetPetModelInLevel(pushPetId, ModelType.MODEL_PUSH);
             pet.transform.SetParentAndInit(PushPetPos);
             petAniCtr = pet.GetComponent<PetAnimsCtrl>();
             togglePushAni(true, true);

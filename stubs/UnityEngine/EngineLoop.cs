@@ -1,7 +1,8 @@
 // The engine stand-in's own player loop (stands in for Unity's): the start and the tests call it
 // to load a scene and run frames. Each frame runs FixedUpdate, the physics step, timers
 // (Invoke, delayed Destroy), Start before the first Update, Update, coroutines, tweens, scene
-// loading, LateUpdate, end-of-frame coroutines and the Destroy queue, as Unity orders them.
+// loading, LateUpdate, OnGUI (nothing is drawn), end-of-frame coroutines and the Destroy queue,
+// as Unity orders them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -156,6 +157,7 @@ namespace UnityEngine
                 if (op.Advance()) operations.Remove(op);
             if (pendingScene >= 0) { int s = pendingScene; pendingScene = -1; LoadScene(s); }
             foreach (Behaviour b in Live()) if (b.started) Messages.Call((MonoBehaviour)b, "LateUpdate", null);
+            foreach (Behaviour b in Live()) if (b.started) Messages.Call((MonoBehaviour)b, "OnGUI", null);
             ResumeCoroutines(true);
             while (destroyQueue.Count > 0)
             {
@@ -224,6 +226,8 @@ namespace UnityEngine
             Errors.Clear();
             Time.ResetClock();
             Input.Clear();
+            // the same random numbers on every fresh start, so a run can be played again
+            Random.InitState(0);
             PlayerPrefs.Flush();
             PlayerPrefs.Reload();
         }

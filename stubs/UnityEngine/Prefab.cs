@@ -4,7 +4,7 @@
 // and, where a value is needed that the editor would have set, one line per value
 //   Root/child/path.ComponentType.field = value
 // (numbers, text, true/false, enum names, (x, y, z) vectors and colours, a path in the same file
-// for a reference, [a, b] for a list, path.Component.Method for a UnityEvent's persistent call,
+// for a reference (a GameObject's path not in the file names the prefab Resources/<path>.prefab), [a, b] for a list, path.Component.Method for a UnityEvent's persistent call,
 // (field: value, field: value) for an object of a [Serializable] class).
 // `path.GameObject.active = false` hides an object; `path.Type[1].field` sets the second of two
 // components of one type. Unset
@@ -125,7 +125,8 @@ namespace UnityEngine
                 if (type == typeof(Vector4)) return new Vector4(Get(0), Get(1), Get(2), Get(3));
                 return new Color(Get(0), Get(1), Get(2), Get(3));
             }
-            if (type == typeof(GameObject)) return objects[value];
+            // a path not in this file names another prefab asset, Resources/<path>.prefab
+            if (type == typeof(GameObject)) return objects.ContainsKey(value) ? objects[value] : Resources.Load<GameObject>(value);
             if (typeof(Component).IsAssignableFrom(type)) return objects[value].GetComponent(type);
             Type element = type.IsArray ? type.GetElementType() : (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null);
             if (element != null)

@@ -18,9 +18,13 @@ namespace UnityEngine
         }
     }
 
+    // serialized like Unity's: a view's unset curve field is an empty curve (Evaluate gives 0), not null
+    [Serializable]
     public class AnimationCurve
     {
         private Keyframe[] m_Keys;
+
+        public AnimationCurve() : this(new Keyframe[0]) { }
 
         public AnimationCurve(params Keyframe[] keys)
         {

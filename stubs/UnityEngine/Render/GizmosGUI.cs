@@ -1,5 +1,6 @@
 // Stand-in for Unity's immediate-mode drawing (Unity engine): Gizmos, GUI, GUISkin, GUIStyle.
-// Nothing is drawn (the stand-in calls no OnGUI or OnDrawGizmos); they hold the values set on them.
+// Nothing is drawn (the loop calls OnGUI once a frame, no OnDrawGizmos); they hold the values set
+// on them.
 namespace UnityEngine
 {
     public static class Gizmos

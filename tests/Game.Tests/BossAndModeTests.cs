@@ -1,0 +1,170 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// J76–J80, J83: bosses, the defence and chase modes and the gift showcase, in a level run from the start.
+public class BossAndModeTests
+{
+    // the level map → a stage's start panel → start → the game scene; stage 7 (the robot boss
+    // road) is recorded as the stage to play the way enterGame records a chosen stage
+    static Play EnterStage(int level)
+    {
+        Play play = new Play().Start().Run(2f);
+        GameLevelsPanel.Show();
+        GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
+        GameDataManager.setVal(G_DataType.SCENE_TEST, level);
+        UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
+        return play;
+    }
+
+    static void RunUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 900 && !done(); i++)
+            EngineLoop.Frame();
+        Assert.True(done());
+    }
+
+    static bool Racing()
+    {
+        return SceneManager.GetActiveScene().name == "Game" && PlayerControl.Instance != null && PlayerControl.Instance.playerModelCtrl != null && Master.GameState == GameState.Running;
+    }
+
+    static void AssertNoExceptions()
+    {
+        Assert.Empty(EngineLoop.Errors.Where(e => e.Contains("Exception")));
+    }
+
+    [Fact]
+    public void J78_the_boss_road_marker_brings_the_robot_boss_which_throws_bombs_and_its_death_pays_a_ticket()
+    {
+        using (Play play = EnterStage(7))
+        {
+            RunUntil(Racing);
+            Assert.Equal("Road_1_4", GroundManager.Instance.curGround.name);
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<BossCtrl>() != null);
+            BossCtrl boss = UnityEngine.Object.FindObjectOfType<BossCtrl>();
+            Assert.Equal("Boss_1", boss.name);
+            // one boss at a time
+            Assert.Null(BossManager.instance.CreateBoss(1));
+            // phase 1: it runs ahead throwing bombs into the lanes, coins beside them
+            RunUntil(() => UnityEngine.Object.FindObjectsOfType<BossBomb>().Length > 1);
+            // phase 2 after 20 s and the transform: the deck and the robot stand up
+            RobotBossCtrl robot = boss.robot.GetComponent<RobotBossCtrl>();
+            RunUntil(() => robot.gameObject.activeSelf);
+            play.Run(0.1f);
+            Assert.True(boss.deck.activeSelf);
+            Assert.Equal(boss.Phase2health, robot.Health);
+
+            // the player's taps on the robot bring it down; it falls, the boss road ends and pays a ticket
+            int tickets = GameDataManager.getVali(G_DataType.怪获得交通券);
+            for (int i = boss.Phase2health; i > 0; i--)
+                robot.GetHurt();
+            Assert.Equal(RobotBossCtrl.RobotBossState.Die, robot.state);
+            play.Run(3f);
+            Assert.Equal(tickets + 1, GameDataManager.getVali(G_DataType.怪获得交通券));
+            Assert.Equal(GroundType.Normal, GroundManager.Instance.groundType);
+            play.Run(3.5f);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<BossCtrl>());
+            AssertNoExceptions();
+        }
+    }
+
+    [Fact]
+    public void J83_the_gift_step_on_the_road_shows_no_showcase_while_the_server_switch_is_unset_and_the_race_goes_on()
+    {
+        using (Play play = EnterStage(7))
+        {
+            RunUntil(Racing);
+            // the road's trigger whose queue holds the show-gift step (展示大礼包)
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<ObstacleTrigger>() != null);
+            ObstacleTrigger gift = UnityEngine.Object.FindObjectOfType<ObstacleTrigger>();
+            Assert.Equal(ExecuteType.展示大礼包, gift.executeQuene[0].executeType);
+            Transform player = PlayerControl.Instance.transform;
+            RunUntil(() => player.position.z > gift.transform.position.z + 5f);
+            Assert.False(LTUIInterface.instance.IsShowGameGifts());
+            Assert.Equal(GameState.Running, Master.GameState);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<ATMShow>());
+            AssertNoExceptions();
+        }
+    }
+
+    // the hunker clip's event (Unity fires it on the model's Animator at the clip's end)
+    static void HunkerClipEnds()
+    {
+        PlayerControl.Instance.playerModelCtrl.GetComponentInChildren<PlayerAnimationEventReceiver>().StartBattle();
+    }
+
+    [Fact]
+    public void J79_the_player_stops_to_defend_the_hostage_and_its_death_offers_the_revive()
+    {
+        using (Play play = EnterStage(8))
+        {
+            RunUntil(Racing);
+            // the marker brings the hostage, sent Init: it shows as one of its figures
+            RunUntil(() => DefenseProtectObj.instance != null && DefenseProtectObj.instance.gameObject.activeInHierarchy);
+            DefenseProtectObj guobao = DefenseProtectObj.instance;
+            play.Run(1.1f);
+            Assert.Single(guobao.PlayerObjs.Where(o => o != null));
+            Assert.Equal(guobao.curPlayerIndex, LTUIInterface.instance.mInf.GetDefenseObjCurPlayerIndex());
+
+            // the road's stop-and-defend trigger: the player hunkers down, input off, middle lane
+            RunUntil(() => !PlayerControl.Instance.EnableInput);
+            Assert.Equal(0, PlayerControl.Instance.character.trackId);
+            DefenseTowerCtrl tower = PlayerControl.Instance.attackCtrl.defenseTowerCtrl;
+            Assert.NotNull(tower);
+            HunkerClipEnds();
+            Assert.Equal(GameMode.Defense, Master.gameMode);
+            Assert.True(PlayerControl.Instance.attackCtrl.isEnableWeapon);
+            Assert.Equal(0f, PlayerControl.Instance.currentSpeed);
+            Assert.True(tower.IsActive);
+
+            // monsters' hits (by message) bring the hostage down: the revive is offered
+            for (int i = 0; i < 5; i++)
+                guobao.SendMessage("OnHurt", 10);
+            Assert.True(UIManager.instance.GetPanel(PanelNames.GameResurrectPanel).activeSelf);
+            AssertNoExceptions();
+        }
+    }
+
+    [Fact]
+    public void J77_Golza_comes_up_to_the_defending_player_and_its_death_plays_the_victory_cutscene()
+    {
+        using (Play play = EnterStage(9))
+        {
+            RunUntil(Racing);
+            RunUntil(() => !PlayerControl.Instance.EnableInput);
+            HunkerClipEnds();
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<BossGolzaCtrl>() != null);
+            BossGolzaCtrl golza = UnityEngine.Object.FindObjectOfType<BossGolzaCtrl>();
+            Assert.Equal("Golza_3", golza.name);
+            // it shows within its distance, then keeps its distance ahead of the player
+            RunUntil(() => golza.stats == BossGolzaCtrl.BossGolzaStats.移动);
+            Assert.True(golza.bossModel.gameObject.activeSelf);
+            Assert.True(golza.GetComponent<BossGolzaMoveCtrl>().enabled);
+
+            // the player's shots bring it down: the game pauses for the victory cutscene
+            int completed = GameDataManager.getVali(G_DataType.TodayCompleteNum);
+            golza.OnHurt(golza.Health);
+            EngineLoop.Frame();
+            Assert.Equal(BossGolzaCtrl.BossGolzaStats.死亡, golza.stats);
+            Assert.Equal(GameState.Pause, Master.GameState);
+            BossGolzaCGCtrl cg = UnityEngine.Object.FindObjectOfType<BossGolzaCGCtrl>();
+            Assert.NotNull(cg);
+
+            // the cutscene's clips (the hero lands, Golza falls, the hero's end) hand the level back
+            foreach (string state in new[] { "part1", "part2", "End" })
+            {
+                cg.atmAnim.Play(state);
+                cg.golzaAnim.Play("Dead");
+                play.Run(1.2f);
+            }
+            Assert.Equal(GameState.Running, Master.GameState);
+            Assert.False(LevelModelManager.Instance.showFinishCGAnim);
+            Assert.Equal(completed + 1, GameDataManager.getVali(G_DataType.TodayCompleteNum));
+            Assert.Null(UnityEngine.Object.FindObjectOfType<BossGolzaCtrl>());
+            AssertNoExceptions();
+        }
+    }
+}
