@@ -67,7 +67,9 @@ public class StartCGCtrl : MonoBehaviour
             UIManager.instance.HidePanel(PanelNames.LoadGameScene, true);
         }
         yield return new WaitForSeconds(anim[CGAnim.name].length);
-        GameControl.Instance.StartGame();
+        // The stage's story, when it has one not yet told, comes before the race.
+        if (!StoryManager.instance.IsShowStoryPanelBegin(GameControl.Instance.StartGame))
+            GameControl.Instance.StartGame();
         // From here Update blends the start camera into the follow camera, because its parent
         // becomes CameraFollow and its local pose is lerped toward zero.
         tweenCamera = true;

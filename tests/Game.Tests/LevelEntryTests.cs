@@ -109,26 +109,35 @@ public class LevelEntryTests
     }
 
     [Fact]
-    public void A_stage_story_plays_line_by_line_on_taps_then_calls_back_and_plays_once()
+    public void A_stage_story_comes_before_its_race_line_by_line_on_taps_and_is_told_once()
     {
         using (Play play = new Play().Start().Run(2f))
         {
-            ModelLevelManager.instance.CurLevelID = 1;
-            bool done = false;
-            Assert.True(StoryManager.instance.IsShowStoryPanelBegin(() => done = true));
+            // stages 1 and 2 won, as their result screens record them
+            ModelLevelManager levels = ModelLevelManager.instance;
+            levels.CurLevelID = 1;
+            levels.gameOverAndGetReward(25);
+            levels.CurLevelID = 2;
+            levels.gameOverAndGetReward(25);
+            GameLevelsPanel.Show();
+            GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[2].StartGame();
+            Panel<DemoStartUI>(PanelNames.DemoStartPanel).StartGame();
+            for (int i = 0; i < 600 && StoryPanel.instance == null; i++)
+                EngineLoop.Frame();
             play.Run(1f);
             StoryPanel story = StoryPanel.instance;
             Assert.Equal("出发！", story.talkLabel.text);
             Assert.Equal("赛文", story.leftItem.NameLbl.text);
+            Assert.NotEqual(GameState.Running, Master.GameState);
 
             Tap(play);
             Assert.Equal("小心前方的敌人。", story.talkLabel2.text);
             Assert.Equal("艾斯", story.rightItem.NameLbl.text);
-            Assert.False(done);
+            Assert.NotEqual(GameState.Running, Master.GameState);
 
             Tap(play);
-            Assert.True(done);
             Assert.Null(UIManager.instance.GetPanel(PanelNames.StoryPanel));
+            Assert.Equal(GameState.Running, Master.GameState);
             Assert.False(StoryManager.instance.IsShowStoryPanelBegin());
             Assert.DoesNotContain(EngineLoop.Errors, e => e.Contains("Exception"));
         }
