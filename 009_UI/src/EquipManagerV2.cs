@@ -47,11 +47,14 @@ public class EquipManagerV2
     }
 
     /// <summary>
-    /// Takes an item id (850+) or an index from 0; 2 and 852 are the same weapon.
+    /// Takes an item id (850+), an equip id (750+, the item id − 100, as UnLockItemUI passes it)
+    /// or an index from 0; 2, 752 and 852 are the same weapon.
     /// </summary>
     public EquipAttribute GetEquipAttribute(int equipId)
     {
-        if (equipId < EquipStartId)
+        if (equipId >= EquipStartId - 100 && equipId < EquipStartId)
+            equipId += 100;
+        else if (equipId < EquipStartId)
             equipId += EquipStartId;
         return attributes[equipId];
     }

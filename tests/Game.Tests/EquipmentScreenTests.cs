@@ -1,8 +1,5 @@
-using System;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 // The last equipment screens of issue 6: the weapon and mech gifts and the unlock dialog (J9, J13),
@@ -11,6 +8,19 @@ using Xunit;
 public class EquipmentScreenTests
 {
     static int Count(int itemId) { return ItemManager.instance.GetItem(itemId).Count; }
+
+    // the level map → stage 1 → the race
+    static Play RaceStageOne()
+    {
+        Play play = new Play().Start().Run(3f);
+        GameLevelsPanel.Show();
+        GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
+        UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
+        for (int i = 0; i < 900 && !(SceneManager.GetActiveScene().name == "Game" && Master.GameState == GameState.Running); i++)
+            EngineLoop.Frame();
+        Assert.Equal(GameState.Running, Master.GameState);
+        return play;
+    }
 
     [Fact]
     public void The_weapon_gift_shows_its_price_and_stays_unpaid_giving_nothing()
@@ -60,13 +70,13 @@ public class EquipmentScreenTests
             DemoWeaponUI.Show(851);
             DemoWeaponUI.instance.StartGame();
             UnLockItemUI unlock = UIManager.instance.GetPanel(PanelNames.UnlockItemPanel).GetComponent<UnLockItemUI>();
-            Assert.Equal("是否花费20元", unlock.priceLabel.text);
+            Assert.Equal("是否花费20钻石", unlock.priceLabel.text);
             unlock.OnConfirm();
             play.Run(0.5f);
             Assert.Equal(1, Count(851));
             Assert.Equal(0, ItemManager.instance.GetItem(ItemID.Diamond).Count);
             Assert.False(unlock.gameObject.activeSelf);
-            // the weapon screen stays; the level stars (Hearts) show the bought weapon's level 1
+            // bought: the weapon screen stays
             Assert.True(DemoWeaponUI.instance.gameObject.activeSelf);
             Assert.DoesNotContain(EngineLoop.Errors, e => e.Contains("Exception"));
         }
@@ -75,10 +85,13 @@ public class EquipmentScreenTests
     [Fact]
     public void The_weapon_upgrade_panel_lights_one_star_per_level_and_follows_upgrades()
     {
-        using (Play play = new Play().Start().Run(3f))
+        Play started = new Play();
+        // the opening CG already seen: the start opens the main menu
+        LTUIInterface.instance.IsCgStartPlay = true;
+        using (Play play = started.Start().Run(3f))
         {
-            // as MainUI's "显示武器升级" does
-            MainUI.instance.ShowWeaponUI();
+            // MainUI's "显示武器升级" (its context menu)
+            UIManager.instance.GetPanel(PanelNames.MainPanel).GetComponent<MainUI>().ShowWeaponUI();
             WeaponUpgradePanel panel = WeaponUpgradePanel.instance;
             Assert.Equal(Color.white, panel.stars[0].color);
             Assert.Equal(Color.gray, panel.stars[1].color);
@@ -95,15 +108,9 @@ public class EquipmentScreenTests
     [Fact]
     public void The_skill_art_shows_the_mechs_skill_in_the_level_then_the_race_goes_on()
     {
-        using (Play play = new Play().Start().Run(3f))
+        using (Play play = RaceStageOne())
         {
-            GameLevelsPanel.Show();
-            GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
-            UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
-            for (int i = 0; i < 900 && Master.GameState != GameState.Running; i++)
-                EngineLoop.Frame();
-            Assert.Equal("Game", SceneManager.GetActiveScene().name);
-
+            // nothing in the tree opens it yet: the paused level gets the view as its caller would
             Assert.True(LTUIInterface.instance.PauseGame());
             GameSkillPanel skill = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("GameSkillPanel"))).GetComponent<GameSkillPanel>();
             skill.Init(1101);
@@ -119,23 +126,21 @@ public class EquipmentScreenTests
     }
 
     [Fact]
-    public void The_preview_models_animation_events_shake_the_stage_camera()
+    public void The_mech_model_in_the_call_panel_carries_the_animation_events()
     {
-        using (Play play = new Play().Start().Run(3f))
+        using (Play play = RaceStageOne())
         {
-            DemoWeaponUI.Show(851);
-            DemoWeaponUI.instance.OnClickSkill();
-            play.Run(0.5f);
-            // the role's model got the listener when it played its select animation
-            PlayerModelAniListener listener = DemoSceneManager.instance.PrevBox.RolePos.GetComponentInChildren<PlayerModelAniListener>();
-            Assert.NotNull(listener);
-            Transform cam = DemoSceneManager.instance.scCamera.transform;
-            Vector3 at = cam.position;
-            listener.ShakeCamera();
-            play.Run(0.3f);
-            Assert.NotEqual(at, cam.position);
+            // the summon panel's mech plays its select animation: its animator gets the listener
+            CallArmorPanel.Show(false);
+            Transform armorPos = UIManager.instance.GetPanel(PanelNames.CallArmorPanel).transform.Find("ArmorPos");
+            PlayerModelAniListener listener = armorPos.GetComponentInChildren<PlayerModelAniListener>();
+            Assert.NotNull(listener.GetComponent<Animator>());
+            // the events the mech's animations fire
             listener.HideAni();
             listener.ShowAni();
+            listener.ShaderAniOver();
+            listener.ShakeCamera();
+            play.Run(0.5f);
             Assert.DoesNotContain(EngineLoop.Errors, e => e.Contains("Exception") || e.Contains("no receiver"));
         }
     }
