@@ -137,6 +137,12 @@ public static class RoadModelConfig
                 boss.ID = info.args[0];
                 boss.bornAfterMonsterKilledNum = info.args[1];
                 break;
+            case "Ground":
+                // 路面碰撞: the road's surface on the Ground layer, for the track rays of the
+                // monsters that run on the road (the road model's collider is art); args[0] its path
+                t.gameObject.layer = LayerMask.NameToLayer("Ground");
+                t.gameObject.AddComponent<BuildPathSelect>().pathId = info.args[0];
+                break;
         }
     }
 

@@ -63,6 +63,14 @@ namespace HutongGames.PlayMaker
                 }
         }
 
+        // the named variables of a view's action are the FSM's variables of those names
+        internal void DeclareVariables(FsmVariables variables)
+        {
+            foreach (FieldInfo f in GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+                if (f.GetValue(this) is NamedVariable nv && !string.IsNullOrEmpty(nv.Name) && variables.Find(nv.Name, nv.GetType()) == null)
+                    variables.Add(nv);
+        }
+
         // a copy of this action for the FSM of a copied GameObject
         internal FsmStateAction CloneFor(Fsm target, Func<UnityEngine.Object, UnityEngine.Object> remap)
         {

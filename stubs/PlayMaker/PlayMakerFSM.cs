@@ -2,7 +2,10 @@
 // each Update runs the active state's actions unless paused, SendEvent sends an event; with
 // RestartOnEnable, disabling stops it and enabling starts it again. There are no editor assets, so
 // a machine is built in code: AddState, AddTransition, AddGlobalTransition, AddVariable, and
-// Fsm.StartState (the first state added, if unset). A copy made by Instantiate gets its own
+// Fsm.StartState (the first state added, if unset). A view may declare one instead, as the
+// editor's data: `Root.PlayMakerFSM.fsm = (states: [(Name: 待机, transitions: [(EventName: 受伤,
+// ToState: 受伤)]), (Name: 受伤, actions: [FloatCompare(float1: 血量, lessThan: 死亡)]), ...])`,
+// the variables the actions name declared on the FSM. A copy made by Instantiate gets its own
 // copies of the actions, their references into the copied hierarchy pointed at the copies.
 using System;
 using System.Collections.Generic;
@@ -69,6 +72,15 @@ public class PlayMakerFSM : MonoBehaviour
             foreach (FsmStateAction a in s.actions)
                 if (a.fsm != null && a.fsm != fsm) fromFsm = a.fsm;
         fsm.owner = this;
+        // a machine a view declares: each copy gets its own actions, and the variables they name
+        foreach (FsmState s in fsm.states)
+            for (int i = 0; i < s.actions.Count; i++)
+                if (s.actions[i].fsm == null)
+                {
+                    s.actions[i] = s.actions[i].CloneFor(fsm, o => o);
+                    s.actions[i].FillUnsetFields();
+                    s.actions[i].DeclareVariables(fsm.Variables);
+                }
         if (fromFsm == null) return;
         GameObject srcRoot = fromFsm.GameObject;
         Func<UnityEngine.Object, UnityEngine.Object> remap = o => Remap(o, srcRoot, gameObject);

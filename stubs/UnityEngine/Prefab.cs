@@ -152,19 +152,45 @@ namespace UnityEngine
                 }
                 return ev;
             }
-            if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && value.StartsWith("("))
+            // PlayMaker's FSM data (HutongGames.PlayMaker): an item of an abstract type names its
+            // type, Type(field: value, ...); a named variable is given by its name or a plain
+            // number, an event by its name
+            int open = value.IndexOf('(');
+            if (type.IsAbstract && open > 0 && !typeof(Object).IsAssignableFrom(type)) { type = FindDataType(value.Substring(0, open).Trim(), type); value = value.Substring(open); }
+            if (typeof(HutongGames.PlayMaker.NamedVariable).IsAssignableFrom(type) && !value.StartsWith("("))
+            {
+                var v = (HutongGames.PlayMaker.NamedVariable)Activator.CreateInstance(type);
+                PropertyInfo plain = type.GetProperty("Value");
+                if (char.IsDigit(value[0]) || value[0] == '-') plain.SetValue(v, Parse(value, plain.PropertyType, objects));
+                else v.Name = value;
+                return v;
+            }
+            if (type == typeof(HutongGames.PlayMaker.FsmEvent)) return new HutongGames.PlayMaker.FsmEvent(value);
+            if (type.IsClass && (type.IsDefined(typeof(SerializableAttribute), false) || typeof(HutongGames.PlayMaker.FsmStateAction).IsAssignableFrom(type)) && value.StartsWith("("))
             {
                 object o = Activator.CreateInstance(type);
                 foreach (string pair in SplitList(value.Substring(1, value.Length - 2)))
                 {
                     int colon = pair.IndexOf(':');
-                    FieldInfo f = type.GetField(pair.Substring(0, colon).Trim());
+                    FieldInfo f = type.GetField(pair.Substring(0, colon).Trim(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                     f.SetValue(o, Parse(pair.Substring(colon + 1).Trim(), f.FieldType, objects));
                 }
                 return o;
             }
             if (typeof(Object).IsAssignableFrom(type)) return Resources.Placeholder(value, type);
             throw new InvalidOperationException("prefab: can't read a " + type.Name + " from " + value);
+        }
+
+        static Type FindDataType(string name, Type baseType)
+        {
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] all;
+                try { all = a.GetTypes(); } catch (ReflectionTypeLoadException e) { all = e.Types.Where(x => x != null).ToArray(); }
+                Type t = all.FirstOrDefault(x => x.Name == name && baseType.IsAssignableFrom(x));
+                if (t != null) return t;
+            }
+            throw new InvalidOperationException("prefab: no " + baseType.Name + " type " + name);
         }
 
         static IEnumerable<string> SplitList(string value)

@@ -18,9 +18,10 @@ public sealed class Play : IDisposable
         PaymentManager.instance.paidForTests = false;
     }
 
-    // a new process has none of the game's lazily made singletons
+    // a new process has none of the game's lazily made singletons, nor their event listeners
     static void ForgetSingletons()
     {
+        ((System.Collections.IDictionary)typeof(GameEventDispatcher).GetField("listeners", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         foreach (Type type in typeof(UIManager).Assembly.GetTypes())
             foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 if (!f.IsInitOnly && !f.IsLiteral && !type.ContainsGenericParameters && f.FieldType == type && f.Name.TrimStart('_', 's').ToLower() == "instance")

@@ -1,0 +1,51 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// J73–J75 a monster on stage 1's first road, from the start: obstacle group Road_1_1_1 holds,
+// between the middle and the left lane, a narrow trigger box (z 64) that starts shoot mode and fire
+// for a player who changes lanes there, and in the left lane monster 2 (z 99,
+// Resources/怪物/射击/俯视角/Monster_1, 3 health, drop group 1: three coins). The player model's
+// BulletEmitter fires homing bullets at it, MonsterControl.OnBulletHurt writes the FSM's 血量 and
+// sends 受伤, and the machine's death state drops the coins and recycles the monster.
+public class MonsterTests
+{
+    static void RunUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 600 && !done(); i++)
+            EngineLoop.Frame();
+        Assert.True(done());
+    }
+
+    [Fact]
+    public void A_monster_ahead_in_the_left_lane_is_shot_dies_drops_its_coins_and_counts_as_killed()
+    {
+        using (Play play = new Play().Start().Run(2f))
+        {
+            GameLevelsPanel.Show();
+            GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
+            UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
+            RunUntil(() => SceneManager.GetActiveScene().name == "Game" && PlayerControl.Instance != null && PlayerControl.Instance.playerModelCtrl != null && Master.GameState == GameState.Running);
+            RunUntil(() => MonsterManager.Instance.monsters.Count == 1);
+            MonsterControl monster = MonsterManager.Instance.monsters[0];
+            Assert.True(monster.transform.position.z > PlayerControl.Instance.transform.position.z);
+            Assert.NotNull(monster.timeline);
+            PlayMakerFSM fsm = monster.GetComponent<PlayMakerFSM>();
+            Assert.Equal(3f, fsm.FsmVariables.FindFsmFloat("血量").Value);
+
+            // into the left lane past its first content, through the trigger
+            RunUntil(() => PlayerControl.Instance.transform.position.z > 58f);
+            LTUIInterface.instance.mInf.HandleSwipe((int)SwipeDir.Left);
+            RunUntil(() => PlayerControl.Instance.isShootMode);
+            // three hits: dead, back in the pool, counted; its three coins fly to the player
+            RunUntil(() => MonsterManager.Instance.monsters.Count == 0);
+            Assert.Equal(0f, fsm.FsmVariables.FindFsmFloat("血量").Value);
+            Assert.False(fsm.enabled);
+            Assert.Equal(1, GameDataManager.getVali(G_DataType.KillMonsterNum));
+            RunUntil(() => GameDataManager.getVali(G_DataType.Coin) == 3);
+            Assert.Empty(EngineLoop.Errors.Where(e => e.Contains("Exception")));
+        }
+    }
+}

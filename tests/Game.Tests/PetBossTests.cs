@@ -1,0 +1,65 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// J76: the pet boss fight on level 10's road, from the start.
+public class PetBossTests
+{
+    [Fact]
+    public void J76_the_pet_boss_comes_off_the_road_casts_its_skill_is_hit_by_the_boost_dies_and_pays()
+    {
+        using (Play play = new Play().Start().Run(2f))
+        {
+            // the level map → a stage's start panel → start; level 10 recorded as enterGame records it
+            GameLevelsPanel.Show();
+            GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
+            GameDataManager.setVal(G_DataType.SCENE_TEST, 10);
+            UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
+
+            RunUntil(() => SceneManager.GetActiveScene().name == "Game" && PlayerControl.Instance != null && PlayerControl.Instance.playerModelCtrl != null && Master.GameState == GameState.Running);
+            Assert.Equal("Road_1_7", GroundManager.Instance.curGround.name);
+            // the obstacle group's monster list brings the boss; its model shows after the entrance
+            RunUntil(() => PetBossCtrl.Instance != null && PetBossCtrl.Instance.gameObject.activeInHierarchy && PetBossCtrl.Instance.monsterTrans.gameObject.activeSelf);
+            PetBossCtrl boss = PetBossCtrl.Instance;
+            Assert.NotNull(PetBossObstacleManager.Instance);
+            // its first order: the circling stones
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<BossCircleSkill>() != null);
+
+            // its second: the boost on the road; the player runs into it and dashes into the boss
+            // (CharacterHitPetBossEvent), whose reward flies to the player and pays its coins
+            int coins = GameDataManager.getVali(G_DataType.金币);
+            int bosses = GameDataManager.getVali(G_DataType.BOSS);
+            int hits = 0;
+            OnGameEvent onHit = (o, e) => hits++;
+            GameEventDispatcher.addListener(CharacterHitPetBossEvent.Name, onHit);
+            RunUntil(() => hits == 1);
+            Assert.Equal(500f, boss.curHealth);
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<PetBossAwardItem>());
+            play.Run(2.5f);
+            Assert.Equal(coins + 10, GameDataManager.getVali(G_DataType.金币));
+
+            // the orders come round again: the second dash brings it down; it leaves a coin
+            // waterfall and counts a boss
+            RunUntil(() => hits == 2);
+            GameEventDispatcher.removeListener(CharacterHitPetBossEvent.Name, onHit);
+            // (the killing dash plays in slow motion first)
+            RunUntil(() => !boss.gameObject.activeSelf);
+            Assert.Equal(0f, boss.curHealth);
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<CoinWaterFall>());
+            Assert.Equal(bosses + 1, GameDataManager.getVali(G_DataType.BOSS));
+            // the slow motion is over and the controls are back
+            Assert.Equal(1f, Time.timeScale);
+            Assert.True(PlayerControl.Instance.EnableInput);
+            Assert.Empty(EngineLoop.Errors.Where(e => e.Contains("Exception")));
+        }
+    }
+
+    static void RunUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 900 && !done(); i++)
+            EngineLoop.Frame();
+        Assert.True(done());
+    }
+}
