@@ -10,4 +10,5 @@ public class PushMessage
     public PushMessageType pushType;
     public string positionDes;
     public string cardDes;
+    public int levelDegree;
 }

@@ -15,6 +15,7 @@ public class CommonPushPanel : MonoBehaviour
     public Transform cardPos;
 
     private GameObject pushModel;
+    private GameObject pushCard;
 
     public PriceItem pushPrce;
     private int pushItemId;
@@ -203,6 +204,7 @@ public class CommonPushPanel : MonoBehaviour
             VIPShowObj.SetActive(false);
             emptyObj.SetActive(false);
             ShowPushItemUI();
+            ShowCard();
         }
         else
         {
@@ -275,6 +277,28 @@ public class CommonPushPanel : MonoBehaviour
         RefreshPrice();
         RefreshBtnAndLabel();
     }
+    /// <summary>
+    /// 关卡难度降低: the stage's offer may carry a card (cardDes, priceId, levelDegree) at cardPos;
+    /// tapping it buys the lower degree, which ModelLevelManager keeps only when the purchase is paid.
+    /// </summary>
+    private void ShowCard()
+    {
+        if (pushCard != null) Destroy(pushCard);
+        if (string.IsNullOrEmpty(pushMessage.cardDes)) return;
+        pushCard = Instantiate(ModelLevelManager.instance.GetCardPrefab(), cardPos);
+        pushCard.GetComponentInChildren<Text>().text = LanguageManager.GetString(pushMessage.cardDes);
+        pushCard.GetComponentInChildren<Button>().onClick.AddListener(OnCardBuyClick);
+    }
+
+    public void OnCardBuyClick()
+    {
+        int degree = pushMessage.levelDegree;
+        PayTools.BuyItem((int)SpecialItemID.关卡难度降低, pushMessage.priceId, 1, mPagePos, result =>
+        {
+            if (result) ModelLevelManager.instance.BuyCurLvelDegree(degree);
+        });
+    }
+
     /// <summary>
     /// Delays the voice clip until the model has had time to appear.
     /// </summary>

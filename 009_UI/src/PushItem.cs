@@ -57,6 +57,9 @@ public class PushItem
 			return null;
 		}
 		pm.itemIdOrDegree = GetPushId((int)pm.pushType, pm.itemIdOrDegree);
+		pm.priceId = priceId;
+		pm.cardDes = cardDes;
+		pm.levelDegree = levelDegree;
 
 
 		return pm;

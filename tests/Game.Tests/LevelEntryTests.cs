@@ -1,10 +1,11 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 // J14 entering a stage, J15 offers, J16 the loading screen, J20 stories, J21 the result screen,
-// J22 challenges, J50 the level UI bridge (ModelLevelImp).
+// J22 challenges, J46 the difficulty card, J50 the level UI bridge (ModelLevelImp).
 public class LevelEntryTests
 {
     static string LastTip
@@ -98,6 +99,31 @@ public class LevelEntryTests
             Assert.Equal(40, ItemManager.instance.GetItem(ItemID.Diamond).Count);
             Assert.False(UIManager.instance.GetPanel(PanelNames.PushOneKeyPanel).activeSelf);
             Assert.DoesNotContain(EngineLoop.Errors, e => e.Contains("Exception"));
+        }
+    }
+
+    [Fact]
+    public void The_stage_card_lowers_the_difficulty_only_when_the_purchase_is_paid()
+    {
+        using (Play play = new Play().Start().Run(2f))
+        {
+            int bought = 0;
+            GameEventDispatcher.addListener(UI_LevelDegreeBuyEvent.Evt_Tag, (sender, e) => bought++);
+            GameLevelsPanel.Show();
+            GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
+            Button card = Panel<DemoStartUI>(PanelNames.DemoStartPanel).pushPanel.cardPos.GetComponentInChildren<Button>();
+            Assert.Equal("关卡难度降低", card.GetComponentInChildren<Text>().text);
+
+            card.onClick.Invoke();
+            play.Run(1f);
+            Assert.False(ModelLevelManager.instance.IsCurLevelDegreeBuyed());
+            Assert.Equal(0, bought);
+
+            PaymentManager.instance.paidForTests = true;
+            card.onClick.Invoke();
+            play.Run(1f);
+            Assert.True(ModelLevelManager.instance.IsCurLevelDegreeBuyed());
+            Assert.Equal(1, bought);
         }
     }
 
