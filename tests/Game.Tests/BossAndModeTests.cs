@@ -3,39 +3,11 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Play;
 
 // J76–J80, J83: bosses, the defence and chase modes and the gift showcase, in a level run from the start.
 public class BossAndModeTests
 {
-    // the level map → a stage's start panel → start → the game scene; stage 7 (the robot boss
-    // road) is recorded as the stage to play the way enterGame records a chosen stage
-    static Play EnterStage(int level)
-    {
-        Play play = new Play().Start().Run(2f);
-        GameLevelsPanel.Show();
-        GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
-        GameDataManager.setVal(G_DataType.SCENE_TEST, level);
-        UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
-        return play;
-    }
-
-    static void RunUntil(Func<bool> done)
-    {
-        for (int i = 0; i < 900 && !done(); i++)
-            EngineLoop.Frame();
-        Assert.True(done());
-    }
-
-    static bool Racing()
-    {
-        return SceneManager.GetActiveScene().name == "Game" && PlayerControl.Instance != null && PlayerControl.Instance.playerModelCtrl != null && Master.GameState == GameState.Running;
-    }
-
-    static void AssertNoExceptions()
-    {
-        Assert.Empty(EngineLoop.Errors.Where(e => e.Contains("Exception")));
-    }
-
     [Fact]
     public void J78_the_boss_road_marker_brings_the_robot_boss_which_throws_bombs_and_its_death_pays_a_ticket()
     {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Play;
 
 // The last equipment screens of issue 6: the weapon and mech gifts and the unlock dialog (J9, J13),
 // the weapon upgrade stars (J13), the in-level skill art (J13) and the preview models' animation
@@ -12,13 +13,8 @@ public class EquipmentScreenTests
     // the level map → stage 1 → the race
     static Play RaceStageOne()
     {
-        Play play = new Play().Start().Run(3f);
-        GameLevelsPanel.Show();
-        GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
-        UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
-        for (int i = 0; i < 900 && !(SceneManager.GetActiveScene().name == "Game" && Master.GameState == GameState.Running); i++)
-            EngineLoop.Frame();
-        Assert.Equal(GameState.Running, Master.GameState);
+        Play play = new Play().Start().Run(3f).Enter();
+        RunUntil(Racing);
         return play;
     }
 

@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Play;
 
 // J68–J70, J72, J19, J81 the level's content from the start: stage 1's first road segment
 // (Road_1_1, the map's obstacleID 1) carries obstacle group 1, Resources/ObstacleGroups/Road_1_1_1:
@@ -12,44 +13,10 @@ using Xunit;
 // SpawnManager's pools as the player nears them.
 public class LevelContentTests
 {
-    static Play EnterStageOne()
-    {
-        Play play = new Play().Start().Run(2f);
-        GameLevelsPanel.Show();
-        GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
-        UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
-        return play;
-    }
-
-    static void RunUntil(Func<bool> done)
-    {
-        for (int i = 0; i < 600 && !done(); i++)
-            EngineLoop.Frame();
-        Assert.True(done());
-    }
-
-    static bool Racing()
-    {
-        return SceneManager.GetActiveScene().name == "Game" && PlayerControl.Instance != null && PlayerControl.Instance.playerModelCtrl != null && Master.GameState == GameState.Running;
-    }
-
-    // races into a side lane up to z along the first ground
-    static void RunLaneTo(SwipeDir lane, float z)
-    {
-        RunUntil(Racing);
-        LTUIInterface.instance.mInf.HandleSwipe((int)lane);
-        RunUntil(() => PlayerControl.Instance.transform.position.z > z);
-    }
-
-    static void AssertNoExceptions()
-    {
-        Assert.Empty(EngineLoop.Errors.Where(e => e.Contains("Exception")));
-    }
-
     [Fact]
     public void The_right_lane_coin_line_raises_the_coins_and_its_stone_hurts()
     {
-        using (Play play = EnterStageOne())
+        using (Play play = EnterStage())
         {
             RunUntil(Racing);
             Assert.NotNull(GroundManager.Instance.curGround.GetComponent<Obstacles>());
@@ -70,7 +37,7 @@ public class LevelContentTests
     [Fact]
     public void The_shield_prop_turns_away_the_stone_behind_it()
     {
-        using (Play play = EnterStageOne())
+        using (Play play = EnterStage())
         {
             RunLaneTo(SwipeDir.Left, 32f);
             Character character = PlayerControl.Instance.character;
@@ -87,7 +54,7 @@ public class LevelContentTests
     [Fact]
     public void The_trigger_box_shows_the_first_play_tutorial_prompt_and_ends_the_tutorial()
     {
-        using (Play play = EnterStageOne())
+        using (Play play = EnterStage())
         {
             RunUntil(Racing);
             Assert.True(TutorialManager.Instance.IsTutorial);
@@ -111,10 +78,7 @@ public class LevelContentTests
             AssertNoExceptions();
 
             // the next play of the stage has no tutorial
-            play.Restart().Run(2f);
-            GameLevelsPanel.Show();
-            GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
-            UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
+            play.Restart().Run(2f).Enter();
             RunUntil(Racing);
             Assert.False(TutorialManager.Instance.IsTutorial);
             GameObject panel = UIManager.instance.GetPanel(PanelNames.TutorialPanel);
@@ -129,9 +93,7 @@ public class LevelContentTests
         {
             // props are refused during the first-play tutorial
             PlayerPrefs.SetInt("IsTutorial", 0);
-            GameLevelsPanel.Show();
-            GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
-            UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
+            play.Enter();
             RunUntil(Racing);
             float duration = 0f;
             Assert.True(LTUIInterface.instance.mInf.UseProp(PropType.MAGNET, ref duration));

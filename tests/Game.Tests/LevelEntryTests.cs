@@ -43,21 +43,12 @@ public class LevelEntryTests
         }
     }
 
-    // from the level map into stage 1: its start panel, start, the loading screen, the game scene
-    static void EnterStageOne(Play play)
-    {
-        GameLevelsPanel.Show();
-        GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
-        Panel<DemoStartUI>(PanelNames.DemoStartPanel).StartGame();
-        play.Run(3f);
-    }
-
     [Fact]
     public void The_result_credits_the_round_and_its_stars_then_goes_back_to_the_menu()
     {
         using (Play play = new Play().Start().Run(2f))
         {
-            EnterStageOne(play);
+            play.Enter().Run(3f);
             GameDataManager.setVal(G_DataType.Coin, 30);
             ModelLevelManager.instance.GameFinish(25);
             GameResultUI result = GameResultUI.instance;
@@ -227,7 +218,7 @@ public class LevelEntryTests
     {
         using (Play play = new Play().Start().Run(2f))
         {
-            EnterStageOne(play);
+            play.Enter().Run(3f);
             GameDataManager.setVal(G_DataType.Coin, 30);
             ModelLevelManager.instance.GameFinish(-1);
             GameResultUI result = GameResultUI.instance;

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Chronos;
 using Xunit;
+using static Play;
 
 // J17, J18, J82, J21 the loop of a level from the start: the race with its HUD, pause and resume,
 // the level's end through the reward box to the result screen, and back to the menu.
@@ -15,31 +16,16 @@ public class LevelLoopTests
     {
         Play play = new Play().Start().Run(2f);
         PlayerPrefs.SetInt("IsTutorial", 0);
-        GameLevelsPanel.Show();
-        GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
-        UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
-        // (the game state is static and may still hold an earlier run's until the player is made)
-        RunUntil(() => SceneManager.GetActiveScene().name == "Game" && PlayerControl.Instance != null && PlayerControl.Instance.playerModelCtrl != null && Master.GameState == GameState.Running);
+        play.Enter();
+        RunUntil(Racing);
         play.Run(4.5f);
         return play;
-    }
-
-    static void RunUntil(Func<bool> done)
-    {
-        for (int i = 0; i < 900 && !done(); i++)
-            EngineLoop.Frame();
-        Assert.True(done());
     }
 
     static bool Shown(string panel)
     {
         GameObject go = UIManager.instance.GetPanel(panel);
         return go != null && go.activeSelf;
-    }
-
-    static void AssertNoExceptions()
-    {
-        Assert.Empty(EngineLoop.Errors.Where(e => e.Contains("Exception")));
     }
 
     [Fact]

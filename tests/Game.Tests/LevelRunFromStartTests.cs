@@ -3,46 +3,23 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Play;
 
 // J63–J67, J71 a level run from the start: stage 1 entered from the level map, the game scene,
 // GameControl's chain (assets, spawns, ground, player), the opening cutscene, then the race along
 // the road's grounds; steering by swipes, hurt, death and revive.
 public class LevelRunFromStartTests
 {
-    // the level map → stage 1's start panel → start → the loading screen → the game scene
-    static Play EnterStageOne()
-    {
-        Play play = new Play().Start().Run(2f);
-        GameLevelsPanel.Show();
-        GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
-        UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
-        return play;
-    }
-
-    static void RunUntil(Func<bool> done)
-    {
-        for (int i = 0; i < 600 && !done(); i++)
-            EngineLoop.Frame();
-        Assert.True(done());
-    }
-
     // the player is made in the game scene (the game state is static and may still hold an earlier run's)
     static bool PlayerMade()
     {
         return SceneManager.GetActiveScene().name == "Game" && PlayerControl.Instance != null && PlayerControl.Instance.playerModelCtrl != null;
     }
 
-    static bool Racing() { return PlayerMade() && Master.GameState == GameState.Running; }
-
-    static void AssertNoExceptions()
-    {
-        Assert.Empty(EngineLoop.Errors.Where(e => e.Contains("Exception")));
-    }
-
     [Fact]
     public void A_stage_entered_from_the_menu_loads_its_level_and_player_and_the_race_runs_on()
     {
-        using (Play play = EnterStageOne())
+        using (Play play = EnterStage())
         {
             RunUntil(Racing);
             Assert.Equal("Game", SceneManager.GetActiveScene().name);
@@ -63,7 +40,7 @@ public class LevelRunFromStartTests
     [Fact]
     public void The_opening_cutscene_plays_with_the_follow_camera_off_then_hands_over_to_the_race()
     {
-        using (Play play = EnterStageOne())
+        using (Play play = EnterStage())
         {
             RunUntil(PlayerMade);
             Camera follow = CameraFollow.Instance.GetComponent<Camera>();
@@ -86,7 +63,7 @@ public class LevelRunFromStartTests
     [Fact]
     public void The_game_scene_registers_its_side_of_the_UI_bridge()
     {
-        using (Play play = EnterStageOne())
+        using (Play play = EnterStage())
         {
             RunUntil(Racing);
             Assert.IsType<RowingUIGameInterface>(LTUIInterface.instance.mInf);
@@ -97,7 +74,7 @@ public class LevelRunFromStartTests
     [Fact]
     public void The_player_runs_from_ground_to_ground_and_the_level_ends_with_its_road()
     {
-        using (Play play = EnterStageOne())
+        using (Play play = EnterStage())
         {
             RunUntil(Racing);
             Ground first = GroundManager.Instance.curGround;
@@ -114,7 +91,7 @@ public class LevelRunFromStartTests
     [Fact]
     public void A_swipe_moves_the_player_a_lane_and_there_are_three_lanes()
     {
-        using (Play play = EnterStageOne())
+        using (Play play = EnterStage())
         {
             RunUntil(Racing);
             Character character = PlayerControl.Instance.character;
@@ -146,7 +123,7 @@ public class LevelRunFromStartTests
     [Fact]
     public void Hits_hurt_the_player_until_it_dies_and_a_revive_restores_it()
     {
-        using (Play play = EnterStageOne())
+        using (Play play = EnterStage())
         {
             RunUntil(Racing);
             // the HUD that shows the health comes up 4 s into the race

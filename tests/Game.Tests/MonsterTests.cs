@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Play;
 
 // J73–J75 a monster on stage 1's first road, from the start: obstacle group Road_1_1_1 holds,
 // between the middle and the left lane, a narrow trigger box (z 64) that starts shoot mode and fire
@@ -12,22 +13,12 @@ using Xunit;
 // sends 受伤, and the machine's death state drops the coins and recycles the monster.
 public class MonsterTests
 {
-    static void RunUntil(Func<bool> done)
-    {
-        for (int i = 0; i < 600 && !done(); i++)
-            EngineLoop.Frame();
-        Assert.True(done());
-    }
-
     [Fact]
     public void A_monster_ahead_in_the_left_lane_is_shot_dies_drops_its_coins_and_counts_as_killed()
     {
-        using (Play play = new Play().Start().Run(2f))
+        using (Play play = EnterStage())
         {
-            GameLevelsPanel.Show();
-            GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
-            UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
-            RunUntil(() => SceneManager.GetActiveScene().name == "Game" && PlayerControl.Instance != null && PlayerControl.Instance.playerModelCtrl != null && Master.GameState == GameState.Running);
+            RunUntil(Racing);
             RunUntil(() => MonsterManager.Instance.monsters.Count == 1);
             MonsterControl monster = MonsterManager.Instance.monsters[0];
             Assert.True(monster.transform.position.z > PlayerControl.Instance.transform.position.z);

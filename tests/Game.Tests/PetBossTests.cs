@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Play;
 
 // J76: the pet boss fight on level 10's road, from the start.
 public class PetBossTests
@@ -56,10 +57,4 @@ public class PetBossTests
         }
     }
 
-    static void RunUntil(Func<bool> done)
-    {
-        for (int i = 0; i < 900 && !done(); i++)
-            EngineLoop.Frame();
-        Assert.True(done());
-    }
 }

@@ -48,6 +48,49 @@ public sealed class Play : IDisposable
         return this;
     }
 
+    // the level map → stage 1's start panel → start → the game scene; another stage is recorded as
+    // the one to play the way enterGame records a chosen stage
+    public Play Enter(int level = 1)
+    {
+        GameLevelsPanel.Show();
+        GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
+        if (level != 1)
+            GameDataManager.setVal(G_DataType.SCENE_TEST, level);
+        UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
+        return this;
+    }
+
+    public static Play EnterStage(int level = 1)
+    {
+        return new Play().Start().Run(2f).Enter(level);
+    }
+
+    public static void RunUntil(Func<bool> done, int frames = 900)
+    {
+        for (int i = 0; i < frames && !done(); i++)
+            EngineLoop.Frame();
+        Xunit.Assert.True(done());
+    }
+
+    // the game scene is up, the player made and the race on
+    public static bool Racing()
+    {
+        return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game" && PlayerControl.Instance != null && PlayerControl.Instance.playerModelCtrl != null && Master.GameState == GameState.Running;
+    }
+
+    // races into a side lane up to z along the first ground
+    public static void RunLaneTo(SwipeDir lane, float z)
+    {
+        RunUntil(Racing);
+        LTUIInterface.instance.mInf.HandleSwipe((int)lane);
+        RunUntil(() => PlayerControl.Instance.transform.position.z > z);
+    }
+
+    public static void AssertNoExceptions()
+    {
+        Xunit.Assert.DoesNotContain(EngineLoop.Errors, e => e.Contains("Exception"));
+    }
+
     public void Dispose()
     {
         EngineLoop.Reset();

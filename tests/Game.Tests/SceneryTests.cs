@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Play;
 
 // J85 the game scene's scenery (GameScene.prefab "Scenery") and the road's builds during a level
 // entered from the menu: curved-world and fog values, the sky box, the debug overlay, quality-level
@@ -10,12 +11,8 @@ public class SceneryTests
 {
     static Play EnterStageOne()
     {
-        Play play = new Play().Start().Run(2f);
-        GameLevelsPanel.Show();
-        GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
-        UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
-        for (int i = 0; i < 600 && !(SceneManager.GetActiveScene().name == "Game" && PlayerControl.Instance != null && PlayerControl.Instance.playerModelCtrl != null); i++)
-            EngineLoop.Frame();
+        Play play = EnterStage();
+        RunUntil(() => SceneManager.GetActiveScene().name == "Game" && PlayerControl.Instance != null && PlayerControl.Instance.playerModelCtrl != null);
         return play;
     }
 

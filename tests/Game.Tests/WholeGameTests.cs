@@ -2,19 +2,13 @@ using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Play;
 
 // The whole game once from the first start: the opening video, the menu, the check-in, a stage
 // chosen through the roles and weapon screens, the race to the road's end, the result, the menu;
 // then a restart keeps what was earned.
 public class WholeGameTests
 {
-    static void RunUntil(Func<bool> done)
-    {
-        for (int i = 0; i < 1800 && !done(); i++)
-            EngineLoop.Frame();
-        Assert.True(done());
-    }
-
     static bool Shown(string panel)
     {
         GameObject go = UIManager.instance.GetPanel(panel);
