@@ -1,13 +1,10 @@
 /// <summary>
-/// 宠物属性: one pet's config with the player's state of it. The level is the pet item's level
-/// (1-5 tier B, 6-10 A, 11-15 S); the evolution level is the tier. Upgrades pay coins, evolving
-/// and one-key evolving pay their price ids through PayTools; each change dispatches
-/// PetUpgradeChangeEvent.
+/// 宠物属性: one pet's config with the player's state of it, its level in tiers
+/// (TieredItemAttribute). Upgrades pay coins, evolving and one-key evolving pay their price ids
+/// through PayTools; each change dispatches PetUpgradeChangeEvent.
 /// </summary>
-public class PetAttribute
+public class PetAttribute : TieredItemAttribute
 {
-    public const int LEVELS_PER_EVO = 5;
-
     public int m_PetId;
     public PetConfig m_Config;
     // 年龄: 0 until the pet's egg is opened
@@ -20,56 +17,19 @@ public class PetAttribute
         m_Age = PlayerUtils.GetInt(AgeKey, 0);
     }
 
-    public string AgeKey
+    protected override int ItemId
     {
-        get { return "pet_age_" + m_PetId; }
+        get { return m_PetId; }
     }
 
-    /// <summary>
-    /// 等级: the pet item's level, at least 1.
-    /// </summary>
-    public int Level
-    {
-        get { return System.Math.Max(1, ItemManager.instance.GetItem(m_PetId).Level); }
-    }
-
-    /// <summary>
-    /// 进化等级: 1 for levels 1-5, 2 for 6-10, 3 for 11-15.
-    /// </summary>
-    public int m_EvoLevel
-    {
-        get { return (Level - 1) / LEVELS_PER_EVO + 1; }
-    }
-
-    public int GetMaxEvoLevel()
+    public override int GetMaxEvoLevel()
     {
         return m_Config.m_MaxEvoLevel;
     }
 
-    public int GetMaxLevel()
+    public string AgeKey
     {
-        return m_Config.m_MaxEvoLevel * LEVELS_PER_EVO;
-    }
-
-    /// <summary>
-    /// 进化后的等级: the first level of the tier after evoLevel (tier 1 → level 6).
-    /// </summary>
-    public int GetEvoTargetLevel(int evoLevel)
-    {
-        return evoLevel * LEVELS_PER_EVO + 1;
-    }
-
-    public bool IsMaxLevel()
-    {
-        return Level >= GetMaxLevel();
-    }
-
-    /// <summary>
-    /// 可进化: the last level of a tier that is not the last tier.
-    /// </summary>
-    public bool IsEvolvable()
-    {
-        return Level % LEVELS_PER_EVO == 0 && m_EvoLevel < GetMaxEvoLevel();
+        get { return "pet_age_" + m_PetId; }
     }
 
     public PetSkill GetSkill(int index)

@@ -1,15 +1,13 @@
 using System;
 
 /// <summary>
-/// 装备属性: one weapon's config with the player's state of it. The level is the weapon item's
-/// level (1-5 tier B, 6-10 A, 11-15 S); the evolution level is the tier. Inside a tier a level is
-/// bought with UpgradePrice; the last level of a tier is left by evolving (its tier's price id),
-/// or in one go by the one-key price. Each change dispatches EquipUpgradeEvent.
+/// 装备属性: one weapon's config with the player's state of it, its level in tiers
+/// (TieredItemAttribute). Inside a tier a level is bought with UpgradePrice; the last level of a
+/// tier is left by evolving (its tier's price id), or in one go by the one-key price. Each change
+/// dispatches EquipUpgradeEvent.
 /// </summary>
-public class EquipAttribute
+public class EquipAttribute : TieredItemAttribute
 {
-    public const int LEVELS_PER_EVO = 5;
-
     public int m_EquipId;
     public EquipConfig m_Config;
 
@@ -19,56 +17,19 @@ public class EquipAttribute
         m_EquipId = config.m_EquipId;
     }
 
-    /// <summary>
-    /// 等级: the weapon item's level, at least 1.
-    /// </summary>
-    public int Level
+    protected override int ItemId
     {
-        get { return Math.Max(1, ItemManager.instance.GetItem(m_EquipId).Level); }
+        get { return m_EquipId; }
     }
 
-    /// <summary>
-    /// 进化等级: 1 for levels 1-5, 2 for 6-10, 3 for 11-15.
-    /// </summary>
-    public int m_EvoLevel
+    public override int GetMaxEvoLevel()
     {
-        get { return (Level - 1) / LEVELS_PER_EVO + 1; }
+        return m_Config.m_MaxEvoLevel;
     }
 
     public EquipSkill m_Skill
     {
         get { return new EquipSkill(UISkillManager.instance.GetSkillConfig(m_Config.m_SkillId)); }
-    }
-
-    public int GetMaxEvoLevel()
-    {
-        return m_Config.m_MaxEvoLevel;
-    }
-
-    public int GetMaxLevel()
-    {
-        return m_Config.m_MaxEvoLevel * LEVELS_PER_EVO;
-    }
-
-    /// <summary>
-    /// 进化后的等级: the first level of the tier after evoLevel (tier 1 → level 6).
-    /// </summary>
-    public int GetEvoTargetLevel(int evoLevel)
-    {
-        return evoLevel * LEVELS_PER_EVO + 1;
-    }
-
-    public bool IsMaxLevel()
-    {
-        return Level >= GetMaxLevel();
-    }
-
-    /// <summary>
-    /// 可进化: at the last level of a tier that is not the last tier.
-    /// </summary>
-    public bool IsEvolvable()
-    {
-        return Level % LEVELS_PER_EVO == 0 && !IsMaxLevel();
     }
 
     public int GetEvoPriceId()
