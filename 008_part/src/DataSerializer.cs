@@ -10,7 +10,7 @@ using UnityEngine;
 /// <c>{TypeName field value field value ... }</c> over its public fields (not [NonSerialized] ones),
 /// an array as <c>[count value value ... ]</c>, null as <c>~</c>, text in double quotes, numbers in
 /// invariant culture, enums by name, and vectors and quaternions as <c>(x y z)</c> /
-/// <c>(x y z w)</c>. Deserialize reads back what Serialize wrote; the factory makes the objects by
+/// <c>(x y z w)</c>, colours as <c>(r g b a)</c>. Deserialize reads back what Serialize wrote; the factory makes the objects by
 /// type name (a type of the game's own when the factory is null or does not know the name).
 /// </summary>
 public static class DataSerializer
@@ -60,6 +60,11 @@ public static class DataSerializer
         {
             Quaternion q = (Quaternion)value;
             sb.Append('(').Append(F(q.x)).Append(' ').Append(F(q.y)).Append(' ').Append(F(q.z)).Append(' ').Append(F(q.w)).Append(')');
+        }
+        else if (value is Color)
+        {
+            Color c = (Color)value;
+            sb.Append('(').Append(F(c.r)).Append(' ').Append(F(c.g)).Append(' ').Append(F(c.b)).Append(' ').Append(F(c.a)).Append(')');
         }
         else if (value is Array)
         {
@@ -159,7 +164,8 @@ public static class DataSerializer
                 float x = ReadFloat(), y = ReadFloat(), z = ReadFloat();
                 SkipSpace();
                 object v;
-                if (s[pos] != ')') v = new Quaternion(x, y, z, ReadFloat());
+                if (s[pos] != ')' && type == typeof(Color)) v = new Color(x, y, z, ReadFloat());
+                else if (s[pos] != ')') v = new Quaternion(x, y, z, ReadFloat());
                 else v = new Vector3(x, y, z);
                 Expect(')');
                 return v;

@@ -33,7 +33,8 @@ public static class ObstacleGroupTransition
     public static void TransObstacleTriggerData(ObstacleTriggerInfoData data, ObstacleTriggerInfo info) { CopyFields(data, info); }
 
     /// <summary>
-    /// The group object takes the data's place; in the editor (not playing) its pickups are laid
+    /// The group object takes the data's place; a coin line on a curve (three or more spline points)
+    /// has its pickups laid along the curve first; in the editor (not playing) its pickups are laid
     /// out under it at once, in play ObstacleGroup shows them by distance.
     /// </summary>
     public static void TransPickupGroup(PickupSpawnGroup group, PickupSpawnGroupData data, bool isPlaying)
@@ -43,6 +44,8 @@ public static class ObstacleGroupTransition
         t.localPosition = data.localPosition;
         t.localRotation = data.localRotation;
         t.localScale = data.localScale;
+        if (data.splinePointsPos != null && data.splinePointsPos.Length > 2)
+            group.LayOnSpline();
         if (!isPlaying)
             group.Deserialize();
     }

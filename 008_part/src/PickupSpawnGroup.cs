@@ -63,6 +63,23 @@ public class PickupSpawnGroup : MonoBehaviour
     }
 
     /// <summary>
+    /// 曲线金币组: lays the group's position.Length pickups along the curve through splinePointsPos
+    /// (SpawnCreater, as CreateCoinSpline sets it up) and keeps where they fell as the positions.
+    /// </summary>
+    public void LayOnSpline()
+    {
+        SpawnCreater creater = GetComponent<SpawnCreater>();
+        if (creater == null)
+            creater = gameObject.AddComponent<SpawnCreater>();
+        creater.CreateSpawnCreater();
+        creater.ShowSpineController();
+        if (creater.CreateSpawn())
+            Serialize();
+        creater.HideSplineController();
+        creater.ClearSpawns();
+    }
+
+    /// <summary>
     /// Editor: stores the pickups placed under the group (PickupSpawn children) as positions.
     /// </summary>
     public void Serialize()

@@ -2,8 +2,11 @@ using UnityEngine;
 
 /// <summary>
 /// 技能控制: the player's timed skill states — magnet, shield, ride, fly and grow-up — and the
-/// ends of the skill cutscenes. SkillManager starts them (props and skills); magnet and ride run
-/// out by themselves, the shield lasts until SkillManager.EndProp destroys it.
+/// ends of the skill cutscenes. SkillManager starts them (props and skills); magnet, ride and
+/// grow-up run out by themselves, the shield lasts until SkillManager.EndProp destroys it. The
+/// ride brings the mount's model (Players/Driver/Driver_1, a DriverModelController) under the
+/// player's model container; grow-up (CharacterGrowUpEvent, e.g. a GrowupTest box on the road)
+/// scales the player's model up through ModelScaler and back when it ends.
 /// </summary>
 public class SkillControl : MonoBehaviour
 {
@@ -14,12 +17,27 @@ public class SkillControl : MonoBehaviour
 
 	float magnetTime;
 	float rideTime;
+	float growUpTime;
+	//坐骑模型
+	GameObject driverModel;
+	//变大倍数
+	public float growUpScale = 2f;
 
 	void Awake()
 	{
 		instance = this;
 		character = GetComponent<Character>();
 		characterCtrl = GetComponent<CharacterControl>();
+	}
+
+	void Start()
+	{
+		GameEventDispatcher.addListener(CharacterGrowUpEvent.Name, OnGrowUpEvent);
+	}
+
+	void OnDestroy()
+	{
+		GameEventDispatcher.removeListener(CharacterGrowUpEvent.Name, OnGrowUpEvent);
 	}
 
 	void Update()
@@ -37,6 +55,12 @@ public class SkillControl : MonoBehaviour
 			rideTime -= Time.deltaTime;
 			if (rideTime <= 0f)
 				EndRideDriver();
+		}
+		if (character.isGrowUp)
+		{
+			growUpTime -= Time.deltaTime;
+			if (growUpTime <= 0f)
+				EndGrowUp();
 		}
 	}
 
@@ -70,8 +94,18 @@ public class SkillControl : MonoBehaviour
 	{
 		character.isRide = true;
 		rideTime = time;
+		if (driverModel == null)
+		{
+			driverModel = Instantiate(Resources.Load(PathConfig.DRIVER_MODEL_RESOURCE_PATH + 1, typeof(GameObject))) as GameObject;
+			Transform container = characterCtrl.playerModelCtrl != null ? characterCtrl.playerModelCtrl.transform.parent : transform;
+			driverModel.transform.parent = container;
+			driverModel.transform.localPosition = Vector3.zero;
+			driverModel.transform.localRotation = Quaternion.identity;
+			driverModel.GetComponent<DriverModelController>().init(characterCtrl);
+		}
 		if (characterCtrl.playerModelCtrl != null)
 			characterCtrl.playerModelCtrl.startDriver();
+		HowinLog.Log("Ride: " + time + " s");
 	}
 
 	public void EndRideDriver()
@@ -80,8 +114,12 @@ public class SkillControl : MonoBehaviour
 			return;
 		character.isRide = false;
 		rideTime = 0f;
+		if (driverModel != null)
+			Destroy(driverModel);
+		driverModel = null;
 		if (characterCtrl.playerModelCtrl != null)
 			characterCtrl.playerModelCtrl.endDriver();
+		HowinLog.Log("Ride over");
 	}
 
 	/// <summary>
@@ -96,6 +134,18 @@ public class SkillControl : MonoBehaviour
 	}
 
 	/// <summary>
+	/// 变大: duration 秒内模型放大 growUpScale 倍
+	/// </summary>
+	void OnGrowUpEvent(object sender, GameEvent evt)
+	{
+		character.isGrowUp = true;
+		growUpTime = (evt as CharacterGrowUpEvent).duration;
+		if (characterCtrl.playerModelCtrl != null)
+			ModelScaler.instance.ScaleMode(characterCtrl.playerModelCtrl.gameObject, growUpScale * Vector3.one);
+		HowinLog.Log("Grow up: " + growUpTime + " s");
+	}
+
+	/// <summary>
 	/// 结束变大
 	/// </summary>
 	public void EndGrowUp()
@@ -104,7 +154,8 @@ public class SkillControl : MonoBehaviour
 			return;
 		character.isGrowUp = false;
 		if (characterCtrl.playerModelCtrl != null)
-			characterCtrl.playerModelCtrl.ChangeModelScale(1f);
+			ModelScaler.instance.ScaleMode(characterCtrl.playerModelCtrl.gameObject, Vector3.one);
+		HowinLog.Log("Grow up over");
 	}
 
 	/// <summary>
@@ -121,19 +172,23 @@ public class SkillControl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 角色技能动画结束: 回到跑步
+	/// 角色技能动画结束: 游戏从技能动画的暂停中继续, 回到跑步
 	/// </summary>
 	public void OnSkillOver()
 	{
+		if (Master.GameState == GameState.Pause)
+			Master.SetState(GameState.Running);
 		if (Master.IsGameRun && characterCtrl.playerModelCtrl != null)
 			characterCtrl.playerModelCtrl.PlayRunAni();
 	}
 
 	/// <summary>
-	/// 武器技能动画结束: 回到跑步
+	/// 武器技能动画结束: 游戏从技能动画的暂停中继续, 回到跑步
 	/// </summary>
 	public void OnWeaponSkillOver()
 	{
+		if (Master.GameState == GameState.Pause)
+			Master.SetState(GameState.Running);
 		if (Master.IsGameRun && characterCtrl.playerModelCtrl != null)
 			characterCtrl.playerModelCtrl.PlayRunAni();
 	}

@@ -64,7 +64,7 @@ public class PlayMakerFSM : MonoBehaviour
 
     // binds the Fsm to this component; in a copy, the actions still belong to the original's Fsm
     // and are copied here
-    void Own()
+    internal void Own()
     {
         if (fsm.owner == this) return;
         Fsm fromFsm = null;

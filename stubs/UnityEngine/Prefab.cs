@@ -59,6 +59,10 @@ namespace UnityEngine
             root.isAsset = true;
             foreach (string line in values) SetValue(objects, line);
             FillUnset(root);
+            // a machine the view declares belongs to the view's own FSM, so each copy's actions
+            // point into the copy (AttackLogic's claw position on the copy's model)
+            foreach (GameObject go in root.AllDescendants().ToList())
+                foreach (PlayMakerFSM fsm in go.components.OfType<PlayMakerFSM>().ToList()) fsm.Own();
             return root;
         }
 
@@ -153,15 +157,17 @@ namespace UnityEngine
                 return ev;
             }
             // PlayMaker's FSM data (HutongGames.PlayMaker): an item of an abstract type names its
-            // type, Type(field: value, ...); a named variable is given by its name or a plain
-            // number, an event by its name
+            // type, Type(field: value, ...); a named variable is given by its name, a plain
+            // number or a "quoted" value, an event by its name
             int open = value.IndexOf('(');
             if (type.IsAbstract && open > 0 && !typeof(Object).IsAssignableFrom(type)) { type = FindDataType(value.Substring(0, open).Trim(), type); value = value.Substring(open); }
             if (typeof(HutongGames.PlayMaker.NamedVariable).IsAssignableFrom(type) && !value.StartsWith("("))
             {
                 var v = (HutongGames.PlayMaker.NamedVariable)Activator.CreateInstance(type);
                 PropertyInfo plain = type.GetProperty("Value");
+                // a "quoted" value is the variable's own value (text, or an object's path)
                 if (char.IsDigit(value[0]) || value[0] == '-') plain.SetValue(v, Parse(value, plain.PropertyType, objects));
+                else if (value[0] == '"') plain.SetValue(v, Parse(plain.PropertyType == typeof(string) ? value : value.Trim('"'), plain.PropertyType, objects));
                 else v.Name = value;
                 return v;
             }

@@ -3,6 +3,8 @@
 // Animator holds its parameters, Play/CrossFade record the current state, and the state's
 // normalizedTime is the game time since Play (times speed) over a nominal length of one second.
 // IsName and IsTag both compare with the state's name (the stand-in's states have no other tag).
+// In place of the controller's graph a view may list the transitions its triggers take,
+// `transitions = [SkillTrigger>Skill, ...]`: setting such a trigger enters that state at once.
 using System;
 using System.Collections.Generic;
 
@@ -48,7 +50,15 @@ namespace UnityEngine
             set { Advance(); speedField = value; }
         }
 
-        public void SetTrigger(string name) { parameters[name] = true; }
+        // the controller's trigger transitions, "Trigger>State" (the stand-in has no graph)
+        public string[] transitions = new string[0];
+
+        public void SetTrigger(string name)
+        {
+            parameters[name] = true;
+            foreach (string t in transitions)
+                if (t.Substring(0, t.IndexOf('>')) == name) { parameters[name] = false; Play(t.Substring(t.IndexOf('>') + 1)); return; }
+        }
         public void ResetTrigger(string name) { parameters[name] = false; }
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool b && b; }
