@@ -50,7 +50,6 @@ namespace HutongGames.PlayMaker
         public FsmVariables Variables { get { return variables; } }
         public GameObject GameObject { get { return owner != null ? owner.gameObject : null; } }
         public bool Started { get { return started; } }
-        public FsmState ActiveState { get { return active; } }
         public string ActiveStateName { get { return active != null ? active.Name : ""; } }
 
         public GameObject GetOwnerDefaultTarget(FsmOwnerDefault ownerDefault)

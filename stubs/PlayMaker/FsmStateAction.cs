@@ -13,8 +13,6 @@ namespace HutongGames.PlayMaker
         internal bool finished;
 
         public Fsm Fsm { get { return fsm; } }
-        public GameObject Owner { get { return fsm != null ? fsm.GameObject : null; } }
-        public bool Finished { get { return finished; } }
 
         public virtual void Reset() { }
         public virtual void OnEnter() { }

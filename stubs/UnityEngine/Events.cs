@@ -16,8 +16,6 @@ namespace UnityEngine.Events
     {
         internal readonly List<Delegate> listeners = new List<Delegate>();
         [SerializeField] internal List<PersistentCall> persistent = new List<PersistentCall>();
-        public void RemoveAllListeners() { listeners.Clear(); }
-        public int GetPersistentEventCount() { return persistent.Count; }
         internal void InvokePersistent()
         {
             foreach (PersistentCall c in persistent.ToArray())

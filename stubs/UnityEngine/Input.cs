@@ -15,9 +15,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
-        public Vector2 deltaPosition;
         public TouchPhase phase;
     }
 
@@ -32,7 +30,6 @@ namespace UnityEngine
         // a key or mouse button goes down now; it reads as down during the next frame
         public static void Press(KeyCode key) { held.Add(key); downAt[key] = Time.frameCount + 1; }
         public static void Release(KeyCode key) { held.Remove(key); upAt[key] = Time.frameCount + 1; }
-        public static void SetTouches(params Touch[] current) { touches.Clear(); touches.AddRange(current); }
         internal static void Clear() { held.Clear(); downAt.Clear(); upAt.Clear(); touches.Clear(); mousePosition = Vector3.zero; }
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
@@ -40,7 +37,6 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key) { int f; return upAt.TryGetValue(key, out f) && f == Time.frameCount; }
         public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
         public static int touchCount { get { return touches.Count; } }
         public static Touch GetTouch(int index) { return touches[index]; }
     }

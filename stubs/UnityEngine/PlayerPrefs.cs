@@ -54,8 +54,6 @@ namespace UnityEngine
             return v != null && v[0] == 's' ? v.Substring(1) : defaultValue;
         }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { if (Values.Remove(key)) dirty = true; }
-        public static void DeleteAll() { Values.Clear(); dirty = true; }
 
         public static void Save()
         {

@@ -110,6 +110,5 @@ namespace UnityEngine
             return op;
         }
         public static void UnloadAsset(Object assetToUnload) { }
-        internal static void ClearCache() { cache.Clear(); }
     }
 }

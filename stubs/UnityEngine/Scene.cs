@@ -13,8 +13,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(int index) { this.index = index; }
         public int buildIndex { get { return index; } }
         public string name { get { return index >= 0 && index < EngineLoop.Scenes.Length ? EngineLoop.Scenes[index] : ""; } }
-        public bool isLoaded { get { return index >= 0; } }
-        public bool IsValid() { return index >= 0; }
     }
 
     public static class SceneManager
@@ -22,7 +20,6 @@ namespace UnityEngine.SceneManagement
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
         internal static void RaiseLoaded(Scene s) { if (sceneLoaded != null) sceneLoaded(s, LoadSceneMode.Single); }
         public static Scene GetActiveScene() { return EngineLoop.ActiveScene; }
-        public static int sceneCountInBuildSettings { get { return EngineLoop.Scenes.Length; } }
         public static void LoadScene(int sceneBuildIndex) { EngineLoop.RequestScene(sceneBuildIndex); }
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
         public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { EngineLoop.RequestScene(sceneBuildIndex); }
@@ -50,8 +47,6 @@ namespace UnityEngine
         OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8,
         Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17
     }
-    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
-    public enum SystemLanguage { Chinese = 6, English = 10, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
 
     public static class Application
     {
@@ -59,17 +54,9 @@ namespace UnityEngine
         public static RuntimePlatform platform = RuntimePlatform.Android;
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return true; } }
-        public static int targetFrameRate = 30;
-        public static bool runInBackground;
         public static string version = "1.0";
         public static string identifier = "game.stand.in";
-        public static string productName = "Game";
-        public static SystemLanguage systemLanguage = SystemLanguage.ChineseSimplified;
-        public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
         public static string dataPath { get { return AppContext.BaseDirectory; } }
-        public static string streamingAssetsPath { get { return System.IO.Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
-        public static string temporaryCachePath { get { return System.IO.Path.GetTempPath(); } }
         // GAME_DATA_PATH (set by the tests) or a folder in the user's temp folder
         public static string persistentDataPath
         {
@@ -84,8 +71,6 @@ namespace UnityEngine
         public static bool isQuitting { get; private set; }
         public static void Quit() { isQuitting = true; Debug.Log("[engine] Application.Quit"); }
         public static void OpenURL(string url) { Debug.Log("[engine] OpenURL " + url); }
-        public static int loadedLevel { get { return EngineLoop.ActiveScene.buildIndex; } }
-        public static string loadedLevelName { get { return EngineLoop.ActiveScene.name; } }
         public static void LoadLevel(int index) { SceneManager.LoadScene(index); }
         public static void LoadLevel(string name) { SceneManager.LoadScene(name); }
         public static AsyncOperation LoadLevelAsync(int index) { return SceneManager.LoadSceneAsync(index); }
@@ -96,12 +81,5 @@ namespace UnityEngine
     {
         public static int width = 1280;
         public static int height = 720;
-        public static float dpi = 320f;
-        public static int sleepTimeout;
-        public static bool fullScreen = true;
-        public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
     }
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 }

@@ -1,10 +1,10 @@
-// Stand-in for Unity's Animator (Unity engine): Animator, AnimatorStateInfo,
-// RuntimeAnimatorController and the DirectorPlayer it derives from. There is no controller graph:
-// Animator holds its parameters, Play/CrossFade record the current state, and the state's
-// normalizedTime is the game time since Play (times speed) over a nominal length of one second.
-// IsName and IsTag both compare with the state's name (the stand-in's states have no other tag).
-// In place of the controller's graph a view may list the transitions its triggers take,
-// `transitions = [SkillTrigger>Skill, ...]`: setting such a trigger enters that state at once.
+// Stand-in for Unity's Animator (Unity engine): Animator, AnimatorStateInfo and the
+// DirectorPlayer it derives from. There is no controller graph: Animator holds its parameters,
+// Play/CrossFade record the current state, and the state's normalizedTime is the game time since
+// Play (times speed) over a nominal length of one second. IsName and IsTag both compare with the
+// state's name (the stand-in's states have no other tag). In place of the controller's graph a
+// view may list the transitions its triggers take, `transitions = [SkillTrigger>Skill, ...]`:
+// setting such a trigger enters that state at once.
 using System;
 using System.Collections.Generic;
 
@@ -21,7 +21,6 @@ namespace UnityEngine.Experimental.Director
 
 namespace UnityEngine
 {
-    public class RuntimeAnimatorController : Object { }
 
     public struct AnimatorStateInfo
     {
@@ -37,8 +36,6 @@ namespace UnityEngine
     {
         internal const float StateLength = 1f;
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public RuntimeAnimatorController runtimeAnimatorController;
-        public bool applyRootMotion;
         [NonSerialized] string state;
         [NonSerialized] float stateTime;
         [NonSerialized] float stamp = Time.time;
@@ -61,9 +58,7 @@ namespace UnityEngine
         }
         public void ResetTrigger(string name) { parameters[name] = false; }
         public void SetBool(string name, bool value) { parameters[name] = value; }
-        public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool b && b; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
-        public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int i ? i : 0; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float f ? f : 0f; }
 

@@ -38,7 +38,6 @@ namespace UnityEngine
         public Shader shader;
         public Color color = Color.white;
         public Texture mainTexture;
-        public int renderQueue;
         public Material() { }
         public Material(Shader shader) { this.shader = shader; }
         public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; properties = new Dictionary<string, object>(source.properties); }
@@ -49,8 +48,6 @@ namespace UnityEngine
         public void SetTextureOffset(string name, Vector2 value) { properties[name + "_Offset"] = value; }
         public float GetFloat(string name) { object v; return properties.TryGetValue(name, out v) ? System.Convert.ToSingle(v) : 0f; }
         public int GetInt(string name) { object v; return properties.TryGetValue(name, out v) ? System.Convert.ToInt32(v) : 0; }
-        public Color GetColor(string name) { object v; return properties.TryGetValue(name, out v) ? (Color)v : Color.white; }
-        public bool HasProperty(string name) { return true; }
     }
     public class Mesh : Object
     {

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public float pitch = 1f;
         public float time;
         public bool loop;
         public bool mute;

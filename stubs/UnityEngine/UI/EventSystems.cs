@@ -28,7 +28,6 @@ namespace UnityEngine.EventSystems
             }
         }
         public GameObject currentSelectedGameObject { get { return m_CurrentSelected; } }
-        public void SetSelectedGameObject(GameObject selected) { m_CurrentSelected = selected; }
 
         protected override void OnEnable() { systems.Add(this); }
         protected override void OnDisable() { systems.Remove(this); }
