@@ -1,12 +1,14 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 /// <summary>
 /// 虚弱点: a weak point shown on a boss (MonsterControl.ShowRandomWeakPoints). Bullets hit it
 /// (OnBulletHurt); at zero health it is gone and tells the boss (onDestroy). It keeps its world
 /// size on the boss's scaled model. After changeColorTime seconds (when set) it turns to its
-/// warning colour, hurryColor.
+/// warning colour, hurryColor. A tap on it hits it as one shot (1): at the default 1% of the
+/// monster's health a point of a 300-health monster takes about three taps (the IPTV attack sends 3).
 /// </summary>
-public class AttackPointCtrl : MonoBehaviour
+public class AttackPointCtrl : MonoBehaviour, IPointerClickHandler
 {
     public float Health = 1f;
     public float changeColorTime;
@@ -35,6 +37,11 @@ public class AttackPointCtrl : MonoBehaviour
             Renderer render = GetComponentInChildren<Renderer>();
             if (render != null) render.material.color = hurryColor;
         }
+    }
+
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        OnBulletHurt(1);
     }
 
     public void OnBulletHurt(float damage)

@@ -7,7 +7,7 @@
 // for a reference (a GameObject's path not in the file names the prefab Resources/<path>.prefab), [a, b] for a list, path.Component.Method for a UnityEvent's persistent call,
 // (field: value, field: value) for an object of a [Serializable] class).
 // `path.GameObject.active = false` hides an object; `path.Type[1].field` sets the second of two
-// components of one type. Unset
+// components of one type; `path.Type.field = null` leaves a reference empty. Unset
 // public or [SerializeField] references to engine objects are then filled with blank
 // placeholders; serialized lists, arrays and strings are empty rather than null, as Unity has them.
 using System;
@@ -59,6 +59,7 @@ namespace UnityEngine
             root.isAsset = true;
             foreach (string line in values) SetValue(objects, line);
             FillUnset(root);
+            keptNull.Clear();
             // a machine the view declares belongs to the view's own FSM, so each copy's actions
             // point into the copy (AttackLogic's claw position on the copy's model)
             foreach (GameObject go in root.AllDescendants().ToList())
@@ -107,7 +108,7 @@ namespace UnityEngine
             {
                 const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
                 FieldInfo f = t.GetField(member, flags);
-                if (f != null) { f.SetValue(comp, Parse(value, f.FieldType, objects)); return; }
+                if (f != null) { f.SetValue(comp, Parse(value, f.FieldType, objects)); if (value == "null") keptNull.Add(Tuple.Create(comp, f)); return; }
                 PropertyInfo p = t.GetProperty(member, flags);
                 if (p != null && p.CanWrite) { p.SetValue(comp, Parse(value, p.PropertyType, objects)); return; }
             }
@@ -183,6 +184,9 @@ namespace UnityEngine
                 }
                 return o;
             }
+            // an object reference of any kind (PlayMaker's FsmObject) may name a component, path.Component
+            int dot = value.LastIndexOf('.');
+            if (type == typeof(Object) && dot > 0 && objects.ContainsKey(value.Substring(0, dot))) return objects[value.Substring(0, dot)].GetComponent(FindType(value.Substring(dot + 1)));
             if (typeof(Object).IsAssignableFrom(type)) return Resources.Placeholder(value, type);
             throw new InvalidOperationException("prefab: can't read a " + type.Name + " from " + value);
         }
@@ -222,6 +226,9 @@ namespace UnityEngine
             }
         }
 
+        // references the view sets to null, as the editor leaves a reference empty: not filled
+        static readonly HashSet<Tuple<Component, FieldInfo>> keptNull = new HashSet<Tuple<Component, FieldInfo>>();
+
         // Unity's serialized defaults for what a view leaves unset
         internal static void FillUnset(GameObject root)
         {
@@ -233,7 +240,7 @@ namespace UnityEngine
                         foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         {
                             if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
-                            if (f.GetValue(c) != null) continue;
+                            if (f.GetValue(c) != null || keptNull.Contains(Tuple.Create(c, f))) continue;
                             object v = Default(f, go);
                             if (v != null) f.SetValue(c, v);
                         }

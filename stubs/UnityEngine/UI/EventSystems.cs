@@ -1,7 +1,11 @@
 // Stand-in for UnityEngine.EventSystems (Unity UI): UIBehaviour, the scene's EventSystem (made on
 // first use when the scene has none, as every Unity UI scene has one) holding the selected object,
-// pointer event data and the handler interfaces the game implements. No input is raycast.
+// pointer event data and the handler interfaces the game implements. UI input is not raycast; a
+// tap (mouse button 0 going down) is raycast into the 3D scene from the main camera, as a
+// PhysicsRaycaster on it does: the Selectable hit becomes the selected object (none if nothing
+// selectable is hit) and the IPointerClickHandlers hit get the click.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace UnityEngine.EventSystems
@@ -28,6 +32,19 @@ namespace UnityEngine.EventSystems
             }
         }
         public GameObject currentSelectedGameObject { get { return m_CurrentSelected; } }
+        public void SetSelectedGameObject(GameObject selected) { m_CurrentSelected = selected; }
+
+        void Update()
+        {
+            if (!Input.GetMouseButtonDown(0) || Camera.main == null) return;
+            RaycastHit hit;
+            GameObject go = Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, Mathf.Infinity) ? hit.collider.gameObject : null;
+            UI.Selectable selectable = go != null ? go.GetComponentInParent<UI.Selectable>() : null;
+            SetSelectedGameObject(selectable != null && selectable.IsInteractable() ? selectable.gameObject : null);
+            if (go == null) return;
+            var data = new PointerEventData(this) { pointerEnter = go, position = Input.mousePosition };
+            foreach (IPointerClickHandler h in go.GetComponents<MonoBehaviour>().OfType<IPointerClickHandler>().ToList()) h.OnPointerClick(data);
+        }
 
         protected override void OnEnable() { systems.Add(this); }
         protected override void OnDisable() { systems.Remove(this); }
