@@ -32,17 +32,6 @@ public class LevelCGCtrl : MonoBehaviour
         OnCGEnd = callBack;
     }
 
-    [System.Serializable]
-    public class ATMParticleConfig
-    {
-        public GameObject effect_p;
-        public Transform parent_t;
-        //发射时间
-        public float time;
-        //是否随人物移动
-        public bool isFollow;
-    }
-
     /// <summary>
     /// The callback fires once, when the state tagged "End" has gone past a full play, because the
     /// component then disables itself.
