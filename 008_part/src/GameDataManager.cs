@@ -77,12 +77,12 @@ public static class GameDataManager
     }
 
     /// <summary>
-    /// The chosen pet; the first pet until one is chosen.
+    /// The pet on board, as the menu recorded it; with none on board its index is negative and
+    /// no pet comes into the level (ShipsControl.CreatePet).
     /// </summary>
     public static int getCurrentPetId()
     {
-        int petId = getVali(G_DataType.CHOICE_PET_ID);
-        return petId > 0 ? petId : (int)ItemID.PetStartId;
+        return getVali(G_DataType.CHOICE_PET_ID);
     }
 
     public static int getCurrentPetIndex()
