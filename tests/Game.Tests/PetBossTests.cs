@@ -11,15 +11,9 @@ public class PetBossTests
     [Fact]
     public void J76_the_pet_boss_comes_off_the_road_casts_its_skill_is_hit_by_the_boost_dies_and_pays()
     {
-        using (Play play = new Play().Start().Run(2f))
+        using (Play play = EnterStage(10))
         {
-            // the level map → a stage's start panel → start; level 10 recorded as enterGame records it
-            GameLevelsPanel.Show();
-            GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
-            GameDataManager.setVal(G_DataType.SCENE_TEST, 10);
-            UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
-
-            RunUntil(() => SceneManager.GetActiveScene().name == "Game" && PlayerControl.Instance != null && PlayerControl.Instance.playerModelCtrl != null && Master.GameState == GameState.Running);
+            RunUntil(Racing);
             Assert.Equal("Road_1_7", GroundManager.Instance.curGround.name);
             // the obstacle group's monster list brings the boss; its model shows after the entrance
             RunUntil(() => PetBossCtrl.Instance != null && PetBossCtrl.Instance.gameObject.activeInHierarchy && PetBossCtrl.Instance.monsterTrans.gameObject.activeSelf);

@@ -9,13 +9,8 @@ public class StageLeftoverTests
 {
     static Play RaceStageOne()
     {
-        Play play = new Play().Start().Run(2f);
-        GameLevelsPanel.Show();
-        GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
-        UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
-        for (int i = 0; i < 600 && !(SceneManager.GetActiveScene().name == "Game" && PlayerControl.Instance != null && PlayerControl.Instance.playerModelCtrl != null && Master.GameState == GameState.Running); i++)
-            EngineLoop.Frame();
-        Assert.Equal(GameState.Running, Master.GameState);
+        Play play = Play.EnterStage();
+        Play.RunUntil(Play.Racing);
         Assert.NotNull(ShipsControl.instance.playerModelCtrl);
         return play;
     }

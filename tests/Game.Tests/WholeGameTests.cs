@@ -36,8 +36,7 @@ public class WholeGameTests
             UIManager.instance.GetPanel(PanelNames.DemoWeaponPanel).GetComponent<DemoWeaponUI>().StartGame();
             GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
             UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
-            RunUntil(() => SceneManager.GetActiveScene().name == "Game" && PlayerControl.Instance != null
-                && PlayerControl.Instance.playerModelCtrl != null && Master.GameState == GameState.Running);
+            RunUntil(Racing);
 
             // the right lane's coin line
             LTUIInterface.instance.mInf.HandleSwipe(3);
