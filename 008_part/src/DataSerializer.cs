@@ -9,9 +9,10 @@ using UnityEngine;
 /// 道路数据格式: the road data's own reversible text format. An object is written as
 /// <c>{TypeName field value field value ... }</c> over its public fields (not [NonSerialized] ones),
 /// an array as <c>[count value value ... ]</c>, null as <c>~</c>, text in double quotes, numbers in
-/// invariant culture, enums by name, and vectors and quaternions as <c>(x y z)</c> /
-/// <c>(x y z w)</c>, colours as <c>(r g b a)</c>. Deserialize reads back what Serialize wrote; the factory makes the objects by
-/// type name (a type of the game's own when the factory is null or does not know the name).
+/// invariant culture, enums by name, vectors and quaternions as <c>(x y z)</c> / <c>(x y z w)</c>,
+/// colours as <c>(r g b a)</c>. Deserialize reads back what Serialize wrote; the factory makes the
+/// objects by type name (a type of the game's own when the factory is null or does not know the
+/// name).
 /// </summary>
 public static class DataSerializer
 {

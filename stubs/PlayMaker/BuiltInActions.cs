@@ -2,9 +2,9 @@
 // plug-in) that the tree's monster machines use: Float Compare (sends equal / lessThan /
 // greaterThan by comparing two floats), Send Message (calls a method by name on the owner or
 // another GameObject, as MonsterControl's death path is called, with its one parameter if any),
-// Get Position (into a Vector3 variable), Next Frame Event, Move Towards and Call Method (a behaviour's method
-// with its parameters, FsmVar). A view declares them in an FSM's
-// states (see PlayMakerFSM).
+// Get Position (into a Vector3 variable), Next Frame Event, Move Towards and Call Method (a
+// behaviour's method with its parameters, FsmVar). A view declares them in an FSM's states (see
+// PlayMakerFSM).
 using System;
 using UnityEngine;
 
