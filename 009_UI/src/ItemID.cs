@@ -26,7 +26,9 @@ public enum ItemID
     VIP = 5,
     Vip = VIP,
 
+    // the robot mount (召唤机器人坐骑): the newbie gift's mount is this one
     Road = 6,
+    MountW1 = Road,
     Robot = 7,
     shield = 8,
     AddonRobotGift = 9,
@@ -36,7 +38,6 @@ public enum ItemID
     First_LuckyTiket = 13,
     FIRST_PAY_COUNT = 14,
     VIP_LV = 15,
-    MountW1 = 16,
 
     RoleStartId = 100,
 

@@ -106,12 +106,20 @@ public class SkillTests
     }
 
     [Fact]
-    public void The_robot_mount_rides_through_the_stone_for_ten_seconds()
+    public void The_newbie_gifts_robot_mount_rides_through_the_stone_for_ten_seconds()
     {
-        using (Play play = EnterStageFive())
+        using (Play play = new Play().Start().Run(2f))
         {
+            // the menu's newbie gift, paid (the billing stand-in answers paid for a test only), brings the mount
+            PaymentManager.instance.paidForTests = true;
+            LittleGiftPanel.Show();
+            UIManager.instance.GetPanel(PanelNames.LittleGiftPanel).GetComponent<LittleGiftPanel>().OnBuy();
+            play.Run(0.5f);
+            Assert.Equal(1, ItemManager.instance.GetItem(ItemID.Road).Count);
+            play.Enter(5);
+            PlayerPrefs.SetInt("IsTutorial", 0);
+            Play.RunUntil(Play.Racing);
             GameRunUI hud = Hud();
-            ItemManager.instance.AddItem(ItemID.Road, 1);
             Tap(hud.CallRobotSCItem);
             Character character = PlayerControl.Instance.character;
             Assert.True(character.isRide);
