@@ -12,12 +12,20 @@ public class PetSkillTests
     {
         using (Play play = new Play().Start().Run(2f))
         {
-            // bought with coins, it goes on board at once; level 7 is the second tier
-            ItemManager.instance.AddItem(ItemID.Coin, 2000);
+            // bought with coins, it goes on board at once; then raised to level 7, the second tier:
+            // the levels with coins, the evolution with diamonds
+            ItemManager.instance.AddItem(ItemID.Coin, 3000);
+            ItemManager.instance.AddItem(ItemID.Diamond, 10);
             PetChooseUI.Show(31);
-            PetChooseUI.instance.OnBuyPetClick("按钮");
-            PetChooseUI.instance.OnClose();
-            ItemManager.instance.UpgradeItemTo(31, 7);
+            PetChooseUI pets = PetChooseUI.instance;
+            pets.OnBuyPetClick("按钮");
+            for (int i = 0; i < 4; i++) { pets.OnUpgradeClick(); play.Run(2f); }
+            pets.OnEvoPet();
+            play.Run(2f);
+            pets.OnUpgradeClick();
+            play.Run(2f);
+            Assert.Equal(7, ItemManager.instance.GetItem(31).Level);
+            pets.OnClose();
 
             play.Enter(5);
             PlayerPrefs.SetInt("IsTutorial", 0);

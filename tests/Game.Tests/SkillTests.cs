@@ -74,12 +74,20 @@ public class SkillTests
     [Fact]
     public void A_second_skill_is_refused_while_one_plays_and_the_weapon_skill_runs_its_clip()
     {
-        using (Play play = EnterStageFive())
+        using (Play play = new Play().Start().Run(2f))
         {
+            // the light stick raised to level 3 on the devices screen cools down in 30 s (at level 1, 60)
+            DemoDevicePanel.Show(300);
+            DemoDevicePanel.instance.OnUpgradeClick();
+            play.Run(0.5f);
+            DemoDevicePanel.instance.OnUpgradeClick();
+            play.Run(0.5f);
+            Assert.Equal(3, ItemManager.instance.GetItem(300).Level);
+            play.Enter(5);
+            PlayerPrefs.SetInt("IsTutorial", 0);
+            Play.RunUntil(Play.Racing);
             RunUntilSkillsReady();
             GameRunUI hud = Hud();
-            // a device at level 3 cools down in 30 s (at level 1, 60)
-            ItemManager.instance.UpgradeItemTo(DeviceManager.instance.GetCurrentDeviceId(), 3);
             Tap(hud.DeviceSCItem);
             Assert.Equal("30", hud.DeviceSCItem.cdText.text);
             Tap(hud.WeaponSCItem);
