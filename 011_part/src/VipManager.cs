@@ -304,9 +304,8 @@ public class VipManager : MonoBehaviour
   {
     vipLevelMessages = new List<VipLevelMessage> ();
     levelNames = new string[3];
-    LoadConfig ();
-
     Load ();
+    LoadConfig ();
   }
 
   public void LoadConfig ()
