@@ -22,6 +22,10 @@ public static class Program
     public static void Start()
     {
         EngineLoop.Reset();
+        // the build to run, GAME_BUILD=IPTV or iOS (its flags in XML/DataController_<build>.xml);
+        // unset, the Android phone build. The iOS build runs on an iPhone.
+        DataController.Load(Environment.GetEnvironmentVariable("GAME_BUILD"));
+        Application.platform = DataController.IsIos ? RuntimePlatform.IPhonePlayer : RuntimePlatform.Android;
         EngineLoop.Scenes = SceneNames;
         EngineLoop.SceneBuilder = BuildScene;
         EngineLoop.LoadScene(0);

@@ -2,9 +2,9 @@ using UnityEngine;
 using System.Xml;
 
 /// <summary>
-/// 数据控制: the build's flags, read at boot from Resources/XML/DataController.xml
-/// (&lt;DataController&gt;&lt;IsIPTV&gt;false&lt;/IsIPTV&gt;...); a flag the file lacks takes the caller's
-/// default.
+/// 数据控制: the build's flags, read at boot from Resources/XML/DataController.xml or the build's
+/// own file (&lt;DataController&gt;&lt;IsIPTV&gt;false&lt;/IsIPTV&gt;...); a flag the file lacks takes the
+/// caller's default.
 /// </summary>
 public class DataController
 {
@@ -24,9 +24,14 @@ public class DataController
         }
     }
 
-    static DataController()
+    /// <summary>
+    /// Reads the build's flags at boot: XML/DataController, or XML/DataController_&lt;build&gt; for
+    /// another build (IPTV, iOS).
+    /// </summary>
+    public static void Load(string build)
     {
-        TextAsset asset = Resources.Load<TextAsset>("XML/DataController");
+        TextAsset asset = Resources.Load<TextAsset>(string.IsNullOrEmpty(build) ? "XML/DataController" : "XML/DataController_" + build);
+        settings = null;
         if (asset != null)
         {
             settings = new XmlDocument();

@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Events (Unity engine): UnityAction delegates and UnityEvent with
 // runtime listeners, invoked in the order they were added, after the persistent ones the editor
-// sets (in a view: `path.Type.event = target/path.Component.Method`, a method without arguments;
-// they are copied with the object, the target pointing at the copy).
+// sets (in a view: `path.Type.event = target/path.Component.Method`, a method without arguments
+// or with an Object argument left None; they are copied with the object, the target pointing at
+// the copy).
 using System;
 using System.Collections.Generic;
 
@@ -18,8 +19,14 @@ namespace UnityEngine.Events
         [SerializeField] internal List<PersistentCall> persistent = new List<PersistentCall>();
         internal void InvokePersistent()
         {
+            const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
             foreach (PersistentCall c in persistent.ToArray())
-                if (c.target != null) c.target.GetType().GetMethod(c.method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(c.target, null);
+                if (c.target != null)
+                {
+                    // a method without arguments, or one taking an Object the editor left None
+                    System.Reflection.MethodInfo m = c.target.GetType().GetMethod(c.method, flags, null, Type.EmptyTypes, null) ?? c.target.GetType().GetMethod(c.method, flags, null, new[] { typeof(Object) }, null);
+                    m.Invoke(c.target, m.GetParameters().Length == 0 ? null : new object[] { null });
+                }
         }
     }
 

@@ -59,7 +59,7 @@ namespace UnityEngine
             bool wantsObject = type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type);
             if (wantsObject && File.Exists(prefab))
             {
-                GameObject go = Prefab.Build(File.ReadAllLines(prefab), Path.GetFileName(path));
+                GameObject go = Prefab.Build(ViewLines(prefab), Path.GetFileName(path));
                 return type == typeof(Object) || type == typeof(GameObject) ? (Object)go : go.GetComponent(type);
             }
             if (type == typeof(Object) || type == typeof(TextAsset))
@@ -68,6 +68,13 @@ namespace UnityEngine
                         return new TextAsset(File.ReadAllBytes(file + ext)) { name = Path.GetFileName(path) };
             if (type == typeof(TextAsset)) return null;
             return Placeholder(path, type == typeof(Object) ? typeof(GameObject) : type);
+        }
+
+        // a view's line `load <path>` brings in the lines of the view Resources/<path>.prefab, so a
+        // view may be another view with lines of its own added
+        static string[] ViewLines(string file)
+        {
+            return File.ReadAllLines(file).SelectMany(l => l.StartsWith("load ") ? ViewLines(Path.Combine(Root, l.Substring(5).Trim() + ".prefab")) : new[] { l }).ToArray();
         }
 
         // missing art: a blank object of the asked type, named after the path

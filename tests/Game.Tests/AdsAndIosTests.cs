@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 // Promotion ads (J31) and the iOS extras (J32): the ad SDK has no promotions and no video is
-// watched, the iOS store has nothing to restore.
+// watched (the iOS restore is in BuildsTests).
 public class AdsAndIosTests
 {
     static string LastTip
@@ -44,62 +44,47 @@ public class AdsAndIosTests
     }
 
     [Fact]
-    public void The_light_atm_gives_no_piece_without_a_video_and_nothing_is_restored()
+    public void The_ios_builds_light_atm_gives_no_piece_without_a_video()
     {
+        using (Play play = new Play("iOS").Start().Run(3f))
+        {
+            LightATMPanel.Show();
+            LightATMPanel atm = LightATMPanel.instance;
+            Assert.True(Shown("LightATMPanel"));
+            Assert.Equal("艾斯", atm.nameText.text);
+            Assert.Equal("9", atm.countText.text);
+            Assert.True(atm.dijiaATMobj.activeSelf);
+
+            // no video watched: a tip, no piece, the hero not won
+            atm.videoADButton.GetComponent<Button>().onClick.Invoke();
+            EngineLoop.Run(0.2f);
+            Assert.Equal("视频未加载完毕或播放失败!", LastTip);
+            atm.androidvideoADButton.GetComponent<Button>().onClick.Invoke();
+            EngineLoop.Run(0.2f);
+            Assert.Equal("视频未加载完毕或播放失败!", LastTip);
+            Assert.Equal("9", atm.countText.text);
+            Assert.Equal(0, atm.dijiaATMParent.GetComponentsInChildren<FragnentInNineGrid>().Length);
+            Assert.Equal(0, LightATMPanel.CurrentUnlockRoleCount);
+            Assert.Equal(0, ItemManager.instance.GetItem(101).Count);
+
+            // the next hero comes only after this one
+            atm.nextButton.GetComponent<Button>().onClick.Invoke();
+            Assert.True(atm.aikesiATMobj.activeSelf && atm.freeGetButton.activeSelf);
+            Assert.False(atm.videoADButton.activeSelf);
+            atm.freeGetButton.GetComponent<Button>().onClick.Invoke();
+            Assert.Equal("请先解锁迪迦奥特曼！", LastTip);
+            atm.nextButton.GetComponent<Button>().onClick.Invoke();
+            Assert.True(atm.dijiaATMobj.activeSelf && atm.videoADButton.activeSelf);
+
+            atm.transform.Find("Close").GetComponent<Button>().onClick.Invoke();
+            Assert.False(Shown("LightATMPanel"));
+        }
+
+        // off iOS the panel closes at once
         using (Play play = new Play().Start().Run(3f))
         {
-            DataController.IsIos = true;
-            try
-            {
-                LightATMPanel.Show();
-                LightATMPanel atm = LightATMPanel.instance;
-                Assert.True(Shown("LightATMPanel"));
-                Assert.Equal("艾斯", atm.nameText.text);
-                Assert.Equal("9", atm.countText.text);
-                Assert.True(atm.dijiaATMobj.activeSelf);
-
-                // no video watched: a tip, no piece, the hero not won
-                atm.videoADButton.GetComponent<Button>().onClick.Invoke();
-                EngineLoop.Run(0.2f);
-                Assert.Equal("视频未加载完毕或播放失败!", LastTip);
-                atm.androidvideoADButton.GetComponent<Button>().onClick.Invoke();
-                EngineLoop.Run(0.2f);
-                Assert.Equal("视频未加载完毕或播放失败!", LastTip);
-                Assert.Equal("9", atm.countText.text);
-                Assert.Equal(0, atm.dijiaATMParent.GetComponentsInChildren<FragnentInNineGrid>().Length);
-                Assert.Equal(0, LightATMPanel.CurrentUnlockRoleCount);
-                Assert.Equal(0, ItemManager.instance.GetItem(101).Count);
-
-                // the next hero comes only after this one
-                atm.nextButton.GetComponent<Button>().onClick.Invoke();
-                Assert.True(atm.aikesiATMobj.activeSelf && atm.freeGetButton.activeSelf);
-                Assert.False(atm.videoADButton.activeSelf);
-                atm.freeGetButton.GetComponent<Button>().onClick.Invoke();
-                Assert.Equal("请先解锁迪迦奥特曼！", LastTip);
-                atm.nextButton.GetComponent<Button>().onClick.Invoke();
-                Assert.True(atm.dijiaATMobj.activeSelf && atm.videoADButton.activeSelf);
-
-                atm.transform.Find("Close").GetComponent<Button>().onClick.Invoke();
-                Assert.False(Shown("LightATMPanel"));
-            }
-            finally
-            {
-                DataController.IsIos = false;
-            }
-
-            // off iOS the panel closes at once
             LightATMPanel.Show();
             Assert.False(Shown("LightATMPanel"));
-
-            // the restore, confirmed in the iOS alert, finds nothing
-            TestIOS.instance.isTestIOS = true;
-            RecoverPlayerData recover = new GameObject("Recover").AddComponent<RecoverPlayerData>();
-            recover.OnClickToRecoverPlayerData();
-            IOSSDKManager.instance.TapAlertButton(0);
-            EngineLoop.Frame();
-            Assert.Equal(0, PlayerPrefs.GetInt("Restore_Transcation", 0));
-            Assert.Equal(0, ItemManager.instance.GetItem(101).Count);
-            Assert.Equal(0, ItemManager.instance.GetItem(31).Count);
         }
     }
 }

@@ -18,6 +18,12 @@ public sealed class Play : IDisposable
         PaymentManager.instance.paidForTests = false;
     }
 
+    // a fresh run of another build (GAME_BUILD: IPTV, iOS)
+    public Play(string build) : this()
+    {
+        Environment.SetEnvironmentVariable("GAME_BUILD", build);
+    }
+
     // a new process has none of the game's lazily made singletons, nor their event listeners
     static void ForgetSingletons()
     {
@@ -93,6 +99,7 @@ public sealed class Play : IDisposable
 
     public void Dispose()
     {
+        Environment.SetEnvironmentVariable("GAME_BUILD", null);
         EngineLoop.Reset();
         Directory.Delete(dataPath, true);
     }

@@ -3,8 +3,8 @@ using UnityEngine.UI;
 using Xunit;
 
 // The commerce and service screens: the store (J25), gift packs (J26) and their pop-ups (J27),
-// the monthly gift (J28), the billing callbacks (J29), videos (J31), iOS extras (J32), the
-// activity ranking (J33) and the remote control (J34).
+// the monthly gift (J28), the billing callbacks (J29), videos (J31), iOS extras (J32) and the
+// activity ranking (J33); the remote control (J34) is in BuildsTests.
 public class ShopTests
 {
     static int Count(int itemId) { return ItemManager.instance.GetItem(itemId).Count; }
@@ -189,9 +189,8 @@ public class ShopTests
     [Fact]
     public void The_ios_extras_restore_nothing()
     {
-        using (Play play = new Play().Start().Run(2f))
+        using (Play play = new Play("iOS").Start().Run(2f))
         {
-            TestIOS.instance.isTestIOS = true;
             new GameObject("Recover").AddComponent<RecoverPlayerData>().OnClickToRecoverPlayerData();
             new GameObject("FuLi").AddComponent<GetFuLiBtn>().OnClickToGetFuLi();
             EngineLoop.Frame();
@@ -220,38 +219,5 @@ public class ShopTests
             Assert.Equal(1, ranking.GetSelfRankData().rank);
             Assert.Equal(3, ranking.GetChanllenges(null).Count);
         }
-    }
-
-    [Fact]
-    public void With_a_remote_control_arrows_move_between_a_panels_buttons_and_enter_presses_them()
-    {
-        using (Play play = new Play().Start().Run(2f))
-        {
-            DataController.IsIPTV = true;
-            try
-            {
-                LittleGiftPanel.Show(300);
-                Press(KeyCode.RightArrow);
-                Press(KeyCode.Return);
-                Assert.True(Shown(PanelNames.LittleGiftPanel));
-
-                Press(KeyCode.LeftArrow);
-                Press(KeyCode.Return);
-                EngineLoop.Frame();
-                Assert.False(Shown(PanelNames.LittleGiftPanel));
-            }
-            finally
-            {
-                DataController.IsIPTV = false;
-            }
-        }
-    }
-
-    static void Press(KeyCode key)
-    {
-        Input.Press(key);
-        EngineLoop.Frame();
-        Input.Release(key);
-        EngineLoop.Frame();
     }
 }
