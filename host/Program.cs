@@ -78,7 +78,8 @@ public static class Program
                 GameObject stage = GameObject.Instantiate(Resources.Load<GameObject>("DemoScene"));
                 stage.name = "DemoScene";
                 Root<KillBeastManager>("KillBeastManager").RefreshTimeHour = new float[] { 2, 4, 8 };
-                Root<Online_Reward_Mananger>("Online_Reward_Mananger");
+                // the online reward's button (Online_Reward_Mananger), its effect lit when due
+                GameObject.Instantiate(Resources.Load<GameObject>("Online_Reward_Mananger")).name = "Online_Reward_Mananger";
                 break;
             case 2:
                 // the level: GameControl and its managers, the player, the camera (GameScene.prefab),

@@ -144,6 +144,19 @@ public class UIArmorManager : MonoBehaviour {
         weaponID = armorId;
         UIArmorConfig _cfg = instance.GetArmorConfig(armorId);
         int _price = _cfg.GetOneKeyEvoPrice(GetEvoLevel(armorId));
+        PayPrice _payPrice = PayTools.GetPrice(_price);
+        if (_payPrice.payType == PayType.Jewel) {
+            if (ItemManager.instance.UseItem(_payPrice.itemId, (int)_payPrice.payNum)) {
+                OneKeyEvoResult(true);
+            } else {
+                PaymentManager.instance.StartBuyItem(-1, _payPrice.itemId, (int)_payPrice.payNum, OneKeyLackCurrencyResult);
+            }
+        }
+    }
+    void OneKeyLackCurrencyResult(bool result, int cid, int num) {
+        if (result) {
+            OnBuyOneKeyEvole(weaponID);
+        }
     }
     void OneKeyEvoResult(bool result) {
         if (result) {

@@ -50,6 +50,10 @@ public class Online_Reward_Mananger : MonoBehaviour {
     }
 
     public void OnGetReward() {
+        if (GetCanGetReward()) {
+            PayTools.AddItems(GetReward());
+            SetRewardState();
+        }
     }
 
     public void RefreshTime()

@@ -92,6 +92,26 @@ public class RolePropertyManager : MonoBehaviour
     //升级属性
     public void UpgradeProperty(int roleId, int propertyId, PayPos pos)
     {
+        buyRoleId = roleId;
+        buyPropertyId = propertyId;
+        buyProperPayPos = pos;
+        RolePropertyConfig config = GetRoleProperty(roleId);
+        RoleProperty property = config.GetRoleProperty(propertyId);
+        // a property still locked at the role's level, or at its last level, is not upgraded
+        if (config.GetRoleLevel() < property.unlockLevel || property.level >= config.MaxLvel)
+        {
+            return;
+        }
+        Item price = property.GetPriceItem();
+        if (ItemManager.instance.UseItem(price.itemId, price.Count))
+        {
+            config.AddFightValue(price.Count);
+            config.AddUpgradeCount(1, propertyId);
+        }
+        else
+        {
+            PaymentManager.instance.StartBuyItem(-1, price.itemId, price.Count, OnLackOfCurrency);
+        }
     }
 
     public void OnLackOfCurrency(bool result, int cid, int num)

@@ -501,6 +501,7 @@ public class DemoWeaponUI : IptvPanel
             equipMgrV2 = EquipManagerV2.instance;
             equipAttr = equipMgrV2.GetEquipAttribute(weaponId);
             weaponItem = equipMgrV2.GetEquipItem(weaponId);
+            roleId = equipAttr.m_Config.targetRoleId;
             RefreshWeaponInfo();
             RefreshModel();
 

@@ -35,7 +35,8 @@ public enum ItemID
     BUY_UnlockLevel = 10,
     PUSH_COUNT = 11,
     MALL_UNLOCK_ROLES = 12,
-    First_LuckyTiket = 13,
+    // the first login's lucky ticket is the lottery's ticket (LotteryPanel's price 68)
+    First_LuckyTiket = 1801,
     FIRST_PAY_COUNT = 14,
     VIP_LV = 15,
 

@@ -116,6 +116,9 @@ public class WeaponUpgradePanel : MonoBehaviour
 
     public void OnUpgradeClick()
     {
+        MusicManager.instance.PlayBtnClick();
+        LogSender.SaveIntentPayInfo(PayReason.OPEN_BUY_WEAPON, weaponId, weaponItem.Level + 1, weaponItem.Level, (PayPos)LogPageManager.Instance.TopPageId);
+        EquipManagerV2.instance.GetEquipAttribute(weaponId).OnBuyUpgradeCount();
     }
 
     public void OnUpgradeMax()

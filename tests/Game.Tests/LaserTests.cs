@@ -9,12 +9,12 @@ using Xunit;
 public class LaserTests
 {
     // 艾斯 (30 diamonds) bought from the stage offer and his light stick (device 301, 20 diamonds)
-    // on the devices screen and maxed there (30 diamonds: cooldown 15 s), picked as the weapons screen's start picks a role, then stage 6 (three
+    // on the devices screen and maxed there (30 diamonds: cooldown 15 s), picked by his weapon's start on the weapons screen, then stage 6 (three
     // monsters ahead) past the first-play tutorial
     static Play EnterStageSixAsAce()
     {
         Play play = new Play().Start().Run(2f);
-        ItemManager.instance.AddItem(ItemID.Diamond, 80);
+        ItemManager.instance.AddItem(ItemID.Diamond, 100);
         DemoDevicePanel.Show(301);
         DemoDevicePanel.instance.OnBottonBtnClick();
         play.Run(0.5f);
@@ -27,7 +27,12 @@ public class LaserTests
         play.Run(1f);
         Assert.Equal(1, ItemManager.instance.GetItem(101).Count);
         RolesPanel.Show(101, true);
-        GameDataManager.setVal(G_DataType.G_ROLD_ID, 101);
+        // his weapon (20 diamonds) on the weapons screen, whose start picks him
+        DemoWeaponUI.Show(851);
+        DemoWeaponUI.instance.StartGame();
+        UIManager.instance.GetPanel(PanelNames.UnlockItemPanel).GetComponent<UnLockItemUI>().OnConfirm();
+        play.Run(0.5f);
+        DemoWeaponUI.instance.StartGame();
         play.Enter(6);
         PlayerPrefs.SetInt("IsTutorial", 0);
         PlayerPrefs.SetInt("TutorialStep_WeakPoint", 1);

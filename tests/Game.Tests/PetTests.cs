@@ -42,7 +42,7 @@ public class PetTests
         using (Play play = new Play().Start().Run(2f))
         {
             LotteryPanel lottery = UIManager.instance.ShowPanel("LotteryPanel", 0).GetComponent<LotteryPanel>();
-            ItemManager.instance.AddItem(1801, 1);
+            // the first login's lucky ticket pays
             lottery.OnNormalLottery();
             play.Run(1f);
             Assert.Equal(0, Count(1801));
@@ -69,7 +69,7 @@ public class PetTests
         {
             int hatched = 0;
             GameEventDispatcher.addListener(PetAgeChangeEvent.Name, (s, e) => hatched = ((PetAgeChangeEvent)e).petID);
-            ItemManager.instance.AddItem(1801, 20);
+            ItemManager.instance.AddItem(1801, 19); // and the first login's ticket
             UIManager.instance.ShowPanel("LotteryPanel", 0).GetComponent<LotteryPanel>().OnSuperLottery();
             play.Run(3f);
             // ten tickets paid, one came back in the first pack
