@@ -146,6 +146,8 @@ public class ModelLevelManager : MonoBehaviour
         }
         else
         {
+            if (!PhysicalSystem.instance.costPhysicalPoint(levelMessages[curLevelID].physicalConsumption))
+                return EnterGameResult.Lock_Physical;
             GameDataManager.setVal(G_DataType.SCENE_TEST, curLevelID);
             return EnterGameResult.Success;
         }
@@ -183,6 +185,7 @@ public class ModelLevelManager : MonoBehaviour
         if (starCount == 0)
         {
             mess.rewardItems = new List<Item>();//失败或者没有获得星星，没有奖励
+            PhysicalSystem.instance.returnPhysicalForFailed(levelMessages[curLevelID].physicalConsumption);
         }
         else
         {

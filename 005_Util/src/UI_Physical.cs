@@ -6,6 +6,7 @@ using System.Collections;
 public class UI_Physical : MonoBehaviour
 {
     public Transform button;
+    public UnityEngine.UI.Text physicalLabel;
 	// Use this for initialization
 	void OnEnable()
 	{
@@ -39,10 +40,11 @@ public class UI_Physical : MonoBehaviour
         {
             if(ModelLevelManager.instance.getPhysicalNumber() == ModelLevelManager.instance.getMaxPhysicalNumber())
             {
-
+                physicalLabel.text = ModelLevelManager.instance.getPhysicalNumber() + "/" + ModelLevelManager.instance.getMaxPhysicalNumber();
             }
             else
             {
+                physicalLabel.text = ModelLevelManager.instance.getPhysicalNumber() + "/" + ModelLevelManager.instance.getMaxPhysicalNumber() + " " + ModelLevelManager.instance.getRemainTimeForRecoverPhysicalString();
             }
 
             if (ModelLevelManager.instance.isPermanent())

@@ -49,6 +49,7 @@ public class LevelModelManager : MonoBehaviour
         isComplete = false;
         showFinishCGAnim = true;
         targetNum = 0;
+        holdTime = 0;
         levelMessage = ModelLevelManager.instance != null ? ModelLevelManager.instance.getModelLevelGameMessage() : null;
         if (levelMessage != null && levelMessage.starConditions != null && levelMessage.starConditions.Length > 0)
             targetNum = levelMessage.starConditions[0];
@@ -73,6 +74,18 @@ public class LevelModelManager : MonoBehaviour
         Master.SetGameMode(GameMode.NormalRun);
         Master.canPause = true;
         InitLevelModelUI();
+    }
+
+    /// <summary>
+    /// 坚持时间: the seconds the race has run (a stop of time, as the tutorial's, adds nothing).
+    /// </summary>
+    [HideInInspector]
+    public float holdTime;
+
+    void Update()
+    {
+        if (!isComplete && Master.GameState == GameState.Running)
+            holdTime += Time.deltaTime;
     }
 
     public void ReduceTargetNum(int num)
@@ -121,8 +134,9 @@ public class LevelModelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 结算: the round's points by the level's kind (coins picked up, monsters killed; a level of
-    /// another kind counts as its full target reached).
+    /// 结算: the round's points by the level's kind, as the run counted them: coins picked up,
+    /// monsters killed, bosses killed (none: a failed run, a negative result), the health kept of
+    /// what was protected (in percent), seconds held.
     /// </summary>
     public void DoLevelComplete()
     {
@@ -141,9 +155,16 @@ public class LevelModelManager : MonoBehaviour
                 case LevelType.KillSpecialEnemy:
                     point = GameDataManager.getVali(G_DataType.KillMonsterNum);
                     break;
-                default:
-                    if (levelMessage.starConditions != null && levelMessage.starConditions.Length > 0)
-                        point = levelMessage.starConditions[levelMessage.starConditions.Length - 1];
+                case LevelType.KillBoss:
+                    point = GameDataManager.getVali(G_DataType.killedBossNum) + GameDataManager.getVali(G_DataType.BOSS);
+                    if (point == 0)
+                        point = -1;
+                    break;
+                case LevelType.Protect:
+                    point = (int)(DefenseProtectObj.instance.GetHPPercent() * 100);
+                    break;
+                case LevelType.HoldTime:
+                    point = (int)holdTime;
                     break;
             }
         }

@@ -36,11 +36,11 @@ public class UIDemo1SceneMgr : MonoBehaviour {
     void Awake()
     {
         _instance = this;
+		DontDestroyOnLoad(gameObject);
     }
 
     void Start()
     {
-		DontDestroyOnLoad(gameObject);
 		
 		// Picks the IPTV or normal background; exactly one of the two is active.
 		if(DataController.IsIPTV)

@@ -30,7 +30,7 @@ public class LevelEntryTests
             GameLevelsPanel.Show();
             GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
             DemoStartUI start = Panel<DemoStartUI>(PanelNames.DemoStartPanel);
-            Assert.Equal("击杀10个敌人", start.targetText.text);
+            Assert.Equal("击杀1个敌人", start.targetText.text);
             Assert.True(start.pushPanel.gameObject.activeSelf);
 
             start.StartGame();

@@ -35,7 +35,7 @@ public class LevelLoopTests
         {
             GameRunUI hud = GameRunUI.instance;
             Assert.True(hud.transform.GetChild(0).gameObject.activeSelf);
-            Assert.Equal("击杀10个敌人", hud.TaskDescription.text);
+            Assert.Equal("击杀1个敌人", hud.TaskDescription.text);
 
             // a hit down to 4 health: one heart of 3 points left
             Healthy healthy = PlayerControl.Instance.character.healthy;
@@ -102,14 +102,14 @@ public class LevelLoopTests
     {
         using (Play play = Race())
         {
-            // a coin on the road ahead is picked up; ten kills reach the first star (10#20#30)
+            // a coin on the road ahead is picked up; a kill reaches the stars (1#1#1)
             Transform player = PlayerControl.Instance.transform;
             GameObject coin = SpawnManager.Instance.GetSpawnObjectByPrefab(SpawnManager.Instance.pickups[0]);
             coin.SetActive(true);
             coin.transform.position = player.position + player.forward * 1.5f;
             play.Run(1f);
             Assert.Equal(1, GameDataManager.getVali(G_DataType.Coin));
-            GameDataManager.setVal(G_DataType.KillMonsterNum, 10);
+            GameDataManager.setVal(G_DataType.KillMonsterNum, 1);
             int coins = ItemManager.instance.GetItem(ItemID.COIN).Count;
 
             // the end trigger: the finish, then the reward box moves in while the game runs; on
@@ -121,17 +121,17 @@ public class LevelLoopTests
             RunUntil(() => Shown(PanelNames.GameResultPanel));
             Assert.Equal(GameState.LevelComplete, Master.GameState);
 
-            // the coin picked up, the level's reward (50) and the first star's (100)
-            Assert.Equal(coins + 1 + 50 + 100, ItemManager.instance.GetItem(ItemID.COIN).Count);
-            Assert.Equal(1, ModelLevelManager.instance.getLevelStarNumer(1));
+            // the coin picked up, the level's reward (50) and the stars' (100, 200)
+            Assert.Equal(coins + 1 + 50 + 300, ItemManager.instance.GetItem(ItemID.COIN).Count);
+            Assert.Equal(3, ModelLevelManager.instance.getLevelStarNumer(1));
             GameResultUI result = GameResultUI.instance;
-            play.Run(1f);
-            Assert.Equal(1, result.stars.Count(star => star.gameObject.activeSelf));
+            play.Run(2.2f);
+            Assert.Equal(3, result.stars.Count(star => star.gameObject.activeSelf));
             Assert.True(result.sucessObj.activeSelf);
             // not a VIP: the VIP extra opens the VIP screen instead
             result.ShowVip();
             Assert.True(Shown("VipShowPanel"));
-            Assert.Equal(coins + 151, ItemManager.instance.GetItem(ItemID.COIN).Count);
+            Assert.Equal(coins + 351, ItemManager.instance.GetItem(ItemID.COIN).Count);
 
             result.OnMenu();
             RunUntil(() => SceneManager.GetActiveScene().name == "Menu");

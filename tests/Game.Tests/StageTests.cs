@@ -13,9 +13,9 @@ public class StageTests
         using (Play play = new Play().Start().Run(2f))
         {
             ModelLevelManager levels = ModelLevelManager.instance;
-            Assert.Equal(6, levels.getLevelNumber());
+            Assert.Equal(10, levels.getLevelNumber());
             Assert.Equal(2, levels.GetBigLevelCount());
-            Assert.Equal(1, levels.GetChapterLevelNumber(2));
+            Assert.Equal(5, levels.GetChapterLevelNumber(2));
             levels.CurLevelID = 5;
             Assert.Equal(1, levels.GetNowChapter());
             levels.CurLevelID = 6;
@@ -49,10 +49,10 @@ public class StageTests
         {
             ModelLevelManager levels = ModelLevelManager.instance;
             levels.CurLevelID = 1;
-            GameOverMessage win = levels.gameOverAndGetReward(25);
-            Assert.Equal(2, win.starNumber);
+            GameOverMessage win = levels.gameOverAndGetReward(1);
+            Assert.Equal(3, win.starNumber);
             Assert.Equal(1000 + 50 + 100 + 200, ItemManager.instance.GetItem(ItemID.Coin).Count);
-            Assert.Equal(2, levels.getLevelStarNumer(1));
+            Assert.Equal(3, levels.getLevelStarNumer(1));
             Assert.Equal(2, levels.getNextChanllegeLevel());
             Assert.Equal(1, ItemManager.instance.GetItem(ItemID.GAMETICKET).Count);
 
@@ -61,10 +61,10 @@ public class StageTests
             Assert.Equal(0, loss.starNumber);
             Assert.Empty(loss.rewardItems);
             Assert.Equal(2, levels.getNextChanllegeLevel());
-            Assert.Equal(5, levels.challengeFailed(15).remainNeedToComplete);
+            Assert.Equal(1, levels.challengeFailed(2).remainNeedToComplete);
 
             play.Restart().Run(2f);
-            Assert.Equal(2, ModelLevelManager.instance.getLevelStarNumer(1));
+            Assert.Equal(3, ModelLevelManager.instance.getLevelStarNumer(1));
             Assert.Equal(2, ModelLevelManager.instance.getNextChanllegeLevel());
         }
     }
