@@ -125,4 +125,22 @@ public class CampaignTests
             AssertNoExceptions();
         }
     }
+
+    [Fact]
+    public void A_boss_stage_whose_boss_is_left_alive_is_a_failed_run()
+    {
+        using (Play play = new Play().Start().Run(2f))
+        {
+            // stages 1–8 opened, as their wins' tickets open them; Golza's road run to its end
+            ItemManager.instance.AddItem(ItemID.GAMETICKET, 9);
+            MapItem(9).StartGame();
+            StartPanel.StartGame();
+            RunUntil(Racing);
+            RunUntil(ResultShown, 2000);
+            Assert.Equal(0, GameDataManager.getVali(G_DataType.killedBossNum));
+            Assert.True(GameResultUI.instance.failObj.activeSelf);
+            Assert.Equal(0, ModelLevelManager.instance.getLevelStarNumer(9));
+            AssertNoExceptions();
+        }
+    }
 }
