@@ -94,7 +94,7 @@ public class BaseBuffProp : MonoBehaviour {
             // A character already holding a buff leaves the pickup in place.
             if (!cc.isBuffProp)
             {
-                cc.SetBuffProp();
+                cc.SetBuffProp(type, buffKeepDuration);
                 HowinLog.Log("OnCharacterGotBuff:" + other.name + "__" + type);
                 activeThis(false, false);
             }

@@ -44,6 +44,8 @@ public class CharacterControl : MonoBehaviour
 	//buff
 	public bool isBuffProp = false;
 	float curBuffTime = 0;
+	float buffKeepDuration = 0;
+	BuffPropType buffType;
 
 	public bool NeedSplineRunRot = false;
 
@@ -54,10 +56,28 @@ public class CharacterControl : MonoBehaviour
 	public bool changeCurGround = false;
 
 	//设置isBuffProp true
-	public void SetBuffProp()
+	public void SetBuffProp(BuffPropType type, float duration)
 	{
 		curBuffTime = 0;
 		isBuffProp = true;
+		buffType = type;
+		buffKeepDuration = duration;
+		if (type == BuffPropType.护盾)
+			character.isShield = true;
+	}
+
+	//buffKeepDuration 秒后 buff 结束
+	void UpdateBuffProp()
+	{
+		if (!isBuffProp)
+			return;
+		curBuffTime += Time.deltaTime;
+		if (curBuffTime >= buffKeepDuration)
+		{
+			isBuffProp = false;
+			if (buffType == BuffPropType.护盾)
+				character.isShield = false;
+		}
 	}
 
 	public void Start()
@@ -92,6 +112,7 @@ public class CharacterControl : MonoBehaviour
     public void LateUpdate()
     {
         UpdateLate();
+        UpdateBuffProp();
     }
 
     public virtual void UpdateLate()

@@ -16,6 +16,14 @@ public class PlayerInput : MonoBehaviour
 	{
 		if (!Master.IsGameRun)
 			return;
+		// 新手引导: while its prompt is up only the prompted swipe goes through (and ends the prompt)
+		TutorialManager tutorial = TutorialManager.Instance;
+		if (tutorial != null && tutorial.IsTutorial && tutorial.isEnableInput)
+		{
+			tutorial.HandelInput(ref dir);
+			if (dir == SwipeDir.None)
+				return;
+		}
 		if (!verticleMove && (dir == SwipeDir.Up || dir == SwipeDir.Down))
 			return;
 		if (reverseHorizon)

@@ -23,7 +23,7 @@ public class TutorialManager : MonoBehaviour
     public float slowTime = 1f;
 
     public bool skipTotorial = false;
-    bool isEnableInput = false;
+    public bool isEnableInput = false;
     public bool IsTutorial;
     bool isShowUI;
     TutorialUI tutorialUI;

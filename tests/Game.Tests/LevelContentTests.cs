@@ -70,7 +70,7 @@ public class LevelContentTests
             Assert.True(Time.timeScale < 1f);
 
             // the prompted swipe: the prompt goes and time runs at full speed again
-            TutorialManager.Instance.InputCorrect();
+            LTUIInterface.instance.mInf.HandleSwipe((int)SwipeDir.Right);
             Assert.Equal(1f, Time.timeScale);
             play.Run(1.5f);
             Assert.False(TutorialManager.Instance.IsTutorialByPlayerPrefs);

@@ -7,7 +7,7 @@ using static Play;
 // J68 streaming content, from the start: stage 2's first road segment (Road_1_1, the map's
 // obstacleID 2) carries obstacle group 2, Resources/ObstacleGroups/Road_1_1_2 (ShowDistance 30): in
 // the middle lane a coin line on a curve (spline points z 15, 20, 25; SpawnCreater lays its five
-// coins along it when the group is built) and a buff prop (z 35, obstacle 4, Buff_1); a stone in
+// coins along it when the group is built) and buff props (z 35 and 80, obstacle 4, Buff_1); a stone in
 // the right lane (z 45); and in the left lane an obstacle container (两点移动) with a stone that
 // slides from z 80 towards z 50 once the player is within 40. The stones go back to SpawnManager's
 // pool 10 behind the player, the buff prop 60 behind.

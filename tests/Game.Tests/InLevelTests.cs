@@ -1,0 +1,68 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Play;
+
+// J81, J19, J68, J75, J18, J17, J82, J61 in a level, from the start and by the player's input
+public class InLevelTests
+{
+    static bool Shown(string panel)
+    {
+        GameObject go = UIManager.instance.GetPanel(panel);
+        return go != null && go.activeSelf;
+    }
+
+    // stage 1 on a first run: in the left lane the trigger at z 55 prompts a right swipe and slows
+    // time; a wrong swipe is dropped, the right one ends the prompt and changes lane, the tutorial
+    // ends and the stage runs on to its end; pausing is refused in the tutorial, allowed after it
+    [Fact]
+    public void The_first_play_tutorial_takes_the_prompted_swipe_and_the_stage_runs_to_its_end()
+    {
+        using (Play play = EnterStage())
+        {
+            RunLaneTo(SwipeDir.Left, 56f);
+            play.Run(0.3f);
+            Assert.True(Time.timeScale < 1f);
+            Vector3 at = PlayerControl.Instance.transform.position;
+            GameRunUI.instance.OnPause();
+            Assert.Equal(GameState.Running, Master.GameState);
+
+            LTUIInterface.instance.mInf.HandleSwipe((int)SwipeDir.Up);
+            play.Run(0.2f);
+            Assert.True(Time.timeScale < 1f);
+            Assert.Equal(at.y, PlayerControl.Instance.transform.position.y);
+
+            LTUIInterface.instance.mInf.HandleSwipe((int)SwipeDir.Right);
+            Assert.Equal(1f, Time.timeScale);
+            play.Run(1.5f);
+            Assert.True(PlayerControl.Instance.transform.position.x > at.x);
+
+            GameRunUI.instance.OnPause();
+            Assert.Equal(GameState.Pause, Master.GameState);
+            PauseUI.instance.ContinueGame();
+            RunUntil(() => Shown(PanelNames.GameResultPanel), 3000);
+            AssertNoExceptions();
+        }
+    }
+
+    // stage 2: the buff prop at z 35 gives its shield for its buffKeepDuration (1 s), then the
+    // buff ends and the next prop (z 80) gives it again
+    [Fact]
+    public void A_buff_prop_gives_its_shield_for_its_time_and_the_next_one_is_taken_after()
+    {
+        using (Play play = EnterStage(2))
+        {
+            RunUntil(Racing);
+            CharacterControl player = PlayerControl.Instance;
+            RunUntil(() => player.isBuffProp);
+            Assert.True(player.character.isShield);
+            float taken = Time.time;
+            RunUntil(() => !player.isBuffProp);
+            Assert.InRange(Time.time - taken, 0.95f, 1.05f);
+            Assert.False(player.character.isShield);
+            RunUntil(() => player.isBuffProp);
+            Assert.True(player.transform.position.z > 75f);
+            AssertNoExceptions();
+        }
+    }
+}
