@@ -568,15 +568,15 @@ public class GameRunUI : IptvPanel
         ImageUtil.SetSprite(roleAvatarImage, roleItem.spriteName);
         weaponSkillConfig = UISkillManager.instance.GetSkillConfig(EquipManagerV2.instance.GetEquipConfig(weaponId).m_SkillId);
 
-        curHealth = (int)RoleManager.instance.getRoleLevelAttr(roleId, roleItem.Level).blood;
+        curHealth = (int)RoleManager.instance.getRoleLevelAttr(roleId, roleItem.Level).blood * hpScale;
          
         for (int i = 0; i < RoleHp.Length; i++)
         {
             RoleHp[i].fillAmount = 1;
             
-            // Each starting heart is shown while its index is below the blood value. In effect one
-            // heart per blood point, which is not scaled by hpScale as OnPlayerHurt is.
-            RoleHp[i].gameObject.SetActive(i < curHealth);
+            // Each starting heart is shown while its index is below the blood value: one heart per
+            // blood point, hpScale health points each, as OnPlayerHurt shows them.
+            RoleHp[i].gameObject.SetActive(i < curHealth / hpScale);
         }
         InitSkillCd();
         if (!ltuiInterface.mInf.isTutorial())

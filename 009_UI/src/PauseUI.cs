@@ -44,7 +44,7 @@ public class PauseUI : IptvPanel
 
     void RefreshPage()
     {
-        currentCoin.text = GameDataManager.getVali(G_DataType.UserGold).ToString();
+        currentCoin.text = GameDataManager.getVali(G_DataType.Coin).ToString();
         int range = (int)DynamicData.RunDistance;
         // A health of 0 means none was passed in. The display then falls back to the current
         // role's blood at its current item level.

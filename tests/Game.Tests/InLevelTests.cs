@@ -65,4 +65,52 @@ public class InLevelTests
             AssertNoExceptions();
         }
     }
+
+    // stage 2: the middle lane's coins, then the right lane's stone; the pause panel shows
+    // the run's coins and the health left, as the player's Healthy counts it
+    [Fact]
+    public void The_pause_panel_shows_the_coins_picked_and_the_health_left_after_a_hurt()
+    {
+        using (Play play = EnterStage(2))
+        {
+            RunUntil(Racing);
+            Healthy healthy = PlayerControl.Instance.character.healthy;
+            Assert.Equal(300, healthy.HealthyValue);
+            GameRunUI.instance.OnPause();
+            Assert.Equal("300", PauseUI.instance.currentDistance.text);
+            PauseUI.instance.ContinueGame();
+            RunUntil(() => Master.GameState == GameState.Running);
+            RunUntil(() => PlayerControl.Instance.transform.position.z > 22f);
+            LTUIInterface.instance.mInf.HandleSwipe((int)SwipeDir.Right);
+            RunUntil(() => PlayerControl.Instance.transform.position.z > 48f);
+            int coins = GameDataManager.getVali(G_DataType.Coin);
+            Assert.True(coins > 0);
+            Assert.True(healthy.HealthyValue < 300);
+
+            GameRunUI.instance.OnPause();
+            Assert.Equal(coins.ToString(), PauseUI.instance.currentCoin.text);
+            Assert.Equal(healthy.HealthyValue.ToString(), PauseUI.instance.currentDistance.text);
+            AssertNoExceptions();
+        }
+    }
+
+    // stage 6: the claw monster's attack (sent by the trigger at z 15) takes its 攻击力 (3) off the
+    // player's health; the shooter's bullets hurt after the hit's 3 s of invincibility; a shot
+    // monster's death shows the HUD's combo
+    [Fact]
+    public void The_claw_and_then_the_shooters_bullets_lower_the_health_and_a_shot_kill_shows_the_combo()
+    {
+        using (Play play = EnterStage(6))
+        {
+            RunUntil(Racing);
+            Healthy healthy = PlayerControl.Instance.character.healthy;
+            RunUntil(() => healthy.HealthyValue < 300);
+            Assert.Equal(297, healthy.HealthyValue);
+            Assert.NotNull(Object.FindObjectOfType<ClawEffect>());
+            RunUntil(() => GameDataManager.getVali(G_DataType.KillMonsterNum) == 1);
+            Assert.True(GameRunUI.instance.comboObject.activeInHierarchy);
+            RunUntil(() => healthy.HealthyValue < 297);
+            AssertNoExceptions();
+        }
+    }
 }

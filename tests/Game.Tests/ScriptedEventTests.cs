@@ -30,6 +30,7 @@ public class ScriptedEventTests
             Assert.True(Vector3.Distance(Monsters()[0].transform.position, new Vector3(3f, 1f, 60f)) < 1f);
             Assert.Equal(new Vector3(0f, 3f, -6f), CameraFollow.Instance.offset);
             Assert.Equal(BulletEmitterType.自由方向弹幕, PlayerControl.Instance.playerModelCtrl.BulletEmitters[0].type);
+            Assert.True(GameRunUI.instance.cross.activeInHierarchy);
             Assert.False(CameraEffects.Instance.isBlur);
 
             // the second monster comes 0.5 s after the first, flying at the player; the blur at 0.5 s
