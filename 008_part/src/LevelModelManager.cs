@@ -98,15 +98,15 @@ public class LevelModelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 结算宝箱: the box waits for a tap while the game runs (a pause stops its countdown). On
-    /// level 1 it waits for the tutorial's tap, which is not in this build: the result follows once
-    /// the box has moved in.
+    /// 结算宝箱: the box moves in before the game camera and waits for a tap while the game runs
+    /// (a pause stops its countdown). On level 1 it waits for the tutorial's tap, which is not in
+    /// this build: the result follows once the box has moved in.
     /// </summary>
     void ShowRewardBox()
     {
         Master.SetState(GameState.Running);
         Master.canPause = true;
-        LevelRewardBoxControl box = Instantiate(Resources.Load<GameObject>("LevelRewardBox")).GetComponent<LevelRewardBoxControl>();
+        LevelRewardBoxControl box = Instantiate(Resources.Load<GameObject>("LevelRewardBox"), Camera.main.transform).GetComponent<LevelRewardBoxControl>();
         box.Init(this);
         if (levelID == 1)
             Invoke("GotoSucessResult", box.MoveTime);

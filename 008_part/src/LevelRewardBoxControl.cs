@@ -39,7 +39,7 @@ public class LevelRewardBoxControl : MonoBehaviour
         DOTween.Init();
         // StartToWait runs only when the tween completes. Until then the state stays 移动 and taps
         // are ignored.
-        TweenSettingsExtensions.OnComplete(transform.DOMove(targetPos, MoveTime).SetEase(ease),StartToWait);
+        TweenSettingsExtensions.OnComplete(transform.DOLocalMove(targetPos, MoveTime).SetEase(ease),StartToWait);
     }
     
     void StartToWait()

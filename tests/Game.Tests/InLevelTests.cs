@@ -113,4 +113,27 @@ public class InLevelTests
             AssertNoExceptions();
         }
     }
+
+    // stage 2 to the road's end: the reward box moves in before the camera and its countdown (10 s)
+    // waits for a tap; the tap opens it (its 1 s clip), then the result
+    [Fact]
+    public void On_stage_2_the_reward_box_waits_for_a_tap_that_opens_it_to_the_result()
+    {
+        using (Play play = EnterStage(2))
+        {
+            RunUntil(() => Object.FindObjectOfType<LevelRewardBoxControl>() != null, 3000);
+            LevelRewardBoxControl box = Object.FindObjectOfType<LevelRewardBoxControl>();
+            play.Run(box.MoveTime + 2f);
+            Assert.False(Shown(PanelNames.GameResultPanel));
+
+            Input.mousePosition = Camera.main.WorldToScreenPoint(box.transform.position);
+            Input.Press(KeyCode.Mouse0);
+            play.Run(0.1f);
+            Input.Release(KeyCode.Mouse0);
+            Assert.False(Shown(PanelNames.GameResultPanel));
+            RunUntil(() => Shown(PanelNames.GameResultPanel), 40);
+            Assert.True(box == null);
+            AssertNoExceptions();
+        }
+    }
 }

@@ -146,7 +146,7 @@ public class LevelLoopTests
         {
             LevelModelManager.Instance.levelID = 2;
             RunUntil(() => GameObject.FindObjectOfType<LevelRewardBoxControl>() != null);
-            // paused while the box moves in, its countdown (a clip of missing art, length 0) waits
+            // paused while the box moves in, its countdown (the 10 s clip 倒计时) waits
             GameRunUI.instance.OnPause();
             Assert.Equal(GameState.Pause, Master.GameState);
             play.Run(GameObject.FindObjectOfType<LevelRewardBoxControl>().MoveTime + 1f);

@@ -47,6 +47,9 @@ public class PetBossTests
             // the slow motion is over and the controls are back
             Assert.Equal(1f, Time.timeScale);
             Assert.True(PlayerControl.Instance.EnableInput);
+            // the waterfall's coins (one a second) wait on the road ahead for the player
+            int run = GameDataManager.getVali(G_DataType.Coin);
+            RunUntil(() => GameDataManager.getVali(G_DataType.Coin) == run + 3);
             Assert.Empty(EngineLoop.Errors.Where(e => e.Contains("Exception")));
         }
     }
