@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// 界面管理器: panels are views in Resources loaded by name, instantiated once under UIRoot as
 /// "name(Clone)" and then shown and hidden; depth orders them (the highest depth is on top).
-/// Lazily creates its own GameObject on first access and keeps it across scenes.
+/// Lazily makes its root, the canvas (Resources/UIRoot), on first access and keeps it across scenes.
 /// </summary>
 public class UIManager : MonoBehaviour
 {
@@ -15,10 +15,10 @@ public class UIManager : MonoBehaviour
         {
             if (_instance == null)
             {
-                GameObject go = new GameObject("UIRoot");
-                go.AddComponent<RectTransform>();
+                GameObject go = Instantiate(Resources.Load<GameObject>("UIRoot"));
+                go.name = "UIRoot";
                 DontDestroyOnLoad(go);
-                _instance = go.AddComponent<UIManager>();
+                _instance = go.GetComponent<UIManager>();
             }
             return _instance;
         }

@@ -136,4 +136,21 @@ public class InLevelTests
             AssertNoExceptions();
         }
     }
+
+    // J61: the panels' root is the canvas (CanvasRectManager); the HUD (PanelRectItem) is scaled
+    // from its 720x1280 design to the canvas, here a taller screen's 720x1560
+    [Fact]
+    public void The_HUD_is_scaled_from_its_design_size_to_the_canvas()
+    {
+        using (Play play = new Play().Start().Run(2f))
+        {
+            RectTransform canvas = CanvasRectManager.instance.canvasRect;
+            Assert.Same(UIManager.instance.UIRoot, canvas);
+            canvas.sizeDelta = new Vector2(720f, 1560f);
+            play.Enter(2);
+            RunUntil(Racing);
+            Assert.Equal(new Vector3(1f, 1.21875f, 1f), GameRunUI.instance.transform.localScale);
+            AssertNoExceptions();
+        }
+    }
 }
