@@ -1,0 +1,156 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Play;
+
+// J81, J19, J68, J75, J18, J17, J82, J61 in a level, from the start and by the player's input
+public class InLevelTests
+{
+    static bool Shown(string panel)
+    {
+        GameObject go = UIManager.instance.GetPanel(panel);
+        return go != null && go.activeSelf;
+    }
+
+    // stage 1 on a first run: in the left lane the trigger at z 55 prompts a right swipe and slows
+    // time; a wrong swipe is dropped, the right one ends the prompt and changes lane, the tutorial
+    // ends and the stage runs on to its end; pausing is refused in the tutorial, allowed after it
+    [Fact]
+    public void The_first_play_tutorial_takes_the_prompted_swipe_and_the_stage_runs_to_its_end()
+    {
+        using (Play play = EnterStage())
+        {
+            RunLaneTo(SwipeDir.Left, 56f);
+            play.Run(0.3f);
+            Assert.True(Time.timeScale < 1f);
+            Vector3 at = PlayerControl.Instance.transform.position;
+            GameRunUI.instance.OnPause();
+            Assert.Equal(GameState.Running, Master.GameState);
+
+            LTUIInterface.instance.mInf.HandleSwipe((int)SwipeDir.Up);
+            play.Run(0.2f);
+            Assert.True(Time.timeScale < 1f);
+            Assert.Equal(at.y, PlayerControl.Instance.transform.position.y);
+
+            LTUIInterface.instance.mInf.HandleSwipe((int)SwipeDir.Right);
+            Assert.Equal(1f, Time.timeScale);
+            play.Run(1.5f);
+            Assert.True(PlayerControl.Instance.transform.position.x > at.x);
+
+            GameRunUI.instance.OnPause();
+            Assert.Equal(GameState.Pause, Master.GameState);
+            PauseUI.instance.ContinueGame();
+            RunUntil(() => Shown(PanelNames.GameResultPanel), 3000);
+            AssertNoExceptions();
+        }
+    }
+
+    // stage 2: the buff prop at z 35 gives its shield for its buffKeepDuration (1 s), then the
+    // buff ends and the next prop (z 80) gives it again
+    [Fact]
+    public void A_buff_prop_gives_its_shield_for_its_time_and_the_next_one_is_taken_after()
+    {
+        using (Play play = EnterStage(2))
+        {
+            RunUntil(Racing);
+            CharacterControl player = PlayerControl.Instance;
+            RunUntil(() => player.isBuffProp);
+            Assert.True(player.character.isShield);
+            float taken = Time.time;
+            RunUntil(() => !player.isBuffProp);
+            Assert.InRange(Time.time - taken, 0.95f, 1.05f);
+            Assert.False(player.character.isShield);
+            RunUntil(() => player.isBuffProp);
+            Assert.True(player.transform.position.z > 75f);
+            AssertNoExceptions();
+        }
+    }
+
+    // stage 2: the middle lane's coins, then the right lane's stone; the pause panel shows
+    // the run's coins and the health left, as the player's Healthy counts it
+    [Fact]
+    public void The_pause_panel_shows_the_coins_picked_and_the_health_left_after_a_hurt()
+    {
+        using (Play play = EnterStage(2))
+        {
+            RunUntil(Racing);
+            Healthy healthy = PlayerControl.Instance.character.healthy;
+            Assert.Equal(300, healthy.HealthyValue);
+            GameRunUI.instance.OnPause();
+            Assert.Equal("300", PauseUI.instance.currentDistance.text);
+            PauseUI.instance.ContinueGame();
+            RunUntil(() => Master.GameState == GameState.Running);
+            RunUntil(() => PlayerControl.Instance.transform.position.z > 22f);
+            LTUIInterface.instance.mInf.HandleSwipe((int)SwipeDir.Right);
+            RunUntil(() => PlayerControl.Instance.transform.position.z > 48f);
+            int coins = GameDataManager.getVali(G_DataType.Coin);
+            Assert.True(coins > 0);
+            Assert.True(healthy.HealthyValue < 300);
+
+            GameRunUI.instance.OnPause();
+            Assert.Equal(coins.ToString(), PauseUI.instance.currentCoin.text);
+            Assert.Equal(healthy.HealthyValue.ToString(), PauseUI.instance.currentDistance.text);
+            AssertNoExceptions();
+        }
+    }
+
+    // stage 6: the claw monster's attack (sent by the trigger at z 15) takes its 攻击力 (3) off the
+    // player's health; the shooter's bullets hurt after the hit's 3 s of invincibility; a shot
+    // monster's death shows the HUD's combo
+    [Fact]
+    public void The_claw_and_then_the_shooters_bullets_lower_the_health_and_a_shot_kill_shows_the_combo()
+    {
+        using (Play play = EnterStage(6))
+        {
+            RunUntil(Racing);
+            Healthy healthy = PlayerControl.Instance.character.healthy;
+            RunUntil(() => healthy.HealthyValue < 300);
+            Assert.Equal(297, healthy.HealthyValue);
+            Assert.NotNull(Object.FindObjectOfType<ClawEffect>());
+            RunUntil(() => GameDataManager.getVali(G_DataType.KillMonsterNum) == 1);
+            Assert.True(GameRunUI.instance.comboObject.activeInHierarchy);
+            RunUntil(() => healthy.HealthyValue < 297);
+            AssertNoExceptions();
+        }
+    }
+
+    // stage 2 to the road's end: the reward box moves in before the camera and its countdown (10 s)
+    // waits for a tap; the tap opens it (its 1 s clip), then the result
+    [Fact]
+    public void On_stage_2_the_reward_box_waits_for_a_tap_that_opens_it_to_the_result()
+    {
+        using (Play play = EnterStage(2))
+        {
+            RunUntil(() => Object.FindObjectOfType<LevelRewardBoxControl>() != null, 3000);
+            LevelRewardBoxControl box = Object.FindObjectOfType<LevelRewardBoxControl>();
+            play.Run(box.MoveTime + 2f);
+            Assert.False(Shown(PanelNames.GameResultPanel));
+
+            Input.mousePosition = Camera.main.WorldToScreenPoint(box.transform.position);
+            Input.Press(KeyCode.Mouse0);
+            play.Run(0.1f);
+            Input.Release(KeyCode.Mouse0);
+            Assert.False(Shown(PanelNames.GameResultPanel));
+            RunUntil(() => Shown(PanelNames.GameResultPanel), 40);
+            Assert.True(box == null);
+            AssertNoExceptions();
+        }
+    }
+
+    // J61: the panels' root is the canvas (CanvasRectManager); the HUD (PanelRectItem) is scaled
+    // from its 720x1280 design to the canvas, here a taller screen's 720x1560
+    [Fact]
+    public void The_HUD_is_scaled_from_its_design_size_to_the_canvas()
+    {
+        using (Play play = new Play().Start().Run(2f))
+        {
+            RectTransform canvas = CanvasRectManager.instance.canvasRect;
+            Assert.Same(UIManager.instance.UIRoot, canvas);
+            canvas.sizeDelta = new Vector2(720f, 1560f);
+            play.Enter(2);
+            RunUntil(Racing);
+            Assert.Equal(new Vector3(1f, 1.21875f, 1f), GameRunUI.instance.transform.localScale);
+            AssertNoExceptions();
+        }
+    }
+}
