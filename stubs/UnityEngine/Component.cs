@@ -90,7 +90,11 @@ namespace UnityEngine
             if (enabledCalled) return;
             enabledCalled = true;
             if (this is MonoBehaviour mb) Messages.Call(mb, "OnEnable", null);
+            else Enabled();
         }
+        // an engine component's own work when it is enabled, and once a frame (animation)
+        internal virtual void Enabled() { }
+        internal virtual void Animate() { }
         internal void CallDisable()
         {
             if (!enabledCalled) return;

@@ -1,7 +1,7 @@
 // The engine stand-in's own player loop (stands in for Unity's): the start and the tests call it
 // to load a scene and run frames. Each frame runs FixedUpdate, the physics step, timers
-// (Invoke, delayed Destroy), Start before the first Update, Update, coroutines, tweens, scene
-// loading, LateUpdate, OnGUI (nothing is drawn), end-of-frame coroutines and the Destroy queue,
+// (Invoke, delayed Destroy), Start before the first Update, Update, coroutines, animation (its
+// clips' events), tweens, scene loading, LateUpdate, OnGUI (nothing is drawn), end-of-frame coroutines and the Destroy queue,
 // as Unity orders them.
 using System;
 using System.Collections.Generic;
@@ -152,6 +152,7 @@ namespace UnityEngine
             RunStarts();
             foreach (Behaviour b in Live()) if (b.started) Messages.Call((MonoBehaviour)b, "Update", null);
             ResumeCoroutines(false);
+            foreach (Behaviour b in behaviours.Where(b => !(b is MonoBehaviour) && !b.destroyed && b.isActiveAndEnabled).ToArray()) SafeCall(b.Animate);
             if (Tweens != null) SafeCall(() => Tweens(Time.deltaTime, Time.unscaledDeltaTime));
             foreach (AsyncOperation op in operations.ToArray())
                 if (op.Advance()) operations.Remove(op);

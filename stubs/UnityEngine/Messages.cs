@@ -39,6 +39,25 @@ namespace UnityEngine
             return true;
         }
 
+        // an animation event: its method on each script of the object, given the event's parameter
+        // of the method's type (none, int, float, string or the event); false with no receiver
+        internal static bool SendEvent(GameObject target, AnimationEvent e)
+        {
+            bool received = false;
+            foreach (Component c in target.components.ToArray())
+            {
+                var mb = c as MonoBehaviour;
+                MethodInfo m = mb == null ? null : Find(mb.GetType(), e.functionName, true);
+                if (m == null) continue;
+                received = true;
+                ParameterInfo[] ps = m.GetParameters();
+                Type p = ps.Length == 1 ? ps[0].ParameterType : null;
+                object arg = p == null ? null : p == typeof(int) ? e.intParameter : p == typeof(float) ? e.floatParameter : p == typeof(string) ? (object)e.stringParameter : e;
+                if (Run(mb, m, arg) is System.Collections.IEnumerator co) mb.StartCoroutine(co);
+            }
+            return received;
+        }
+
         internal static object Invoke(MonoBehaviour target, string name, object arg)
         {
             MethodInfo m = Find(target.GetType(), name, arg != null);

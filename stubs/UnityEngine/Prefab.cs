@@ -180,6 +180,8 @@ namespace UnityEngine
                 {
                     int colon = pair.IndexOf(':');
                     FieldInfo f = type.GetField(pair.Substring(0, colon).Trim(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    // (an engine object's name is a property)
+                    if (f == null) { PropertyInfo p = type.GetProperty(pair.Substring(0, colon).Trim()); p.SetValue(o, Parse(pair.Substring(colon + 1).Trim(), p.PropertyType, objects)); continue; }
                     f.SetValue(o, Parse(pair.Substring(colon + 1).Trim(), f.FieldType, objects));
                 }
                 return o;

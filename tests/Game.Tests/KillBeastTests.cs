@@ -25,9 +25,8 @@ public class KillBeastTests
             panel.OnRedBtnClick();
             play.Run(0.2f);
         }
-        play.Run(4f);
-        panel.chestMoveToCenter(); // the chest animation's end event
-        play.Run(1.5f);
+        // the beast fades, the chest moves in and its move's end opens it
+        play.Run(6.5f);
         UIManager.instance.GetPanel(PanelNames.BeastRewardPanel).GetComponent<BeastRewardPanel>().OnConfirm();
     }
 

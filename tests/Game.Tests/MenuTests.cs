@@ -18,9 +18,8 @@ public class MenuTests
             Assert.NotNull(GameObject.Find("CGStartPrefab(Clone)"));
             Assert.Null(UIManager.instance.GetPanel(PanelNames.MainPanel));
 
-            Input.Press(KeyCode.O);
-            EngineLoop.Run(0.2f);
-            Input.Release(KeyCode.O);
+            // the video's clip plays to its end, whose event ends it
+            Play.RunUntil(() => GameObject.Find("CGStartPrefab(Clone)") == null, 300);
             Assert.Null(GameObject.Find("CGStartPrefab(Clone)"));
             Assert.True(LTUIInterface.instance.IsCgStartPlay);
             Assert.True(UIManager.instance.GetPanel(PanelNames.MainPanel).activeSelf);

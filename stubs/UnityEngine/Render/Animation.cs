@@ -1,7 +1,11 @@
 // Stand-in for Unity's legacy animation (Unity engine): Animation, AnimationState, AnimationClip,
-// PlayMode. Nothing is posed: Play sets isPlaying and the playing state's time runs with the game's
-// time (scaled by its speed); a Once clip stops at its end and then reads normalizedTime 1. Every
-// clip name has a state (missing art: a blank clip of that name, length 0).
+// AnimationEvent, PlayMode. Nothing is posed: Play sets isPlaying and the playing state's time runs
+// with the game's time (scaled by its speed); a Once clip stops at its end and then reads
+// normalizedTime 1. Every clip name has a state (missing art: a blank clip of that name, length 0).
+// A view may give the default clip its length and events, `clip = (name: Open, length: 2, events:
+// [(time: 2, functionName: OnOpened)])`: as in Unity, each event whose time the playing clip passes
+// calls that method on the scripts of the Animation's object (with its int, float or string
+// parameter), and the default clip plays when the Animation is enabled (playAutomatically).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,9 +14,29 @@ namespace UnityEngine
 {
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
+    [Serializable]
     public class AnimationClip : Object
     {
         public float length;
+        public AnimationEvent[] events = new AnimationEvent[0];
+
+        // the events whose time lies in (from, to], sent to the scripts on the animated object
+        internal void Fire(GameObject target, float from, float to)
+        {
+            foreach (AnimationEvent e in events)
+                if (e.time > from && e.time <= to && target != null && !Messages.SendEvent(target, e))
+                    Debug.LogError("AnimationEvent '" + e.functionName + "' on clip '" + name + "' has no receiver!");
+        }
+    }
+
+    [Serializable]
+    public class AnimationEvent
+    {
+        public float time;
+        public string functionName;
+        public int intParameter;
+        public float floatParameter;
+        public string stringParameter;
     }
 
     public sealed class AnimationState
@@ -43,6 +67,7 @@ namespace UnityEngine
         {
             float d = dt * speed;
             if (d == 0f) return;
+            float from = timeField;
             timeField += d;
             if ((wrapMode == WrapMode.Default || wrapMode == WrapMode.Once) && timeField >= length)
             {
@@ -50,6 +75,11 @@ namespace UnityEngine
                 playing = false;
                 finished = true;
             }
+            // a looping clip passes its events once a round
+            float start = from == 0f ? -1f : from;
+            if (finished || length <= 0f) { clip.Fire(owner.gameObject, start, timeField); return; }
+            for (float round = (float)Math.Floor(from / length) * length; round <= timeField; round += length)
+                clip.Fire(owner.gameObject, start - round, timeField - round);
         }
         internal void Rewind() { timeField = 0f; finished = false; }
     }
@@ -57,6 +87,7 @@ namespace UnityEngine
     public sealed class Animation : Behaviour, IEnumerable
     {
         public AnimationClip clip;
+        public bool playAutomatically = true;
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         readonly Queue<string> queued = new Queue<string>();
         [NonSerialized] float stamp = Time.time;
@@ -108,6 +139,9 @@ namespace UnityEngine
             states[name] = s = new AnimationState(this, c);
             return s;
         }
+
+        internal override void Enabled() { if (playAutomatically && clip != null) Play(); }
+        internal override void Animate() { Advance(); }
 
         // runs the playing states over the game time since the last look, while this is active
         internal void Advance()

@@ -4,7 +4,12 @@
 // Play (times speed) over a nominal length of one second. IsName and IsTag both compare with the
 // state's name (the stand-in's states have no other tag). In place of the controller's graph a
 // view may list the transitions its triggers take, `transitions = [SkillTrigger>Skill, ...]`:
-// setting such a trigger enters that state at once.
+// setting such a trigger enters that state at once; `Entry>State` is the state it starts in when
+// enabled, and `State@exit>Next` goes on to Next when State's clip has played to its end. A view
+// may give a state's clip (by the state's name) its length and events, `clips = [(name: Hunker,
+// length: 1.2, events: [(time: 1.2, functionName: StartBattle)])]`: the state's normalizedTime
+// runs over that length, and, as in Unity, each event the state passes calls that method on the
+// scripts of the Animator's object.
 using System;
 using System.Collections.Generic;
 
@@ -49,6 +54,9 @@ namespace UnityEngine
 
         // the controller's trigger transitions, "Trigger>State" (the stand-in has no graph)
         public string[] transitions = new string[0];
+        // the clips of the controller's states, named as their states
+        public AnimationClip[] clips = new AnimationClip[0];
+        [NonSerialized] float firedTo;
 
         public void SetTrigger(string name)
         {
@@ -68,7 +76,8 @@ namespace UnityEngine
         {
             Advance();
             state = stateName;
-            stateTime = float.IsInfinity(normalizedTime) ? 0f : normalizedTime * StateLength;
+            stateTime = float.IsInfinity(normalizedTime) ? 0f : normalizedTime * Length();
+            firedTo = stateTime > 0f ? stateTime : -1f;
         }
         public void CrossFade(string stateName, float transitionDuration) { Play(stateName, -1, 0f); }
         public void CrossFade(string stateName, float transitionDuration, int layer) { Play(stateName, layer, 0f); }
@@ -77,7 +86,7 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             Advance();
-            return new AnimatorStateInfo(state, stateTime / StateLength);
+            return new AnimatorStateInfo(state, stateTime / Length());
         }
         // moves the state on by deltaTime (times speed) now, as a manual evaluation does
         public void Update(float deltaTime) { Advance(); stateTime += deltaTime * speedField; }
@@ -85,12 +94,37 @@ namespace UnityEngine
         internal override void OnStop() { Advance(); state = null; stateTime = 0f; }
         internal override void OnSetTime(float time) { Advance(); stateTime = time; }
 
-        // the state's clock follows the game time while the animator is active and enabled
+        AnimationClip Clip() { foreach (AnimationClip c in clips) if (c != null && c.name == state) return c; return null; }
+        float Length() { AnimationClip c = Clip(); return c != null && c.length > 0f ? c.length : StateLength; }
+        string Transition(string from)
+        {
+            foreach (string t in transitions)
+                if (t.Substring(0, t.IndexOf('>')) == from) return t.Substring(t.IndexOf('>') + 1);
+            return null;
+        }
+
+        internal override void Enabled() { string entry = Transition("Entry"); if (entry != null) Play(entry); }
+        internal override void Animate() { Advance(); }
+
+        // the state's clock follows the game time while the animator is active and enabled; it
+        // passes its clip's events and, at the clip's end, takes the state's exit transition
         void Advance()
         {
             float now = Time.time, dt = now - stamp;
             stamp = now;
-            if (dt > 0f && isActiveAndEnabled) stateTime += dt * speedField;
+            if (!(dt > 0f && isActiveAndEnabled)) return;
+            stateTime += dt * speedField;
+            for (int guard = 0; state != null && guard < 10; guard++)
+            {
+                AnimationClip clip = Clip();
+                string was = state, next = Transition(state + "@exit");
+                float length = Length(), from = firedTo, to = next != null ? Math.Min(stateTime, length) : stateTime;
+                firedTo = to;
+                if (clip != null) clip.Fire(gameObject, from, to);
+                if (next == null || state != was || stateTime < length) return;
+                float over = stateTime - length;
+                state = next; stateTime = over; firedTo = -1f;
+            }
         }
     }
 }
