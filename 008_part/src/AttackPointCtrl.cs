@@ -7,6 +7,7 @@ using UnityEngine.EventSystems;
 /// size on the boss's scaled model. After changeColorTime seconds (when set) it turns to its
 /// warning colour, hurryColor. A tap on it hits it as one shot (1): at the default 1% of the
 /// monster's health a point of a 300-health monster takes about three taps (the IPTV attack sends 3).
+/// The player's gun aims at a point when no monster is in reach (Golza's attack points).
 /// </summary>
 public class AttackPointCtrl : MonoBehaviour, IPointerClickHandler
 {
@@ -52,6 +53,8 @@ public class AttackPointCtrl : MonoBehaviour, IPointerClickHandler
         {
             isDestroyed = true;
             if (onDestroy != null) onDestroy();
+            // a boss's attack point tells the boss it is on (格尔扎: OnAttackPointDestroy)
+            SendMessageUpwards("OnAttackPointDestroy", SendMessageOptions.DontRequireReceiver);
             Destroy(gameObject);
         }
     }

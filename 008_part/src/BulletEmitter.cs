@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// 子弹发射器: in shoot mode fires the weapon's bullets from the fire points of the first config at
-/// the nearest living monster ahead (自由方向弹幕 / 单粒子弹), or straight ahead (水平旋转弹幕). A
+/// the nearest living monster ahead (自由方向弹幕 / 单粒子弹; with none, a boss's attack point), or straight ahead (水平旋转弹幕). A
 /// temporary bullet (ChangeShootAttri) replaces the prefab and its level values until taken back.
 /// </summary>
 public class BulletEmitter : MonoBehaviour
@@ -91,16 +91,19 @@ public class BulletEmitter : MonoBehaviour
         fireTimer = 0;
 
         MonsterControl target = null;
+        Transform aimPoint = null;
         Vector3 targetPos = launchportTrans.position + transform.forward * cfg.range;
         if (!isPreView && type != BulletEmitterType.水平旋转弹幕)
         {
             target = FindTarget(cfg.range);
             if (target == null)
+                aimPoint = FindAttackPoint(cfg.range);
+            if (target == null && aimPoint == null)
             {
                 launchportTrans.gameObject.SetActive(false);
                 return;
             }
-            targetPos = target.transform.position;
+            targetPos = target != null ? target.transform.position : aimPoint.position;
         }
         launchportTrans.gameObject.SetActive(true);
         for (int i = 0; i < cfg.firePoint.Length; i++)
@@ -113,7 +116,28 @@ public class BulletEmitter : MonoBehaviour
             bullet.isPreView = isPreView;
             if (tempConfig != null) bullet.SetAddAttri(tempConfig);
             bullet.Init(targetPos, 0, target);
+            if (aimPoint != null) bullet.SetTarget(aimPoint);
         }
+    }
+
+    /// <summary>
+    /// The nearest boss attack point (AttackPointCtrl) in front of the player within range.
+    /// </summary>
+    Transform FindAttackPoint(float range)
+    {
+        Transform best = null;
+        float bestDis = range;
+        Vector3 pos = launchportTrans.position;
+        foreach (AttackPointCtrl p in FindObjectsOfType<AttackPointCtrl>())
+        {
+            Vector3 dir = p.transform.position - pos;
+            if (dir.magnitude < bestDis && Vector3.Dot(dir, PlayerControl.Instance.transform.forward) > 0)
+            {
+                bestDis = dir.magnitude;
+                best = p.transform;
+            }
+        }
+        return best;
     }
 
     /// <summary>

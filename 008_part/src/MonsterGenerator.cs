@@ -4,6 +4,7 @@
 /// interval seconds, with the generator's health, attack force and speed, moving along the path
 /// point pathName when one is named.
 /// </summary>
+[System.Serializable]
 public class MonsterGenerator : BaseMonsterGenerator
 {
     public int waveId;

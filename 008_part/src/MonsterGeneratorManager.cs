@@ -6,7 +6,8 @@ using UnityEngine;
 /// 怪物生成队列 (复杂出怪): the trigger's monster waves, one after another. A wave's generators
 /// put their monsters out through SpawnManager's pools; the wave ends when all of them are out and
 /// none is alive any more, then the trigger hears of it (waveFinish; false = its events are still
-/// busy, asked again next frame). After the last wave the trigger gets finishDelyTime (finish).
+/// busy, asked again next frame). After the last wave the trigger gets finishDelyTime (finish); a
+/// defence stand (no trigger) ends the level.
 /// </summary>
 public class MonsterGeneratorManager : MonoBehaviour
 {
@@ -21,6 +22,7 @@ public class MonsterGeneratorManager : MonoBehaviour
     int[] createdNums;
     List<MonsterControl> waveMonsters = new List<MonsterControl>();
     bool isRunning;
+    bool isHolding;
 
     public void Init(Action<float> finish, Func<int, bool> waveFinish)
     {
@@ -35,6 +37,7 @@ public class MonsterGeneratorManager : MonoBehaviour
         createdNums = new int[generators.Length];
         curWave = -1;
         isRunning = true;
+        isHolding = false;
         NextWave();
     }
 
@@ -47,11 +50,29 @@ public class MonsterGeneratorManager : MonoBehaviour
         {
             isRunning = false;
             if (finishCallback != null) finishCallback(finishDelyTime);
+            else isHolding = true;
         }
+    }
+
+    /// <summary>
+    /// 防守 (StartSingleManBattle, no callback): the stand is held once the waves are over and
+    /// Golza is gone; the hostage's rescue (its HP left, in %) or the level's end follows.
+    /// </summary>
+    void EndStand()
+    {
+        if (Master.GameState != GameState.Running || FindObjectOfType<BossGolzaCtrl>() != null)
+            return;
+        isHolding = false;
+        if (DefenseProtectObj.instance != null)
+            DefenseProtectObj.instance.PlaySaveGuoBaoCG(DefenseProtectObj.instance.GetHPPercent() * 100);
+        else
+            LevelModelManager.Instance.OnLevelEnd(false);
     }
 
     void Update()
     {
+        if (isHolding)
+            EndStand();
         if (!isRunning || Master.GameState != GameState.Running)
             return;
         waveTimer += Time.deltaTime;

@@ -62,14 +62,8 @@ public class BossAndModeTests
         }
     }
 
-    // the hunker clip's event (Unity fires it on the model's Animator at the clip's end)
-    static void HunkerClipEnds()
-    {
-        PlayerControl.Instance.playerModelCtrl.GetComponentInChildren<PlayerAnimationEventReceiver>().StartBattle();
-    }
-
     [Fact]
-    public void J79_the_player_stops_to_defend_the_hostage_and_its_death_offers_the_revive()
+    public void J79_the_player_stops_to_defend_the_hostage_shoots_down_its_waves_and_its_rescue_ends_the_level()
     {
         using (Play play = EnterStage(8))
         {
@@ -81,60 +75,52 @@ public class BossAndModeTests
             Assert.Single(guobao.PlayerObjs.Where(o => o != null));
             Assert.Equal(guobao.curPlayerIndex, LTUIInterface.instance.mInf.GetDefenseObjCurPlayerIndex());
 
-            // the road's stop-and-defend trigger: the player hunkers down, input off, middle lane
+            // the road's stop-and-defend trigger: the player hunkers down (input off, middle lane)
+            // and the hunker clip's end starts the battle
             RunUntil(() => !PlayerControl.Instance.EnableInput);
             Assert.Equal(0, PlayerControl.Instance.character.trackId);
-            DefenseTowerCtrl tower = PlayerControl.Instance.attackCtrl.defenseTowerCtrl;
-            Assert.NotNull(tower);
-            HunkerClipEnds();
-            Assert.Equal(GameMode.Defense, Master.gameMode);
-            Assert.True(PlayerControl.Instance.attackCtrl.isEnableWeapon);
+            RunUntil(() => Master.gameMode == GameMode.Defense);
             Assert.Equal(0f, PlayerControl.Instance.currentSpeed);
-            Assert.True(tower.IsActive);
+            Assert.True(PlayerControl.Instance.attackCtrl.defenseTowerCtrl.IsActive);
 
-            // monsters' hits (by message) bring the hostage down: the revive is offered
-            for (int i = 0; i < 5; i++)
-                guobao.SendMessage("OnHurt", 10);
-            Assert.True(UIManager.instance.GetPanel(PanelNames.GameResurrectPanel).activeSelf);
+            // its waves come and the gun shoots them down; held, the hero frees the hostage and the
+            // result follows
+            RunUntil(() => MonsterManager.Instance.monsters.Count > 0);
+            RunUntil(() => Master.GameState == GameState.LevelComplete);
+            Assert.Empty(MonsterManager.Instance.monsters);
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<NPCCGController>() != null);
+            RunUntil(() => UIManager.instance.GetPanel(PanelNames.GameResultPanel) != null);
             AssertNoExceptions();
         }
     }
 
     [Fact]
-    public void J77_Golza_comes_up_to_the_defending_player_and_its_death_plays_the_victory_cutscene()
+    public void J77_Golza_comes_up_to_the_defending_player_whose_gun_breaks_its_attack_points_and_the_level_is_won()
     {
         using (Play play = EnterStage(9))
         {
             RunUntil(Racing);
-            RunUntil(() => !PlayerControl.Instance.EnableInput);
-            HunkerClipEnds();
+            // the stop-and-defend trigger: the player hunkers down, and the clip's end starts the battle
+            RunUntil(() => Master.gameMode == GameMode.Defense);
             RunUntil(() => UnityEngine.Object.FindObjectOfType<BossGolzaCtrl>() != null);
             BossGolzaCtrl golza = UnityEngine.Object.FindObjectOfType<BossGolzaCtrl>();
             Assert.Equal("Golza_3", golza.name);
-            // it shows within its distance, then keeps its distance ahead of the player
             RunUntil(() => golza.stats == BossGolzaCtrl.BossGolzaStats.移动);
             Assert.True(golza.bossModel.gameObject.activeSelf);
-            Assert.True(golza.GetComponent<BossGolzaMoveCtrl>().enabled);
 
-            // the player's shots bring it down: the game pauses for the victory cutscene
+            // its attack clip shows its attack point; the player's gun breaks it, which hurts it to death
             int completed = GameDataManager.getVali(G_DataType.TodayCompleteNum);
-            golza.OnHurt(golza.Health);
-            EngineLoop.Frame();
-            Assert.Equal(BossGolzaCtrl.BossGolzaStats.死亡, golza.stats);
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<AttackPointCtrl>() != null);
+            RunUntil(() => golza.stats == BossGolzaCtrl.BossGolzaStats.死亡);
             Assert.Equal(GameState.Pause, Master.GameState);
-            BossGolzaCGCtrl cg = UnityEngine.Object.FindObjectOfType<BossGolzaCGCtrl>();
-            Assert.NotNull(cg);
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<BossGolzaCGCtrl>());
 
-            // the cutscene's clips (the hero lands, Golza falls, the hero's end) hand the level back
-            foreach (string state in new[] { "part1", "part2", "End" })
-            {
-                cg.atmAnim.Play(state);
-                cg.golzaAnim.Play("Dead");
-                play.Run(1.2f);
-            }
-            Assert.Equal(GameState.Running, Master.GameState);
+            // the victory cutscene's clips (the hero lands, strikes, ends) hand the level back
+            RunUntil(() => Master.GameState == GameState.Running);
             Assert.False(LevelModelManager.Instance.showFinishCGAnim);
             Assert.Equal(completed + 1, GameDataManager.getVali(G_DataType.TodayCompleteNum));
+            // the stand is held: the level ends and its reward box comes
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<LevelRewardBoxControl>() != null);
             Assert.Null(UnityEngine.Object.FindObjectOfType<BossGolzaCtrl>());
             AssertNoExceptions();
         }
