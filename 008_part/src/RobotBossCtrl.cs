@@ -93,6 +93,8 @@ public class RobotBossCtrl : MonoBehaviour {
 		actionID = 0;
 		
 		this.bossCtrl = bossCtrl;
+		bossActions = System.Array.ConvertAll(bossCtrl.Action, a => new BossAction(a));
+		curAction = bossActions[actionID];
 
         MaxCD = bossCtrl.Phase2MaxCD;
         MinCD = bossCtrl.Phase2MinCD;
@@ -157,7 +159,9 @@ public class RobotBossCtrl : MonoBehaviour {
                 || enemyNum == 0)
                 {
                     Time.timeScale = 1f;
-                    state = RobotBossState.Attack;
+                    // after the action's attacks the boss recovers, open to the player's taps
+                    state = attackNum >= curAction.attackNum ? RobotBossState.Recover : RobotBossState.Attack;
+                    upTime = Time.realtimeSinceStartup;
                 }
 				UpdateInput();
 				break;

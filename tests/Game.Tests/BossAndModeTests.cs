@@ -8,8 +8,18 @@ using static Play;
 // J76–J80, J83: bosses, the defence and chase modes and the gift showcase, in a level run from the start.
 public class BossAndModeTests
 {
+    // the player's tap on a point of the road scene (the main camera's screen point)
+    static void Tap(Vector3 world)
+    {
+        Input.mousePosition = Camera.main.WorldToScreenPoint(world);
+        Input.Press(KeyCode.Mouse0);
+        EngineLoop.Frame();
+        Input.Release(KeyCode.Mouse0);
+        EngineLoop.Frame();
+    }
+
     [Fact]
-    public void J78_the_boss_road_marker_brings_the_robot_boss_which_throws_bombs_and_its_death_pays_a_ticket()
+    public void J78_the_robot_boss_throws_bombs_then_its_robots_and_falls_to_the_players_taps_paying_a_ticket()
     {
         using (Play play = EnterStage(7))
         {
@@ -25,15 +35,26 @@ public class BossAndModeTests
             // phase 2 after 20 s and the transform: the deck and the robot stand up
             RobotBossCtrl robot = boss.robot.GetComponent<RobotBossCtrl>();
             RunUntil(() => robot.gameObject.activeSelf);
-            play.Run(0.1f);
-            Assert.True(boss.deck.activeSelf);
-            Assert.Equal(boss.Phase2health, robot.Health);
 
-            // the player's taps on the robot bring it down; it falls, the boss road ends and pays a ticket
+            // its attack clip throws the robots at its hands and waits for taps, which kill them;
+            // after its action's attacks it recovers and the player's taps on it bring it down
             int tickets = GameDataManager.getVali(G_DataType.怪获得交通券);
-            for (int i = boss.Phase2health; i > 0; i--)
-                robot.GetHurt();
+            int killed = 0;
+            for (int i = 0; i < 1200 && robot.state != RobotBossCtrl.RobotBossState.Die; i++)
+            {
+                if (robot.state == RobotBossCtrl.RobotBossState.WaitTap)
+                    foreach (ChildRobotCtrl child in UnityEngine.Object.FindObjectsOfType<ChildRobotCtrl>().Where(c => c.isMove && !c.isDie))
+                    {
+                        Tap(child.transform.position);
+                        killed += child.isDie ? 1 : 0;
+                    }
+                else if (robot.state == RobotBossCtrl.RobotBossState.Recover)
+                    Tap(robot.transform.position + Vector3.up * 3);
+                else
+                    EngineLoop.Frame();
+            }
             Assert.Equal(RobotBossCtrl.RobotBossState.Die, robot.state);
+            Assert.True(killed > 0);
             play.Run(3f);
             Assert.Equal(tickets + 1, GameDataManager.getVali(G_DataType.怪获得交通券));
             Assert.Equal(GroundType.Normal, GroundManager.Instance.groundType);

@@ -4,7 +4,8 @@
 // Play (times speed) over a nominal length of one second. IsName and IsTag both compare with the
 // state's name (the stand-in's states have no other tag). In place of the controller's graph a
 // view may list the transitions its triggers take, `transitions = [SkillTrigger>Skill, ...]`:
-// setting such a trigger enters that state at once; `Entry>State` is the state it starts in when
+// setting such a trigger enters that state at once (`Param=2>State`: setting that integer to 2
+// does); `Entry>State` is the state it starts in when
 // enabled, and `State@exit>Next` goes on to Next when State's clip has played to its end. A view
 // may give a state's clip (by the state's name) its length and events, `clips = [(name: Hunker,
 // length: 1.2, events: [(time: 1.2, functionName: StartBattle)])]`: the state's normalizedTime
@@ -66,7 +67,12 @@ namespace UnityEngine
         }
         public void ResetTrigger(string name) { parameters[name] = false; }
         public void SetBool(string name, bool value) { parameters[name] = value; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
+        public void SetInteger(string name, int value)
+        {
+            parameters[name] = value;
+            string to = Transition(name + "=" + value);
+            if (to != null) Play(to);
+        }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float f ? f : 0f; }
 
