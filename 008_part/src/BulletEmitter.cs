@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// 子弹发射器: in shoot mode fires the weapon's bullets from the fire points of the first config at
-/// the nearest living monster ahead (自由方向弹幕 / 单粒子弹; with none, a boss's attack point), or straight ahead (水平旋转弹幕). A
-/// temporary bullet (ChangeShootAttri) replaces the prefab and its level values until taken back.
+/// the nearest living monster ahead (自由方向弹幕 / 单粒子弹; with none, a boss's attack point), or
+/// straight ahead (水平旋转弹幕). A temporary bullet (ChangeShootAttri) replaces the prefab and its
+/// level values until taken back.
 /// </summary>
 public class BulletEmitter : MonoBehaviour
 {

@@ -84,6 +84,29 @@ public class BossAndModeTests
     }
 
     [Fact]
+    public void J83_with_the_servers_switch_on_the_gift_step_shows_the_heroes_offers_the_pack_unpaid_and_the_race_goes_on()
+    {
+        using (Play play = new Play())
+        {
+            // the server's params, beside the saves
+            System.IO.File.WriteAllText(System.IO.Path.Combine(Application.persistentDataPath, "ServerParams.txt"), "ShowGameGifts=true\n");
+            play.Start().Run(2f).Enter(7);
+            RunUntil(Racing);
+            Assert.True(LTUIInterface.instance.IsShowGameGifts());
+            // the road's show-gift step: the game pauses for the showcase of the six other heroes
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<ATMShow>() != null);
+            Assert.Equal(GameState.Pause, Master.GameState);
+            play.Run(1f);
+            Assert.Equal(6, UnityEngine.Object.FindObjectOfType<ATMShow>().GetComponentsInChildren<PlayerModelController>().Length);
+            // the pack is offered through the billing stand-in, unpaid: declined, the race goes on
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<ATMShow>() == null);
+            Assert.Equal(GameState.Running, Master.GameState);
+            Assert.False(LTUIInterface.instance.HasGotGameGifts());
+            AssertNoExceptions();
+        }
+    }
+
+    [Fact]
     public void J79_the_player_stops_to_defend_the_hostage_shoots_down_its_waves_and_its_rescue_ends_the_level()
     {
         using (Play play = EnterStage(8))

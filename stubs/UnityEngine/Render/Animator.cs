@@ -5,12 +5,11 @@
 // state's name (the stand-in's states have no other tag). In place of the controller's graph a
 // view may list the transitions its triggers take, `transitions = [SkillTrigger>Skill, ...]`:
 // setting such a trigger enters that state at once (`Param=2>State`: setting that integer to 2
-// does); `Entry>State` is the state it starts in when
-// enabled, and `State@exit>Next` goes on to Next when State's clip has played to its end. A view
-// may give a state's clip (by the state's name) its length and events, `clips = [(name: Hunker,
-// length: 1.2, events: [(time: 1.2, functionName: StartBattle)])]`: the state's normalizedTime
-// runs over that length, and, as in Unity, each event the state passes calls that method on the
-// scripts of the Animator's object.
+// does); `Entry>State` is the state it starts in when enabled, and `State@exit>Next` goes on to
+// Next when State's clip has played to its end. A view may give a state's clip (by the state's
+// name) its length and events, `clips = [(name: Hunker, length: 1.2, events: [(time: 1.2,
+// functionName: StartBattle)])]`: the state's normalizedTime runs over that length, and, as in
+// Unity, each event the state passes calls that method on the scripts of the Animator's object.
 using System;
 using System.Collections.Generic;
 
