@@ -110,7 +110,8 @@ public class MonsterGeneratorManager : MonoBehaviour
         obj.SetActive(true);
         MonsterControl monster = obj.GetComponent<MonsterControl>();
         if (monster == null) return;
-        monster.Init(g, null, 0);
+        // a defence stand's monsters go for the hostage it guards
+        monster.Init(g, finishCallback == null && DefenseProtectObj.instance != null ? DefenseProtectObj.instance.transform : null, 0);
         monster.SetWaveBorn();
         Transform path = string.IsNullOrEmpty(g.pathName) ? null : transform.Find(g.pathName);
         if (path != null && path.GetComponent<MonsterMovePathConfig>() != null)

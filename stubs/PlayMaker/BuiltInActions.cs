@@ -2,7 +2,7 @@
 // plug-in) that the tree's monster machines use: Float Compare (sends equal / lessThan /
 // greaterThan by comparing two floats), Send Message (calls a method by name on the owner or
 // another GameObject, as MonsterControl's death path is called, with its one parameter if any),
-// Get Position (into a Vector3 variable), Next Frame Event, Move Towards and Call Method (a
+// Get Position (into a Vector3 variable), Next Frame Event, Wait, Move Towards and Call Method (a
 // behaviour's method with its parameters, FsmVar). A view declares them in an FSM's states (see
 // PlayMakerFSM).
 using System;
@@ -123,6 +123,23 @@ namespace HutongGames.PlayMaker.Actions
         {
             Finish();
             Fsm.Event(sendEvent);
+        }
+    }
+
+    // Wait: after time seconds of the game's time sends finishEvent, if set, and finishes
+    public class Wait : FsmStateAction
+    {
+        public FsmFloat time;
+        public FsmEvent finishEvent;
+        float waited;
+
+        public override void OnEnter() { waited = 0f; }
+        public override void OnUpdate()
+        {
+            waited += Time.deltaTime;
+            if (waited < time.Value) return;
+            Finish();
+            if (finishEvent != null) Fsm.Event(finishEvent);
         }
     }
 }

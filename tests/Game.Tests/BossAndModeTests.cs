@@ -106,34 +106,49 @@ public class BossAndModeTests
         }
     }
 
-    [Fact]
-    public void J79_the_player_stops_to_defend_the_hostage_shoots_down_its_waves_and_its_rescue_ends_the_level()
+    // level 8 to its stand: the hostage shows, the player hunkers at the stop-and-defend trigger and
+    // the hunker clip's end starts the battle; its first wave falls to the gun, then the guards come
+    static Play StandUntilTheGuardsCome()
     {
-        using (Play play = EnterStage(8))
+        Play play = EnterStage(8);
+        PlayerPrefs.SetInt("IsTutorial", 0);
+        RunUntil(Racing);
+        RunUntil(() => DefenseProtectObj.instance != null && DefenseProtectObj.instance.gameObject.activeInHierarchy);
+        play.Run(1.1f);
+        Assert.Single(DefenseProtectObj.instance.PlayerObjs.Where(o => o != null));
+        RunUntil(() => !PlayerControl.Instance.EnableInput);
+        Assert.Equal(0, PlayerControl.Instance.character.trackId);
+        RunUntil(() => Master.gameMode == GameMode.Defense);
+        Assert.Equal(0f, PlayerControl.Instance.currentSpeed);
+        Assert.True(PlayerControl.Instance.attackCtrl.defenseTowerCtrl.IsActive);
+        RunUntil(() => MonsterManager.Instance.monsters.Any(m => m.monsterID == 8));
+        play.Run(1.2f);
+        return play;
+    }
+
+    [Fact]
+    public void J79_the_role_skill_clears_the_guards_the_gun_cannot_hold_and_the_hostages_rescue_ends_the_level()
+    {
+        using (Play play = StandUntilTheGuardsCome())
         {
-            RunUntil(Racing);
-            // the marker brings the hostage, sent Init: it shows as one of its figures
-            RunUntil(() => DefenseProtectObj.instance != null && DefenseProtectObj.instance.gameObject.activeInHierarchy);
-            DefenseProtectObj guobao = DefenseProtectObj.instance;
-            play.Run(1.1f);
-            Assert.Single(guobao.PlayerObjs.Where(o => o != null));
-            Assert.Equal(guobao.curPlayerIndex, LTUIInterface.instance.mInf.GetDefenseObjCurPlayerIndex());
-
-            // the road's stop-and-defend trigger: the player hunkers down (input off, middle lane)
-            // and the hunker clip's end starts the battle
-            RunUntil(() => !PlayerControl.Instance.EnableInput);
-            Assert.Equal(0, PlayerControl.Instance.character.trackId);
-            RunUntil(() => Master.gameMode == GameMode.Defense);
-            Assert.Equal(0f, PlayerControl.Instance.currentSpeed);
-            Assert.True(PlayerControl.Instance.attackCtrl.defenseTowerCtrl.IsActive);
-
-            // its waves come and the gun shoots them down; held, the hero frees the hostage and the
-            // result follows
-            RunUntil(() => MonsterManager.Instance.monsters.Count > 0);
+            UIManager.instance.GetPanel(PanelNames.GameRun).GetComponent<GameRunUI>().DeviceSCItem.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            // held: the hero frees the hostage, unhurt, and the result follows
             RunUntil(() => Master.GameState == GameState.LevelComplete);
             Assert.Empty(MonsterManager.Instance.monsters);
+            Assert.Equal(1f, DefenseProtectObj.instance.GetHPPercent());
             RunUntil(() => UnityEngine.Object.FindObjectOfType<NPCCGController>() != null);
             RunUntil(() => UIManager.instance.GetPanel(PanelNames.GameResultPanel) != null);
+            AssertNoExceptions();
+        }
+    }
+
+    [Fact]
+    public void J79_left_to_the_gun_the_guards_get_past_the_player_and_kill_the_hostage_which_offers_the_revive()
+    {
+        using (Play play = StandUntilTheGuardsCome())
+        {
+            RunUntil(() => DefenseProtectObj.instance.GetHPPercent() == 0f);
+            Assert.True(UIManager.instance.GetPanel(PanelNames.GameResurrectPanel).activeSelf);
             AssertNoExceptions();
         }
     }
