@@ -81,7 +81,7 @@ public class Running : CharacterState
 
 		trans.position = pos;
 		// 后退 (防守时 RunBack, 道路未反向): 退着走, 仍面朝道路前方 (追来的格尔扎)
-		bool retreat = character.isRunBack && GroundManager.Instance != null && !GroundManager.Instance.isReverse;
+		bool retreat = character.isRunBack && !GroundManager.Instance.isReverse;
 		trans.rotation = Quaternion.LookRotation(retreat ? -moveDirect : moveDirect);
 	}
 

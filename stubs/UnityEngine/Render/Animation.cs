@@ -24,7 +24,7 @@ namespace UnityEngine
         internal void Fire(GameObject target, float from, float to)
         {
             foreach (AnimationEvent e in events)
-                if (e.time > from && e.time <= to && target != null && !Messages.SendEvent(target, e))
+                if (e.time > from && e.time <= to && !Messages.SendEvent(target, e))
                     Debug.LogError("AnimationEvent '" + e.functionName + "' on clip '" + name + "' has no receiver!");
         }
     }
