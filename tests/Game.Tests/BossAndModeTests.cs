@@ -8,8 +8,18 @@ using static Play;
 // J76–J80, J83: bosses, the defence and chase modes and the gift showcase, in a level run from the start.
 public class BossAndModeTests
 {
+    // the player's tap on a point of the road scene (the main camera's screen point)
+    static void Tap(Vector3 world)
+    {
+        Input.mousePosition = Camera.main.WorldToScreenPoint(world);
+        Input.Press(KeyCode.Mouse0);
+        EngineLoop.Frame();
+        Input.Release(KeyCode.Mouse0);
+        EngineLoop.Frame();
+    }
+
     [Fact]
-    public void J78_the_boss_road_marker_brings_the_robot_boss_which_throws_bombs_and_its_death_pays_a_ticket()
+    public void J78_the_robot_boss_throws_bombs_then_its_robots_and_falls_to_the_players_taps_paying_a_ticket()
     {
         using (Play play = EnterStage(7))
         {
@@ -25,15 +35,26 @@ public class BossAndModeTests
             // phase 2 after 20 s and the transform: the deck and the robot stand up
             RobotBossCtrl robot = boss.robot.GetComponent<RobotBossCtrl>();
             RunUntil(() => robot.gameObject.activeSelf);
-            play.Run(0.1f);
-            Assert.True(boss.deck.activeSelf);
-            Assert.Equal(boss.Phase2health, robot.Health);
 
-            // the player's taps on the robot bring it down; it falls, the boss road ends and pays a ticket
+            // its attack clip throws the robots at its hands and waits for taps, which kill them;
+            // after its action's attacks it recovers and the player's taps on it bring it down
             int tickets = GameDataManager.getVali(G_DataType.怪获得交通券);
-            for (int i = boss.Phase2health; i > 0; i--)
-                robot.GetHurt();
+            int killed = 0;
+            for (int i = 0; i < 1200 && robot.state != RobotBossCtrl.RobotBossState.Die; i++)
+            {
+                if (robot.state == RobotBossCtrl.RobotBossState.WaitTap)
+                    foreach (ChildRobotCtrl child in UnityEngine.Object.FindObjectsOfType<ChildRobotCtrl>().Where(c => c.isMove && !c.isDie))
+                    {
+                        Tap(child.transform.position);
+                        killed += child.isDie ? 1 : 0;
+                    }
+                else if (robot.state == RobotBossCtrl.RobotBossState.Recover)
+                    Tap(robot.transform.position + Vector3.up * 3);
+                else
+                    EngineLoop.Frame();
+            }
             Assert.Equal(RobotBossCtrl.RobotBossState.Die, robot.state);
+            Assert.True(killed > 0);
             play.Run(3f);
             Assert.Equal(tickets + 1, GameDataManager.getVali(G_DataType.怪获得交通券));
             Assert.Equal(GroundType.Normal, GroundManager.Instance.groundType);
@@ -62,79 +83,103 @@ public class BossAndModeTests
         }
     }
 
-    // the hunker clip's event (Unity fires it on the model's Animator at the clip's end)
-    static void HunkerClipEnds()
+    [Fact]
+    public void J83_with_the_servers_switch_on_the_gift_step_shows_the_heroes_offers_the_pack_unpaid_and_the_race_goes_on()
     {
-        PlayerControl.Instance.playerModelCtrl.GetComponentInChildren<PlayerAnimationEventReceiver>().StartBattle();
+        using (Play play = new Play())
+        {
+            // the server's params, beside the saves
+            System.IO.File.WriteAllText(System.IO.Path.Combine(Application.persistentDataPath, "ServerParams.txt"), "ShowGameGifts=true\n");
+            play.Start().Run(2f).Enter(7);
+            RunUntil(Racing);
+            Assert.True(LTUIInterface.instance.IsShowGameGifts());
+            // the road's show-gift step: the game pauses for the showcase of the six other heroes
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<ATMShow>() != null);
+            Assert.Equal(GameState.Pause, Master.GameState);
+            play.Run(1f);
+            Assert.Equal(6, UnityEngine.Object.FindObjectOfType<ATMShow>().GetComponentsInChildren<PlayerModelController>().Length);
+            // the pack is offered through the billing stand-in, unpaid: declined, the race goes on
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<ATMShow>() == null);
+            Assert.Equal(GameState.Running, Master.GameState);
+            Assert.False(LTUIInterface.instance.HasGotGameGifts());
+            AssertNoExceptions();
+        }
+    }
+
+    // level 8 to its stand: the hostage shows, the player hunkers at the stop-and-defend trigger and
+    // the hunker clip's end starts the battle; its first wave falls to the gun, then the guards come
+    static Play StandUntilTheGuardsCome()
+    {
+        Play play = EnterStage(8);
+        PlayerPrefs.SetInt("IsTutorial", 0);
+        RunUntil(Racing);
+        RunUntil(() => DefenseProtectObj.instance != null && DefenseProtectObj.instance.gameObject.activeInHierarchy);
+        play.Run(1.1f);
+        Assert.Single(DefenseProtectObj.instance.PlayerObjs.Where(o => o != null));
+        RunUntil(() => !PlayerControl.Instance.EnableInput);
+        Assert.Equal(0, PlayerControl.Instance.character.trackId);
+        RunUntil(() => Master.gameMode == GameMode.Defense);
+        Assert.Equal(0f, PlayerControl.Instance.currentSpeed);
+        Assert.True(PlayerControl.Instance.attackCtrl.defenseTowerCtrl.IsActive);
+        RunUntil(() => MonsterManager.Instance.monsters.Any(m => m.monsterID == 8));
+        play.Run(1.2f);
+        return play;
     }
 
     [Fact]
-    public void J79_the_player_stops_to_defend_the_hostage_and_its_death_offers_the_revive()
+    public void J79_the_role_skill_clears_the_guards_the_gun_cannot_hold_and_the_hostages_rescue_ends_the_level()
     {
-        using (Play play = EnterStage(8))
+        using (Play play = StandUntilTheGuardsCome())
         {
-            RunUntil(Racing);
-            // the marker brings the hostage, sent Init: it shows as one of its figures
-            RunUntil(() => DefenseProtectObj.instance != null && DefenseProtectObj.instance.gameObject.activeInHierarchy);
-            DefenseProtectObj guobao = DefenseProtectObj.instance;
-            play.Run(1.1f);
-            Assert.Single(guobao.PlayerObjs.Where(o => o != null));
-            Assert.Equal(guobao.curPlayerIndex, LTUIInterface.instance.mInf.GetDefenseObjCurPlayerIndex());
+            UIManager.instance.GetPanel(PanelNames.GameRun).GetComponent<GameRunUI>().DeviceSCItem.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            // held: the hero frees the hostage, unhurt, and the result follows
+            RunUntil(() => Master.GameState == GameState.LevelComplete);
+            Assert.Empty(MonsterManager.Instance.monsters);
+            Assert.Equal(1f, DefenseProtectObj.instance.GetHPPercent());
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<NPCCGController>() != null);
+            RunUntil(() => UIManager.instance.GetPanel(PanelNames.GameResultPanel) != null);
+            AssertNoExceptions();
+        }
+    }
 
-            // the road's stop-and-defend trigger: the player hunkers down, input off, middle lane
-            RunUntil(() => !PlayerControl.Instance.EnableInput);
-            Assert.Equal(0, PlayerControl.Instance.character.trackId);
-            DefenseTowerCtrl tower = PlayerControl.Instance.attackCtrl.defenseTowerCtrl;
-            Assert.NotNull(tower);
-            HunkerClipEnds();
-            Assert.Equal(GameMode.Defense, Master.gameMode);
-            Assert.True(PlayerControl.Instance.attackCtrl.isEnableWeapon);
-            Assert.Equal(0f, PlayerControl.Instance.currentSpeed);
-            Assert.True(tower.IsActive);
-
-            // monsters' hits (by message) bring the hostage down: the revive is offered
-            for (int i = 0; i < 5; i++)
-                guobao.SendMessage("OnHurt", 10);
+    [Fact]
+    public void J79_left_to_the_gun_the_guards_get_past_the_player_and_kill_the_hostage_which_offers_the_revive()
+    {
+        using (Play play = StandUntilTheGuardsCome())
+        {
+            RunUntil(() => DefenseProtectObj.instance.GetHPPercent() == 0f);
             Assert.True(UIManager.instance.GetPanel(PanelNames.GameResurrectPanel).activeSelf);
             AssertNoExceptions();
         }
     }
 
     [Fact]
-    public void J77_Golza_comes_up_to_the_defending_player_and_its_death_plays_the_victory_cutscene()
+    public void J77_Golza_comes_up_to_the_defending_player_whose_gun_breaks_its_attack_points_and_the_level_is_won()
     {
         using (Play play = EnterStage(9))
         {
             RunUntil(Racing);
-            RunUntil(() => !PlayerControl.Instance.EnableInput);
-            HunkerClipEnds();
+            // the stop-and-defend trigger: the player hunkers down, and the clip's end starts the battle
+            RunUntil(() => Master.gameMode == GameMode.Defense);
             RunUntil(() => UnityEngine.Object.FindObjectOfType<BossGolzaCtrl>() != null);
             BossGolzaCtrl golza = UnityEngine.Object.FindObjectOfType<BossGolzaCtrl>();
             Assert.Equal("Golza_3", golza.name);
-            // it shows within its distance, then keeps its distance ahead of the player
             RunUntil(() => golza.stats == BossGolzaCtrl.BossGolzaStats.移动);
             Assert.True(golza.bossModel.gameObject.activeSelf);
-            Assert.True(golza.GetComponent<BossGolzaMoveCtrl>().enabled);
 
-            // the player's shots bring it down: the game pauses for the victory cutscene
+            // its attack clip shows its attack point; the player's gun breaks it, which hurts it to death
             int completed = GameDataManager.getVali(G_DataType.TodayCompleteNum);
-            golza.OnHurt(golza.Health);
-            EngineLoop.Frame();
-            Assert.Equal(BossGolzaCtrl.BossGolzaStats.死亡, golza.stats);
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<AttackPointCtrl>() != null);
+            RunUntil(() => golza.stats == BossGolzaCtrl.BossGolzaStats.死亡);
             Assert.Equal(GameState.Pause, Master.GameState);
-            BossGolzaCGCtrl cg = UnityEngine.Object.FindObjectOfType<BossGolzaCGCtrl>();
-            Assert.NotNull(cg);
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<BossGolzaCGCtrl>());
 
-            // the cutscene's clips (the hero lands, Golza falls, the hero's end) hand the level back
-            foreach (string state in new[] { "part1", "part2", "End" })
-            {
-                cg.atmAnim.Play(state);
-                cg.golzaAnim.Play("Dead");
-                play.Run(1.2f);
-            }
-            Assert.Equal(GameState.Running, Master.GameState);
+            // the victory cutscene's clips (the hero lands, strikes, ends) hand the level back
+            RunUntil(() => Master.GameState == GameState.Running);
             Assert.False(LevelModelManager.Instance.showFinishCGAnim);
             Assert.Equal(completed + 1, GameDataManager.getVali(G_DataType.TodayCompleteNum));
+            // the stand is held: the level ends and its reward box comes
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<LevelRewardBoxControl>() != null);
             Assert.Null(UnityEngine.Object.FindObjectOfType<BossGolzaCtrl>());
             AssertNoExceptions();
         }
