@@ -5,8 +5,7 @@
 //   Root/child/path.ComponentType.field = value
 // (numbers, text, true/false, enum names, (x, y, z) vectors and colours, a path in the same file
 // for a reference (a GameObject's path not in the file names the prefab Resources/<path>.prefab), [a, b] for a list, path.Component.Method for a UnityEvent's persistent call,
-// (field: value, field: value) for an object of a [Serializable] class, name(length: seconds) for an
-// animation clip of missing art with its length).
+// (field: value, field: value) for an object of a [Serializable] class).
 // `path.GameObject.active = false` hides an object; `path.Type[1].field` sets the second of two
 // components of one type; `path.Type.field = null` leaves a reference empty. Unset
 // public or [SerializeField] references to engine objects are then filled with blank
@@ -190,13 +189,6 @@ namespace UnityEngine
             // an object reference of any kind (PlayMaker's FsmObject) may name a component, path.Component
             int dot = value.LastIndexOf('.');
             if (type == typeof(Object) && dot > 0 && objects.ContainsKey(value.Substring(0, dot))) return objects[value.Substring(0, dot)].GetComponent(FindType(value.Substring(dot + 1)));
-            // a clip of missing art with its length, name(length: seconds)
-            if (type == typeof(AnimationClip) && open > 0)
-            {
-                var clip = (AnimationClip)Resources.Placeholder(value.Substring(0, open).Trim(), type);
-                clip.length = float.Parse(value.Substring(value.IndexOf(':') + 1).TrimEnd(')'), CultureInfo.InvariantCulture);
-                return clip;
-            }
             if (typeof(Object).IsAssignableFrom(type)) return Resources.Placeholder(value, type);
             throw new InvalidOperationException("prefab: can't read a " + type.Name + " from " + value);
         }
