@@ -594,6 +594,7 @@ public class BossGolzaCtrl : MonoBehaviour
 			Master.GameState = GameState.Running;
 			LevelModelManager.Instance.showFinishCGAnim = false;
 			GameDataManager.addVal(G_DataType.TodayCompleteNum, 1);
+			GameDataManager.addVal(G_DataType.killedBossNum, 1);
 
             // Leftover stones are destroyed together with the boss.
             if (stoneCtrls != null)

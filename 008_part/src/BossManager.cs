@@ -34,6 +34,7 @@ public class BossManager : MonoBehaviour {
 		if (LevelModelManager.Instance != null)
 		{
 			GameDataManager.addVal(G_DataType.怪获得交通券, 1);
+			GameDataManager.addVal(G_DataType.killedBossNum, 1);
 		}
 	}
 }

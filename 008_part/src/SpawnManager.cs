@@ -410,7 +410,7 @@ public class SpawnManager : MonoBehaviour {
 			for (int i = 0; i < list.Count; i++) {
 				Destroy (list [i]);
 			}
-			list = null;
+			list.Clear();
 			yield return 1;
 		}
 	}

@@ -8,16 +8,6 @@ using static Play;
 // J76–J80, J83: bosses, the defence and chase modes and the gift showcase, in a level run from the start.
 public class BossAndModeTests
 {
-    // the player's tap on a point of the road scene (the main camera's screen point)
-    static void Tap(Vector3 world)
-    {
-        Input.mousePosition = Camera.main.WorldToScreenPoint(world);
-        Input.Press(KeyCode.Mouse0);
-        EngineLoop.Frame();
-        Input.Release(KeyCode.Mouse0);
-        EngineLoop.Frame();
-    }
-
     [Fact]
     public void J78_the_robot_boss_throws_bombs_then_its_robots_and_falls_to_the_players_taps_paying_a_ticket()
     {
@@ -36,25 +26,8 @@ public class BossAndModeTests
             RobotBossCtrl robot = boss.robot.GetComponent<RobotBossCtrl>();
             RunUntil(() => robot.gameObject.activeSelf);
 
-            // its attack clip throws the robots at its hands and waits for taps, which kill them;
-            // after its action's attacks it recovers and the player's taps on it bring it down
             int tickets = GameDataManager.getVali(G_DataType.怪获得交通券);
-            int killed = 0;
-            for (int i = 0; i < 1200 && robot.state != RobotBossCtrl.RobotBossState.Die; i++)
-            {
-                if (robot.state == RobotBossCtrl.RobotBossState.WaitTap)
-                    foreach (ChildRobotCtrl child in UnityEngine.Object.FindObjectsOfType<ChildRobotCtrl>().Where(c => c.isMove && !c.isDie))
-                    {
-                        Tap(child.transform.position);
-                        killed += child.isDie ? 1 : 0;
-                    }
-                else if (robot.state == RobotBossCtrl.RobotBossState.Recover)
-                    Tap(robot.transform.position + Vector3.up * 3);
-                else
-                    EngineLoop.Frame();
-            }
-            Assert.Equal(RobotBossCtrl.RobotBossState.Die, robot.state);
-            Assert.True(killed > 0);
+            Assert.True(BeatTheRobot(robot) > 0);
             play.Run(3f);
             Assert.Equal(tickets + 1, GameDataManager.getVali(G_DataType.怪获得交通券));
             Assert.Equal(GroundType.Normal, GroundManager.Instance.groundType);
@@ -121,8 +94,10 @@ public class BossAndModeTests
         RunUntil(() => Master.gameMode == GameMode.Defense);
         Assert.Equal(0f, PlayerControl.Instance.currentSpeed);
         Assert.True(PlayerControl.Instance.attackCtrl.defenseTowerCtrl.IsActive);
+        // each wave in full: its two monsters 2 shot down, then its three guards
         RunUntil(() => MonsterManager.Instance.monsters.Any(m => m.monsterID == 8));
-        play.Run(1.2f);
+        Assert.Equal(2, GameDataManager.getVali(G_DataType.KillMonsterNum));
+        RunUntil(() => MonsterManager.Instance.monsters.Count(m => m.monsterID == 8) == 3);
         return play;
     }
 

@@ -9,16 +9,6 @@ using static Play;
 // seconds held), opens the next stage; stages 7–10 are the boss levels.
 public class CampaignTests
 {
-    static LevelItem MapItem(int stage)
-    {
-        GameLevelsPanel.Show();
-        return GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>().Single(i => i.levelId == stage);
-    }
-
-    static DemoStartUI StartPanel { get { return UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>(); } }
-
-    static bool ResultShown() { return GameResultUI.instance != null && GameResultUI.instance.gameObject.activeInHierarchy; }
-
     static string LastTip
     {
         get
@@ -28,61 +18,13 @@ public class CampaignTests
         }
     }
 
-    static void Tap(Vector3 world)
-    {
-        Input.mousePosition = Camera.main.WorldToScreenPoint(world);
-        Input.Press(KeyCode.Mouse0);
-        EngineLoop.Run(0.1f);
-        Input.Release(KeyCode.Mouse0);
-    }
-
-    // stage 3's story, line by line on the panel's confirm, comes before its race
-    static bool StoryToldAndRacing()
-    {
-        if (StoryPanel.instance != null && StoryPanel.instance.gameObject.activeInHierarchy)
-            StoryPanel.instance.OnPressedConfirm();
-        return Racing();
-    }
-
-    // a good run: stage 1 shoots its monster from the left lane, 3 takes the crate's coins on the
-    // right, 4 and 6 take their tutorials' taps (the shot, the weak point); 2 and 5 run straight on
-    static void PlayWell(int stage)
-    {
-        if (stage == 1)
-        {
-            RunUntil(() => PlayerControl.Instance.transform.position.z > 58f);
-            LTUIInterface.instance.mInf.HandleSwipe((int)SwipeDir.Left);
-        }
-        if (stage == 3)
-            LTUIInterface.instance.mInf.HandleSwipe((int)SwipeDir.Right);
-        if (stage == 4 || stage == 6)
-        {
-            RunUntil(() => Time.timeScale == 0f);
-            AttackPointCtrl point = Object.FindObjectOfType<AttackPointCtrl>();
-            Tap(point != null ? point.transform.position : Vector3.zero);
-        }
-    }
-
     [Fact]
     public void The_map_is_played_from_stage_1_through_6_each_won_by_a_run_up_to_the_boss_stage_7()
     {
         using (Play play = new Play().Start().Run(2f))
         {
-            for (int stage = 1; stage <= 7; stage++)
-            {
-                Assert.False(MapItem(stage).closeObj.activeSelf);
-                MapItem(stage).StartGame();
-                StartPanel.StartGame();
-                RunUntil(StoryToldAndRacing);
-                Assert.Equal(stage, LevelModelManager.Instance.levelID);
-                if (stage == 7)
-                    break;
-                PlayWell(stage);
-                RunUntil(ResultShown, 1200);
-                Assert.Equal(3, ModelLevelManager.instance.getLevelStarNumer(stage));
-                GameResultUI.instance.OnClose();
-                RunUntil(() => SceneManager.GetActiveScene().name == "Menu" && UIManager.instance.GetPanel(PanelNames.MainPanel).activeSelf);
-            }
+            play.WinFirstStages();
+            StartFromMap(7);
             Assert.Equal(LevelType.KillBoss, ModelLevelManager.instance.getModelLevelGameMessage().levelType);
             Assert.Equal(100 - 7 * 5, PhysicalSystem.instance.getPhysicalPoint());
             AssertNoExceptions();
@@ -131,15 +73,16 @@ public class CampaignTests
     {
         using (Play play = new Play().Start().Run(2f))
         {
-            // stages 1–8 opened, as their wins' tickets open them; Golza's road run to its end
-            ItemManager.instance.AddItem(ItemID.GAMETICKET, 9);
-            MapItem(9).StartGame();
-            StartPanel.StartGame();
-            RunUntil(Racing);
-            RunUntil(ResultShown, 2000);
+            // stages 1–7 opened, as their wins' tickets open them; stage 7 run to its road's end
+            // with the robot's thrown robots and the robot itself never tapped
+            ItemManager.instance.AddItem(ItemID.GAMETICKET, 7);
+            StartFromMap(7);
+            RunUntil(() => Object.FindObjectOfType<RobotBossCtrl>() != null);
+            RunUntil(ResultShown, 3000);
+            Assert.NotEqual(RobotBossCtrl.RobotBossState.Die, Object.FindObjectOfType<RobotBossCtrl>().state);
             Assert.Equal(0, GameDataManager.getVali(G_DataType.killedBossNum));
             Assert.True(GameResultUI.instance.failObj.activeSelf);
-            Assert.Equal(0, ModelLevelManager.instance.getLevelStarNumer(9));
+            Assert.Equal(0, ModelLevelManager.instance.getLevelStarNumer(7));
             AssertNoExceptions();
         }
     }

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 // A fresh run of the game from the start, with its saves in a folder of its own.
 public sealed class Play : IDisposable
@@ -81,7 +83,7 @@ public sealed class Play : IDisposable
     // the game scene is up, the player made and the race on
     public static bool Racing()
     {
-        return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game" && PlayerControl.Instance != null && PlayerControl.Instance.playerModelCtrl != null && Master.GameState == GameState.Running;
+        return SceneManager.GetActiveScene().name == "Game" && PlayerControl.Instance != null && PlayerControl.Instance.playerModelCtrl != null && Master.GameState == GameState.Running;
     }
 
     // races into a side lane up to z along the first ground
@@ -90,6 +92,104 @@ public sealed class Play : IDisposable
         RunUntil(Racing);
         LTUIInterface.instance.mInf.HandleSwipe((int)lane);
         RunUntil(() => PlayerControl.Instance.transform.position.z > z);
+    }
+
+    public static LevelItem MapItem(int stage)
+    {
+        GameLevelsPanel.Show();
+        return GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>().Single(i => i.levelId == stage);
+    }
+
+    public static DemoStartUI StartPanel { get { return UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>(); } }
+
+    public static bool ResultShown() { return GameResultUI.instance != null && GameResultUI.instance.gameObject.activeInHierarchy; }
+
+    // the player's tap on a point of the road scene (the main camera's screen point)
+    public static void Tap(Vector3 world)
+    {
+        Input.mousePosition = Camera.main.WorldToScreenPoint(world);
+        Input.Press(KeyCode.Mouse0);
+        EngineLoop.Run(0.1f);
+        Input.Release(KeyCode.Mouse0);
+    }
+
+    // stage 3's story, line by line on the panel's confirm, comes before its race
+    static bool StoryToldAndRacing()
+    {
+        if (StoryPanel.instance != null && StoryPanel.instance.gameObject.activeInHierarchy)
+            StoryPanel.instance.OnPressedConfirm();
+        return Racing();
+    }
+
+    // the stage, open on the level map, tapped and started: its race is on
+    public static void StartFromMap(int stage)
+    {
+        Xunit.Assert.False(MapItem(stage).closeObj.activeSelf);
+        MapItem(stage).StartGame();
+        StartPanel.StartGame();
+        RunUntil(StoryToldAndRacing);
+        Xunit.Assert.Equal(stage, LevelModelManager.Instance.levelID);
+    }
+
+    // a good run: stage 1 shoots its monster from the left lane, 3 takes the crate's coins on the
+    // right, 4 and 6 take their tutorials' taps (the shot, the weak point); 2 and 5 run straight on
+    static void PlayWell(int stage)
+    {
+        if (stage == 1)
+        {
+            RunUntil(() => PlayerControl.Instance.transform.position.z > 58f);
+            LTUIInterface.instance.mInf.HandleSwipe((int)SwipeDir.Left);
+        }
+        if (stage == 3)
+            LTUIInterface.instance.mInf.HandleSwipe((int)SwipeDir.Right);
+        if (stage == 4 || stage == 6)
+        {
+            RunUntil(() => Time.timeScale == 0f);
+            AttackPointCtrl point = UnityEngine.Object.FindObjectOfType<AttackPointCtrl>();
+            Tap(point != null ? point.transform.position : Vector3.zero);
+        }
+    }
+
+    // the stage started from the map and played by playWell to its result: three stars, back at the menu
+    public static void WinFromMap(int stage, Action playWell, int frames = 1200)
+    {
+        StartFromMap(stage);
+        playWell();
+        RunUntil(ResultShown, frames);
+        Xunit.Assert.Equal(3, ModelLevelManager.instance.getLevelStarNumer(stage));
+        GameResultUI.instance.OnClose();
+        RunUntil(() => SceneManager.GetActiveScene().name == "Menu" && UIManager.instance.GetPanel(PanelNames.MainPanel).activeSelf);
+    }
+
+    // stages 1 to 6 won in turn from the map by good runs
+    public Play WinFirstStages()
+    {
+        for (int stage = 1; stage <= 6; stage++)
+            WinFromMap(stage, () => PlayWell(stage));
+        return this;
+    }
+
+    // stage 7's robot, stood up: each attack throws the robots at its hands and waits for taps,
+    // which kill them; after its action's attacks it recovers and taps on it bring it down; the
+    // robots killed
+    public static int BeatTheRobot(RobotBossCtrl robot)
+    {
+        int killed = 0;
+        for (int i = 0; i < 1200 && robot.state != RobotBossCtrl.RobotBossState.Die; i++)
+        {
+            if (robot.state == RobotBossCtrl.RobotBossState.WaitTap)
+                foreach (ChildRobotCtrl child in UnityEngine.Object.FindObjectsOfType<ChildRobotCtrl>().Where(c => c.isMove && !c.isDie))
+                {
+                    Tap(child.transform.position);
+                    killed += child.isDie ? 1 : 0;
+                }
+            else if (robot.state == RobotBossCtrl.RobotBossState.Recover)
+                Tap(robot.transform.position + Vector3.up * 3);
+            else
+                EngineLoop.Frame();
+        }
+        Xunit.Assert.Equal(RobotBossCtrl.RobotBossState.Die, robot.state);
+        return killed;
     }
 
     public static void AssertNoExceptions()

@@ -1,0 +1,33 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Play;
+
+// J43, J47, J76–J79: the boss stages after stages 1–6, each won from the level map by beating its
+// boss (7 robot, 9 Golza, 10 pet boss) or by holding the hostage's stand (8).
+public class BossStagesTests
+{
+    [Fact]
+    public void Stages_7_to_10_are_played_in_turn_from_the_map_each_won_by_its_boss_beaten_or_its_stand_held()
+    {
+        using (Play play = new Play().Start().Run(2f).WinFirstStages())
+        {
+            // 7: after the bombs the robot stands up; its thrown robots and then itself tapped down
+            WinFromMap(7, () =>
+            {
+                RunUntil(() => Object.FindObjectOfType<BossCtrl>() != null && Object.FindObjectOfType<BossCtrl>().robot.activeSelf, 1500);
+                BeatTheRobot(Object.FindObjectOfType<BossCtrl>().robot.GetComponent<RobotBossCtrl>());
+            }, 3000);
+            // 8: the guards the gun can't hold cleared by the HUD's role skill, the hostage unhurt
+            WinFromMap(8, () =>
+            {
+                RunUntil(() => MonsterManager.Instance.monsters.Count(m => m.monsterID == 8) == 3, 3000);
+                UIManager.instance.GetPanel(PanelNames.GameRun).GetComponent<GameRunUI>().DeviceSCItem.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            }, 3000);
+            // 9: Golza falls to the gun breaking its attack points; 10: the pet boss to two dashes
+            WinFromMap(9, () => { }, 6000);
+            WinFromMap(10, () => { }, 6000);
+            AssertNoExceptions();
+        }
+    }
+}
