@@ -83,7 +83,7 @@ public sealed class Play : IDisposable
     // the game scene is up, the player made and the race on
     public static bool Racing()
     {
-        return SceneManager.GetActiveScene().name == "Game" && PlayerControl.Instance != null && PlayerControl.Instance.playerModelCtrl != null && Master.GameState == GameState.Running;
+        return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game" && PlayerControl.Instance != null && PlayerControl.Instance.playerModelCtrl != null && Master.GameState == GameState.Running;
     }
 
     // races into a side lane up to z along the first ground
