@@ -14,7 +14,7 @@ public class GearTests
             Assert.Equal(5, RoleManager.instance.GetRoleCount());
             Assert.True(RoleManager.instance.IsRoleUnlock(0));
             Assert.Equal(4, RoleManager.instance.GetLockedRoleIds().Count);
-            Assert.Equal(120f, RoleManager.instance.getRoleLevelAttr(100, 2).blood);
+            Assert.Equal(3f, RoleManager.instance.getRoleLevelAttr(100, 2).blood);
             // J56 bullet and mech stats per level
             Assert.Equal(4, RoleBulletPropertyManager.instance.GetBulletPropertyConfig(100, 2).bulletNumber);
             Assert.Null(MechPropertyManager.instance.GetMechPropertyConfig(1100, 9));

@@ -75,9 +75,9 @@ public class InLevelTests
         {
             RunUntil(Racing);
             Healthy healthy = PlayerControl.Instance.character.healthy;
-            Assert.Equal(300, healthy.HealthyValue);
+            Assert.Equal(9, healthy.HealthyValue);
             GameRunUI.instance.OnPause();
-            Assert.Equal("300", PauseUI.instance.currentDistance.text);
+            Assert.Equal("9", PauseUI.instance.currentDistance.text);
             PauseUI.instance.ContinueGame();
             RunUntil(() => Master.GameState == GameState.Running);
             RunUntil(() => PlayerControl.Instance.transform.position.z > 22f);
@@ -85,7 +85,7 @@ public class InLevelTests
             RunUntil(() => PlayerControl.Instance.transform.position.z > 48f);
             int coins = GameDataManager.getVali(G_DataType.Coin);
             Assert.True(coins > 0);
-            Assert.True(healthy.HealthyValue < 300);
+            Assert.True(healthy.HealthyValue < 9);
 
             GameRunUI.instance.OnPause();
             Assert.Equal(coins.ToString(), PauseUI.instance.currentCoin.text);
@@ -104,12 +104,12 @@ public class InLevelTests
         {
             RunUntil(Racing);
             Healthy healthy = PlayerControl.Instance.character.healthy;
-            RunUntil(() => healthy.HealthyValue < 300);
-            Assert.Equal(297, healthy.HealthyValue);
+            RunUntil(() => healthy.HealthyValue < 9);
+            Assert.Equal(6, healthy.HealthyValue);
             Assert.NotNull(Object.FindObjectOfType<ClawEffect>());
             RunUntil(() => GameDataManager.getVali(G_DataType.KillMonsterNum) == 1);
             Assert.True(GameRunUI.instance.comboObject.activeInHierarchy);
-            RunUntil(() => healthy.HealthyValue < 297);
+            RunUntil(() => healthy.HealthyValue < 6);
             AssertNoExceptions();
         }
     }

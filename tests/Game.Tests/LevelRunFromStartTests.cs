@@ -131,10 +131,10 @@ public class LevelRunFromStartTests
             PlayerControl player = PlayerControl.Instance;
             Healthy healthy = player.character.healthy;
             int full = healthy.HealthyValue;
-            Assert.True(healthy.OnHurt(10, 1f, player));
-            Assert.Equal(full - 10, healthy.HealthyValue);
+            Assert.True(healthy.OnHurt(1, 1f, player));
+            Assert.Equal(full - 1, healthy.HealthyValue);
             // the hit's invincibility turns the next hit away
-            Assert.False(healthy.OnHurt(10, 1f, player));
+            Assert.False(healthy.OnHurt(1, 1f, player));
             play.Run(1.1f);
 
             Assert.True(healthy.OnHurt(full, 1f, player));

@@ -32,6 +32,24 @@ public class ResurrectTests
         panel.transform.Find(button).GetComponent<Button>().onClick.Invoke();
     }
 
+    // stage 7 run in the middle lane, no tap: the boss's bombs and its robots' throws take the
+    // three hearts (the role's blood 3, hpScale points each) and the revive screen is offered
+    [Fact]
+    public void A_runner_who_neither_dodges_nor_taps_on_stage_7_dies_and_is_offered_the_revive()
+    {
+        using (Play play = EnterStage(7))
+        {
+            RunUntil(() => GameRunUI.instance != null && GameRunUI.instance.gameObject.activeInHierarchy);
+            Assert.Equal(9, PlayerControl.Instance.character.healthy.HealthyValue);
+            Assert.All(GameRunUI.instance.RoleHp, h => Assert.True(h.gameObject.activeSelf));
+            RunUntil(() => Master.GameState == GameState.Die, 3000);
+            Assert.True(PlayerControl.Instance.character.isDead);
+            Assert.All(GameRunUI.instance.RoleHp, h => Assert.True(!h.gameObject.activeSelf || h.fillAmount == 0));
+            Assert.True(UIManager.instance.GetPanel(PanelNames.GameResurrectPanel).activeSelf);
+            AssertNoExceptions();
+        }
+    }
+
     [Fact]
     public void A_player_who_dies_and_gives_up_gets_the_failed_result()
     {
