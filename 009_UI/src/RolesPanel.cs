@@ -52,6 +52,49 @@ public class RolesPanel : IptvPanel
         }
     }
 
+    /// <summary>
+    /// 武器: the weapon screen on the weapon of the role shown (role 100's is 850); its close comes
+    /// back here with that role.
+    /// </summary>
+    public void OnWeaponClick()
+    {
+        Leave();
+        DemoWeaponUI.Show(roleId - 100 + 850);
+    }
+
+    /// <summary>
+    /// 神光棒: the device screen on the device of the role shown.
+    /// </summary>
+    public void OnDeviceClick()
+    {
+        Leave();
+        DemoDevicePanel.Show(DeviceManager.instance.DeviceStartId + roleId - 100);
+    }
+
+    /// <summary>
+    /// 宠物: the pet screen on the first pet; its close comes back here with role 100.
+    /// </summary>
+    public void OnPetClick()
+    {
+        Leave();
+        PetChooseUI.Show((int)ItemID.PetStartId);
+    }
+
+    void Leave()
+    {
+        MusicManager.instance.PlayBtnClick();
+        UIManager.instance.HidePanel(PanelNames.DemoRolesPanel);
+    }
+
+    /// <summary>
+    /// 角色礼包: the light-the-hero screen (LightATMPanel) over this one.
+    /// </summary>
+    public void OnRoleGiftClick()
+    {
+        MusicManager.instance.PlayBtnClick();
+        LightATMPanel.Show();
+    }
+
     public void CheckIsShowRoleGift()
     {
         RoleGiftBtn.SetActive(isShowRoleGift);

@@ -1,0 +1,132 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static Play;
+
+// From the main menu to a level by the game's own buttons (issue 26): the roles screen's way on to
+// the weapon, device and pet screens of the role shown, and back; the same by the remote; the iOS
+// menu's 福利 button.
+public class RolesPathTests
+{
+    static bool Shown(string panel) { GameObject p = UIManager.instance.GetPanel(panel); return p != null && p.activeSelf; }
+
+    static void Tap(string button)
+    {
+        RolesPanel.instance.transform.Find(button).GetComponent<Button>().onClick.Invoke();
+    }
+
+    static Play AtTheRoles()
+    {
+        Play play = new Play();
+        LTUIInterface.instance.IsCgStartPlay = true;
+        play.Start().Run(3f);
+        MainUI.instance.StartGame(null);
+        return play;
+    }
+
+    static void Press(KeyCode key)
+    {
+        Input.Press(key);
+        EngineLoop.Frame();
+        Input.Release(key);
+        EngineLoop.Frame();
+    }
+
+    [Fact]
+    public void The_roles_screen_leads_to_the_weapon_screen_the_level_map_and_stage_ones_race()
+    {
+        using (Play play = AtTheRoles())
+        {
+            Tap("Bottom/WeaponBtn");
+            Assert.False(Shown(PanelNames.DemoRolesPanel));
+            Assert.True(Shown(PanelNames.DemoWeaponPanel));
+
+            DemoWeaponUI.instance.StartGame();
+            Assert.True(Shown(PanelNames.GameLevelsPanel));
+            GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
+            UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
+            RunUntil(Racing);
+            Assert.Equal(1, LevelModelManager.Instance.levelID);
+            AssertNoExceptions();
+        }
+    }
+
+    [Fact]
+    public void The_device_and_pet_screens_open_for_the_role_shown_and_close_back_to_it()
+    {
+        using (Play play = AtTheRoles())
+        {
+            // the next weapon is 艾斯's (101): its close shows him on the roles screen
+            Tap("Bottom/WeaponBtn");
+            DemoWeaponUI.instance.OnNextClick();
+            DemoWeaponUI.instance.OnClose();
+            Assert.True(Shown(PanelNames.DemoRolesPanel));
+
+            // 艾斯's weapon and device
+            Tap("Bottom/WeaponBtn");
+            Assert.Equal(ItemManager.instance.GetItem(851).name, DemoWeaponUI.instance.nameText.text);
+            DemoWeaponUI.instance.OnClose();
+            Tap("Bottom/DeviceBtn");
+            Assert.False(Shown(PanelNames.DemoRolesPanel));
+            Assert.Equal(ItemManager.instance.GetItem(101).name, DemoDevicePanel.instance.TargetRoleName.text);
+            DemoDevicePanel.instance.OnClose();
+            Assert.True(Shown(PanelNames.DemoRolesPanel));
+
+            Tap("Bottom/PetBtn");
+            Assert.True(Shown(PanelNames.PetChoosePanel));
+            Assert.False(Shown(PanelNames.DemoRolesPanel));
+            PetChooseUI.instance.OnClose();
+            Assert.False(Shown(PanelNames.PetChoosePanel));
+            Assert.True(Shown(PanelNames.DemoRolesPanel));
+
+            // the role gift opens the light-the-hero screen, which off iOS closes at once
+            Tap("RoleGiftBtn");
+            Assert.True(Shown(PanelNames.DemoRolesPanel));
+            Assert.False(Shown("LightATMPanel"));
+            AssertNoExceptions();
+        }
+    }
+
+    [Fact]
+    public void The_remote_goes_from_the_menu_through_the_roles_and_weapon_screens_to_the_level_map()
+    {
+        using (Play play = new Play("IPTV").Start().Run(3f))
+        {
+            Press(KeyCode.O);
+            play.Run(1f);
+            Press(KeyCode.Return);
+            play.Run(1.5f);
+            Assert.True(Shown("IPTV/DemoRolesPanel1"));
+            // the bottom row slides in as the screen opens: the remote starts on the role gift at its
+            // right end, left of it are the pets, the device and the weapon
+            for (int i = 0; i < 3; i++)
+                Press(KeyCode.LeftArrow);
+            Press(KeyCode.Return);
+            Assert.True(Shown("IPTV/DemoWeaponPanel1"));
+            Assert.False(Shown("IPTV/DemoRolesPanel1"));
+            // from close, right to start
+            for (int i = 0; i < 4; i++)
+                Press(KeyCode.RightArrow);
+            Press(KeyCode.Return);
+            Assert.True(Shown("IPTV/GameLevelsPanel"));
+            AssertNoExceptions();
+        }
+    }
+
+    [Fact]
+    public void The_ios_menu_has_the_fuli_button_which_shows_the_sdks_join_group_view()
+    {
+        using (Play play = new Play("iOS").Start().Run(3f))
+        {
+            Press(KeyCode.O);
+            Button fuli = MainUI.instance.transform.Find("FuLiBtn").GetComponent<Button>();
+            System.IO.TextWriter console = System.Console.Out;
+            System.IO.StringWriter log = new System.IO.StringWriter();
+            System.Console.SetOut(log);
+            try { fuli.onClick.Invoke(); }
+            finally { System.Console.SetOut(console); }
+            Assert.Contains("[ios sdk] ShowJoinGroupView", log.ToString());
+            AssertNoExceptions();
+        }
+    }
+}
