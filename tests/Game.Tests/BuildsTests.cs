@@ -5,9 +5,9 @@ using Xunit;
 // each run from its start.
 public class BuildsTests
 {
-    static bool Shown(string panel) { GameObject p = UIManager.instance.GetPanel(panel); return p != null && p.activeSelf; }
+    internal static bool Shown(string panel) { GameObject p = UIManager.instance.GetPanel(panel); return p != null && p.activeSelf; }
 
-    static void Press(KeyCode key)
+    internal static void Press(KeyCode key)
     {
         Input.Press(key);
         EngineLoop.Frame();

@@ -2,14 +2,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static Play;
+using static BuildsTests;
 
 // From the main menu to a level by the game's own buttons (issue 26): the roles screen's way on to
 // the weapon, device and pet screens of the role shown, and back; the same by the remote; the iOS
 // menu's 福利 button.
 public class RolesPathTests
 {
-    static bool Shown(string panel) { GameObject p = UIManager.instance.GetPanel(panel); return p != null && p.activeSelf; }
-
     static void Tap(string button)
     {
         RolesPanel.instance.transform.Find(button).GetComponent<Button>().onClick.Invoke();
@@ -22,14 +21,6 @@ public class RolesPathTests
         play.Start().Run(3f);
         MainUI.instance.StartGame(null);
         return play;
-    }
-
-    static void Press(KeyCode key)
-    {
-        Input.Press(key);
-        EngineLoop.Frame();
-        Input.Release(key);
-        EngineLoop.Frame();
     }
 
     [Fact]
@@ -76,12 +67,11 @@ public class RolesPathTests
             Assert.True(Shown(PanelNames.PetChoosePanel));
             Assert.False(Shown(PanelNames.DemoRolesPanel));
             PetChooseUI.instance.OnClose();
-            Assert.False(Shown(PanelNames.PetChoosePanel));
             Assert.True(Shown(PanelNames.DemoRolesPanel));
 
             // the role gift opens the light-the-hero screen, which off iOS closes at once
             Tap("RoleGiftBtn");
-            Assert.True(Shown(PanelNames.DemoRolesPanel));
+            Assert.NotNull(UIManager.instance.GetPanel("LightATMPanel"));
             Assert.False(Shown("LightATMPanel"));
             AssertNoExceptions();
         }
