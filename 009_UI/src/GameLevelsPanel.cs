@@ -3,7 +3,9 @@ using System.Collections.Generic;
 
 /// <summary>
 /// 关卡列表界面: one LevelItem a stage, up to the next stage to challenge and a few ahead
-/// (ModelLevelManager.getAllLevelMessage); tapping an item enters its stage (LevelItem.StartGame).
+/// (ModelLevelManager.getAllLevelMessage), at its place on the map (levelPosition); tapping an item
+/// enters its stage (LevelItem.StartGame), and each special level whose stage is open has its
+/// challenge entry (SpecialLevelItem). The remote moves between the items' buttons.
 /// </summary>
 public class GameLevelsPanel : IptvPanel
 {
@@ -12,8 +14,11 @@ public class GameLevelsPanel : IptvPanel
     public Transform levelRoot;
     public GameObject levelItemPrefab;
     public GameObject RobotGiftIcon;
+    public ModelLevelPosition levelPosition;
+    public GameObject specialItemPrefab;
 
     private List<LevelItem> levelItems = new List<LevelItem>();
+    private List<SpecialLevelItem> specialItems = new List<SpecialLevelItem>();
 
     void Awake()
     {
@@ -48,9 +53,24 @@ public class GameLevelsPanel : IptvPanel
             if (i < messages.Count)
             {
                 levelItems[i].levelId = messages[i].id;
+                levelItems[i].transform.localPosition = levelPosition.levelNodesPos[i];
                 levelItems[i].RefreshLevel();
             }
         }
+
+        // 挑战入口: the special levels by ChId (1, 2, ...), each at its specialPos
+        for (int ch = 1; ModelLevelManager.instance.GetSpecialMessage(ch) != null; ch++)
+        {
+            if (specialItems.Count < ch)
+            {
+                specialItems.Add(levelRoot.AddChild(specialItemPrefab).GetComponent<SpecialLevelItem>());
+            }
+            SpecialLevelItem special = specialItems[ch - 1];
+            special.config = ModelLevelManager.instance.GetSpecialMessage(ch);
+            special.transform.localPosition = levelPosition.specialPos[ch - 1];
+            special.gameObject.SetActive(ModelLevelManager.instance.getModelLevelSimpleMessage(special.config.LevelId).isOpen);
+        }
+        FindAllButtons();
 
         int newest = ModelLevelManager.instance.lastLevelIndex();
         if (playOpenAni && newest >= 2 && newest <= messages.Count)
