@@ -45,9 +45,14 @@ public static class GameDataManager
         PlayerUtils.Save(Key(type), value);
     }
 
+    /// <summary>
+    /// Adds to the value; coins picked up in a run are told to the game panel (G_CollectionCoinEvent).
+    /// </summary>
     public static void addVal(G_DataType type, int value)
     {
         setVal(type, getVali(type) + value);
+        if (type == G_DataType.Coin)
+            GameEventDispatcher.dispatcherEvent("G_CollectionCoinEvent", new GameEvent("G_CollectionCoinEvent"));
     }
 
     public static void addCostItem(int itemId, int count)

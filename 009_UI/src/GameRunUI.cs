@@ -464,7 +464,7 @@ public class GameRunUI : IptvPanel
     {
         TargetProgress.SetActive(true);
         ImageUtil.SetSprite(TargetProgressIcon, message.iconSpriteName);
-        collectionCoinNumOrKillNum.text = "0";
+        collectionCoinNumOrKillNum.text = currentKillOrCoinNum + "";
     }
     void Update()
     {

@@ -94,6 +94,40 @@ public class InLevelTests
         }
     }
 
+    // stage 2, a coin goal (1#3#5), from the map after stage 1's win: each coin picked up moves
+    // the HUD's coin count and the goal's label (shown with the coins so far when the goal's bar
+    // comes in) and lights the star it reaches
+    [Fact]
+    public void On_stage_2_the_coins_picked_up_move_the_HUDs_coin_count_and_its_goal()
+    {
+        using (Play play = new Play().Start().Run(2f))
+        {
+            for (int stage = 1; stage <= 2; stage++)
+            {
+                GameLevelsPanel.Show();
+                GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>().Single(i => i.levelId == stage).StartGame();
+                UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
+                if (stage == 2)
+                    break;
+                RunLaneTo(SwipeDir.Left, 56f);
+                LTUIInterface.instance.mInf.HandleSwipe((int)SwipeDir.Right);
+                RunUntil(() => Shown(PanelNames.GameResultPanel), 3000);
+                GameResultUI.instance.OnClose();
+                RunUntil(() => Shown(PanelNames.MainPanel));
+            }
+            RunUntil(() => GameDataManager.getVali(G_DataType.Coin) == 1);
+            GameRunUI hud = GameRunUI.instance;
+            Assert.Equal("1", hud.CoinNum.text);
+            Assert.Equal("1", hud.collectionCoinNumOrKillNum.text);
+            Assert.Equal("gkxq_xin", hud.stars[0].sprite.name);
+            Assert.NotEqual("gkxq_xin", hud.stars[1].sprite?.name);
+            RunUntil(() => hud.TargetProgress.activeSelf);
+            Assert.Equal("5", hud.CoinNum.text);
+            Assert.Equal("5", hud.collectionCoinNumOrKillNum.text);
+            AssertNoExceptions();
+        }
+    }
+
     // stage 6: the claw monster's attack (sent by the trigger at z 15) takes its 攻击力 (3) off the
     // player's health; the shooter's bullets hurt after the hit's 3 s of invincibility; a shot
     // monster's death shows the HUD's combo
