@@ -94,6 +94,42 @@ public class UpgradesAndRewardsTests
         }
     }
 
+    // 泰罗 (role 102) and his weapon bought on the weapons screen (50 + 20 diamonds, 50 of them
+    // won before) and picked by its start; in a run the pause panel's upgrade raises his attack for
+    // 100 coins and, back in the menu, the fight panel shows his fight value grown: 15 + 100 × 0.3 + 15
+    [Fact]
+    public void Role_102s_attack_is_upgraded_from_the_pause_panel_and_his_fight_value_grows()
+    {
+        using (Play play = new Play().Start().Run(2f))
+        {
+            ItemManager.instance.AddItem(ItemID.Diamond, 50);
+            DemoWeaponUI.Show(852);
+            for (int i = 0; i < 2; i++)
+            {
+                DemoWeaponUI.instance.StartGame();
+                UIManager.instance.GetPanel(PanelNames.UnlockItemPanel).GetComponent<UnLockItemUI>().OnConfirm();
+                play.Run(0.5f);
+            }
+            DemoWeaponUI.instance.StartGame();
+            Assert.Equal(102, GameDataManager.getCurrentRoleId());
+            play.Enter(2);
+            Play.RunUntil(Play.Racing);
+            GameRunUI.instance.OnPause();
+            PauseUI.instance.OnUpgradeRole();
+            Tap(RoleUpgradePanel.instance, "Attack");
+            Assert.Equal(2, RolePropertyManager.instance.GetRoleProperty(102).GetPropertyLevel((int)RolePropertyId.attack));
+            Assert.Equal(900, Count(ItemID.Coin));
+            RoleUpgradePanel.instance.OnClose();
+            PauseUI.instance.OnMenu();
+            Play.RunUntil(() => UIManager.instance.GetPanel(PanelNames.MainPanel)?.activeSelf == true);
+
+            DemoWeaponUI.Show(852, OpenUIFrom.UIFight);
+            DemoWeaponUI.instance.OnClose();
+            Assert.Equal("60", UIFightValuePanel.instance.FightValueLbl.text);
+            Play.AssertNoExceptions();
+        }
+    }
+
     [Fact]
     public void The_online_reward_lights_when_due_and_its_button_claims_it_once()
     {
