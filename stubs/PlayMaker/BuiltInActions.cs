@@ -1,10 +1,10 @@
 // Stand-in for the few of PlayMaker's own actions (HutongGames.PlayMaker.Actions, PlayMaker
 // plug-in) that the tree's monster machines use: Float Compare (sends equal / lessThan /
-// greaterThan by comparing two floats), Send Message (calls a method by name on the owner or
-// another GameObject, as MonsterControl's death path is called, with its one parameter if any),
-// Get Position (into a Vector3 variable), Next Frame Event, Wait, Move Towards and Call Method (a
-// behaviour's method with its parameters, FsmVar). A view declares them in an FSM's states (see
-// PlayMakerFSM).
+// greaterThan by comparing two floats), Activate Game Object, Send Message (calls a method by
+// name on the owner or another GameObject, as MonsterControl's death path is called, with its one
+// parameter if any), Get Position (into a Vector3 variable), Next Frame Event, Wait, Move Towards
+// and Call Method (a behaviour's method with its parameters, FsmVar). A view declares them in an
+// FSM's states (see PlayMakerFSM).
 using System;
 using UnityEngine;
 
@@ -110,6 +110,21 @@ namespace HutongGames.PlayMaker.Actions
         {
             GameObject go = Fsm.GetOwnerDefaultTarget(gameObject);
             if (go != null) vector.Value = space == Space.World ? go.transform.position : go.transform.localPosition;
+        }
+    }
+
+    // Activate Game Object: activates (or deactivates) a GameObject, as a monster's machine shows
+    // its model when it comes
+    public class ActivateGameObject : FsmStateAction
+    {
+        public FsmOwnerDefault gameObject;
+        public FsmBool activate;
+
+        public override void OnEnter()
+        {
+            GameObject go = Fsm.GetOwnerDefaultTarget(gameObject);
+            if (go != null) go.SetActive(activate.Value);
+            Finish();
         }
     }
 

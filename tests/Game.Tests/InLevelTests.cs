@@ -148,6 +148,38 @@ public class InLevelTests
         }
     }
 
+    // stage 6's third road, played as a new player: nearing the weak-point boss, the chasing monster
+    // (monster 7, Monster_Chase_6) comes with its model shown, runs along the road at the player (the
+    // gap closes at about twice his speed), then keeps to the place MonsterPosFixManager gives it, 8
+    // ahead of him; the weak point's tutorial slows, then stops time till the point is tapped
+    [Fact]
+    public void On_stage_6_the_chasing_monster_comes_runs_at_the_player_and_keeps_its_place_ahead()
+    {
+        using (Play play = EnterStage(6))
+        {
+            RunUntil(() => MonsterManager.Instance != null && MonsterManager.Instance.monsters.Any(m => m.monsterID == 7), 600);
+            MonsterControl chaser = MonsterManager.Instance.monsters.Single(m => m.monsterID == 7);
+            PlayMakerFSM fsm = chaser.GetComponent<PlayMakerFSM>();
+            Transform model = chaser.monsterTrans, player = PlayerControl.Instance.transform;
+            RunUntil(() => fsm.ActiveStateName == "追赶");
+            Assert.True(model.gameObject.activeInHierarchy);
+            float gap = Vector3.Distance(model.position, player.position), time = Time.time;
+            play.Run(0.1f);
+            Assert.True(gap - Vector3.Distance(model.position, player.position) > PlayerControl.Instance.currentSpeed * (Time.time - time) * 1.5f);
+
+            RunUntil(() => fsm.ActiveStateName == "站位");
+            RunUntil(() => Time.timeScale == 0f);
+            Input.mousePosition = Camera.main.WorldToScreenPoint(Object.FindObjectOfType<AttackPointCtrl>().transform.position);
+            Input.Press(KeyCode.Mouse0);
+            play.Run(0.1f);
+            Input.Release(KeyCode.Mouse0);
+            play.Run(0.5f);
+            Assert.True(Vector3.Distance(model.position, player.position + player.forward * 8f) < 1.5f);
+            Assert.True(model.gameObject.activeInHierarchy);
+            AssertNoExceptions();
+        }
+    }
+
     // stage 2 to the road's end: the reward box moves in before the camera and its countdown (10 s)
     // waits for a tap; the tap opens it (its 1 s clip), then the result
     [Fact]

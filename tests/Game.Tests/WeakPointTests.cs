@@ -7,8 +7,7 @@ using Xunit;
 // boss (monster 6) shows a weak point through its FSM's Call Method (ShowRandomWeakPoints(1, 0)); the
 // first time, the tutorial (GuidUI over the HUD) stops time until the point is tapped; bullets don't hurt
 // the boss, three taps break the point for half its health, and the weapon skill's end breaks the next
-// (DestroyAllWeakPoint) and kills it. The chasing monster (monster 7) runs along the road at the player
-// (RunAfter) and then keeps to its place ahead of the player (MonsterPosFixManager).
+// (DestroyAllWeakPoint) and kills it. (The chasing monster of that road: InLevelTests.)
 public class WeakPointTests
 {
     static MonsterControl Monster(int id)
@@ -59,32 +58,6 @@ public class WeakPointTests
             play.Run(0.1f);
             Assert.Null(Monster(6));
             Assert.Equal(1, GameDataManager.getVali(G_DataType.killedBossNum));
-            Play.AssertNoExceptions();
-        }
-    }
-
-    [Fact]
-    public void The_chasing_monster_runs_at_the_player_then_keeps_its_place_ahead()
-    {
-        using (Play play = Play.EnterStage(6))
-        {
-            PlayerPrefs.SetInt("TutorialStep_WeakPoint", 1);
-            Play.RunUntil(() => Monster(7) != null && Monster(7).GetComponent<PlayMakerFSM>().ActiveStateName == "追赶");
-            MonsterControl chaser = Monster(7);
-            PlayMakerFSM fsm = chaser.GetComponent<PlayMakerFSM>();
-            Transform model = chaser.monsterTrans;
-            Transform player = PlayerControl.Instance.transform;
-            float gap = Vector3.Distance(model.position, player.position);
-            play.Run(0.1f);
-            // both run: the gap closes at about twice the player's speed
-            Assert.True(gap - Vector3.Distance(model.position, player.position) > PlayerControl.Instance.currentSpeed * 0.1f * 1.5f);
-
-            // close to the player it keeps to the place MonsterPosFixManager gives it, 8 ahead
-            Play.RunUntil(() => fsm.ActiveStateName == "站位");
-            play.Run(0.5f);
-            Vector3 place = fsm.FsmVariables.FindFsmVector3("修正目标位置").Value;
-            Assert.True(Vector3.Distance(place, player.position + player.forward * 8f) < 1f);
-            Assert.True(Vector3.Distance(model.position, place) < 1.5f);
             Play.AssertNoExceptions();
         }
     }
