@@ -94,6 +94,40 @@ public class InLevelTests
         }
     }
 
+    // stage 2, a coin goal (1#3#5), from the map after stage 1's win: each coin picked up moves
+    // the HUD's coin count and the goal's label (shown with the coins so far when the goal's bar
+    // comes in) and lights the star it reaches
+    [Fact]
+    public void On_stage_2_the_coins_picked_up_move_the_HUDs_coin_count_and_its_goal()
+    {
+        using (Play play = new Play().Start().Run(2f))
+        {
+            for (int stage = 1; stage <= 2; stage++)
+            {
+                GameLevelsPanel.Show();
+                GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>().Single(i => i.levelId == stage).StartGame();
+                UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
+                if (stage == 2)
+                    break;
+                RunLaneTo(SwipeDir.Left, 56f);
+                LTUIInterface.instance.mInf.HandleSwipe((int)SwipeDir.Right);
+                RunUntil(() => Shown(PanelNames.GameResultPanel), 3000);
+                GameResultUI.instance.OnClose();
+                RunUntil(() => Shown(PanelNames.MainPanel));
+            }
+            RunUntil(() => GameDataManager.getVali(G_DataType.Coin) == 1);
+            GameRunUI hud = GameRunUI.instance;
+            Assert.Equal("1", hud.CoinNum.text);
+            Assert.Equal("1", hud.collectionCoinNumOrKillNum.text);
+            Assert.Equal("gkxq_xin", hud.stars[0].sprite.name);
+            Assert.NotEqual("gkxq_xin", hud.stars[1].sprite?.name);
+            RunUntil(() => hud.TargetProgress.activeSelf);
+            Assert.Equal("5", hud.CoinNum.text);
+            Assert.Equal("5", hud.collectionCoinNumOrKillNum.text);
+            AssertNoExceptions();
+        }
+    }
+
     // stage 6: the claw monster's attack (sent by the trigger at z 15) takes its 攻击力 (3) off the
     // player's health; the shooter's bullets hurt after the hit's 3 s of invincibility; a shot
     // monster's death shows the HUD's combo
@@ -110,6 +144,38 @@ public class InLevelTests
             RunUntil(() => GameDataManager.getVali(G_DataType.KillMonsterNum) == 1);
             Assert.True(GameRunUI.instance.comboObject.activeInHierarchy);
             RunUntil(() => healthy.HealthyValue < 6);
+            AssertNoExceptions();
+        }
+    }
+
+    // stage 6's third road, played as a new player: nearing the weak-point boss, the chasing monster
+    // (monster 7, Monster_Chase_6) comes with its model shown, runs along the road at the player (the
+    // gap closes at about twice his speed), then keeps to the place MonsterPosFixManager gives it, 8
+    // ahead of him; the weak point's tutorial slows, then stops time till the point is tapped
+    [Fact]
+    public void On_stage_6_the_chasing_monster_comes_runs_at_the_player_and_keeps_its_place_ahead()
+    {
+        using (Play play = EnterStage(6))
+        {
+            RunUntil(() => MonsterManager.Instance != null && MonsterManager.Instance.monsters.Any(m => m.monsterID == 7), 600);
+            MonsterControl chaser = MonsterManager.Instance.monsters.Single(m => m.monsterID == 7);
+            PlayMakerFSM fsm = chaser.GetComponent<PlayMakerFSM>();
+            Transform model = chaser.monsterTrans, player = PlayerControl.Instance.transform;
+            RunUntil(() => fsm.ActiveStateName == "追赶");
+            Assert.True(model.gameObject.activeInHierarchy);
+            float gap = Vector3.Distance(model.position, player.position), time = Time.time;
+            play.Run(0.1f);
+            Assert.True(gap - Vector3.Distance(model.position, player.position) > PlayerControl.Instance.currentSpeed * (Time.time - time) * 1.5f);
+
+            RunUntil(() => fsm.ActiveStateName == "站位");
+            RunUntil(() => Time.timeScale == 0f);
+            Input.mousePosition = Camera.main.WorldToScreenPoint(Object.FindObjectOfType<AttackPointCtrl>().transform.position);
+            Input.Press(KeyCode.Mouse0);
+            play.Run(0.1f);
+            Input.Release(KeyCode.Mouse0);
+            play.Run(0.5f);
+            Assert.True(Vector3.Distance(model.position, player.position + player.forward * 8f) < 1.5f);
+            Assert.True(model.gameObject.activeInHierarchy);
             AssertNoExceptions();
         }
     }
