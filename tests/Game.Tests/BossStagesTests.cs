@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// J43, J47, J76–J79: the boss stages after stages 1–6, each won from the level map by beating its
+// J43, J44, J47, J76–J79: the boss stages after stages 1–6, each won from the level map by beating its
 // boss (7 robot, 9 Golza, 10 pet boss) or by holding the hostage's stand (8).
 public class BossStagesTests
 {
@@ -12,7 +12,21 @@ public class BossStagesTests
     {
         using (Play play = new Play().Start().Run(2f).WinFirstStages())
         {
-            // 7: after the bombs the robot stands up; its thrown robots and then itself tapped down
+            // 7 entered (7 entries' stamina spent) and its robot left standing, only its thrown
+            // robots tapped: a failed run, its stamina back
+            StartFromMap(7);
+            Assert.Equal(LevelType.KillBoss, ModelLevelManager.instance.getModelLevelGameMessage().levelType);
+            Assert.Equal(100 - 7 * 5, PhysicalSystem.instance.getPhysicalPoint());
+            RunUntil(() => Object.FindObjectOfType<BossCtrl>() != null && Object.FindObjectOfType<BossCtrl>().robot.activeSelf, 1500);
+            BeatTheRobot(Object.FindObjectOfType<BossCtrl>().robot.GetComponent<RobotBossCtrl>(), false);
+            RunUntil(ResultShown, 3000);
+            Assert.Equal(0, GameDataManager.getVali(G_DataType.killedBossNum));
+            Assert.True(GameResultUI.instance.failObj.activeSelf);
+            Assert.Equal(0, ModelLevelManager.instance.getLevelStarNumer(7));
+            Assert.Equal(100 - 6 * 5, PhysicalSystem.instance.getPhysicalPoint());
+            GameResultUI.instance.OnClose();
+            RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Menu" && UIManager.instance.GetPanel(PanelNames.MainPanel).activeSelf);
+            // 7 again: after the bombs the robot stands up; its thrown robots and then itself tapped down
             WinFromMap(7, () =>
             {
                 RunUntil(() => Object.FindObjectOfType<BossCtrl>() != null && Object.FindObjectOfType<BossCtrl>().robot.activeSelf, 1500);

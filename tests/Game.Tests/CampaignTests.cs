@@ -19,19 +19,6 @@ public class CampaignTests
     }
 
     [Fact]
-    public void The_map_is_played_from_stage_1_through_6_each_won_by_a_run_up_to_the_boss_stage_7()
-    {
-        using (Play play = new Play().Start().Run(2f))
-        {
-            play.WinFirstStages();
-            StartFromMap(7);
-            Assert.Equal(LevelType.KillBoss, ModelLevelManager.instance.getModelLevelGameMessage().levelType);
-            Assert.Equal(100 - 7 * 5, PhysicalSystem.instance.getPhysicalPoint());
-            AssertNoExceptions();
-        }
-    }
-
-    [Fact]
     public void A_locked_stage_and_too_little_stamina_are_refused_and_a_failed_run_gives_its_stamina_back()
     {
         using (Play play = new Play().Start().Run(2f))
@@ -64,25 +51,6 @@ public class CampaignTests
             Assert.Null(UIManager.instance.GetPanel(PanelNames.DemoStartPanel));
             play.Run(0.3f);
             Assert.StartsWith("0/100 ", GameLevelsPanel.instance.GetComponentInChildren<UI_Physical>().physicalLabel.text);
-            AssertNoExceptions();
-        }
-    }
-
-    [Fact]
-    public void A_boss_stage_whose_boss_is_left_alive_is_a_failed_run()
-    {
-        using (Play play = new Play().Start().Run(2f))
-        {
-            // stages 1–7 opened, as their wins' tickets open them; stage 7 run to its road's end
-            // with the robot's thrown robots and the robot itself never tapped
-            ItemManager.instance.AddItem(ItemID.GAMETICKET, 7);
-            StartFromMap(7);
-            RunUntil(() => Object.FindObjectOfType<RobotBossCtrl>() != null);
-            RunUntil(ResultShown, 3000);
-            Assert.NotEqual(RobotBossCtrl.RobotBossState.Die, Object.FindObjectOfType<RobotBossCtrl>().state);
-            Assert.Equal(0, GameDataManager.getVali(G_DataType.killedBossNum));
-            Assert.True(GameResultUI.instance.failObj.activeSelf);
-            Assert.Equal(0, ModelLevelManager.instance.getLevelStarNumer(7));
             AssertNoExceptions();
         }
     }

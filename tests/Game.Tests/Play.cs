@@ -170,12 +170,12 @@ public sealed class Play : IDisposable
     }
 
     // stage 7's robot, stood up: each attack throws the robots at its hands and waits for taps,
-    // which kill them; after its action's attacks it recovers and taps on it bring it down; the
-    // robots killed
-    public static int BeatTheRobot(RobotBossCtrl robot)
+    // which kill them; after its action's attacks it recovers and taps on it bring it down (or,
+    // never tapped, it stands to the road's end); the robots killed
+    public static int BeatTheRobot(RobotBossCtrl robot, bool bringDown = true)
     {
         int killed = 0;
-        for (int i = 0; i < 1200 && robot.state != RobotBossCtrl.RobotBossState.Die; i++)
+        for (int i = 0; i < 1200 && robot.state != RobotBossCtrl.RobotBossState.Die && !ResultShown(); i++)
         {
             if (robot.state == RobotBossCtrl.RobotBossState.WaitTap)
                 foreach (ChildRobotCtrl child in UnityEngine.Object.FindObjectsOfType<ChildRobotCtrl>().Where(c => c.isMove && !c.isDie))
@@ -183,12 +183,12 @@ public sealed class Play : IDisposable
                     Tap(child.transform.position);
                     killed += child.isDie ? 1 : 0;
                 }
-            else if (robot.state == RobotBossCtrl.RobotBossState.Recover)
+            else if (robot.state == RobotBossCtrl.RobotBossState.Recover && bringDown)
                 Tap(robot.transform.position + Vector3.up * 3);
             else
                 EngineLoop.Frame();
         }
-        Xunit.Assert.Equal(RobotBossCtrl.RobotBossState.Die, robot.state);
+        Xunit.Assert.Equal(bringDown, robot.state == RobotBossCtrl.RobotBossState.Die);
         return killed;
     }
 
