@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 // Promotion ads (J31) and the iOS extras (J32): the ad SDK has no promotions and no video is
 // watched (the iOS restore is in BuildsTests).
@@ -14,7 +15,6 @@ public class AdsAndIosTests
             return tips.childCount == 0 ? null : tips.GetChild(tips.childCount - 1).GetComponentInChildren<Text>().text;
         }
     }
-    static bool Shown(string panel) { GameObject p = UIManager.instance.GetPanel(panel); return p != null && p.activeSelf; }
 
     [Fact]
     public void The_roles_screen_shows_no_promotion_and_a_promotions_detail_gets_no_picture()

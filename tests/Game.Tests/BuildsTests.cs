@@ -1,19 +1,12 @@
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // The remote-control build (J34, GAME_BUILD=IPTV) and the iOS build (J32, J29, GAME_BUILD=iOS),
 // each run from its start.
 public class BuildsTests
 {
-    internal static bool Shown(string panel) { GameObject p = UIManager.instance.GetPanel(panel); return p != null && p.activeSelf; }
 
-    internal static void Press(KeyCode key)
-    {
-        Input.Press(key);
-        EngineLoop.Frame();
-        Input.Release(key);
-        EngineLoop.Frame();
-    }
 
     [Fact]
     public void The_iptv_build_boots_to_its_menu_and_the_remote_moves_and_presses_its_buttons()

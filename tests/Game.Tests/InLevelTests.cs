@@ -6,11 +6,6 @@ using static Play;
 // J81, J19, J68, J75, J18, J17, J82, J61 in a level, from the start and by the player's input
 public class InLevelTests
 {
-    static bool Shown(string panel)
-    {
-        GameObject go = UIManager.instance.GetPanel(panel);
-        return go != null && go.activeSelf;
-    }
 
     // stage 1 on a first run: in the left lane the trigger at z 55 prompts a right swipe and slows
     // time; a wrong swipe is dropped, the right one ends the prompt and changes lane, the tutorial
@@ -102,19 +97,9 @@ public class InLevelTests
     {
         using (Play play = new Play().Start().Run(2f))
         {
-            for (int stage = 1; stage <= 2; stage++)
-            {
-                GameLevelsPanel.Show();
-                GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>().Single(i => i.levelId == stage).StartGame();
-                UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
-                if (stage == 2)
-                    break;
-                RunLaneTo(SwipeDir.Left, 56f);
-                LTUIInterface.instance.mInf.HandleSwipe((int)SwipeDir.Right);
-                RunUntil(() => Shown(PanelNames.GameResultPanel), 3000);
-                GameResultUI.instance.OnClose();
-                RunUntil(() => Shown(PanelNames.MainPanel));
-            }
+            WinFromMap(1, () => PlayWell(1));
+            MapItem(2).StartGame();
+            StartPanel.StartGame();
             RunUntil(() => GameDataManager.getVali(G_DataType.Coin) == 1);
             GameRunUI hud = GameRunUI.instance;
             Assert.Equal("1", hud.CoinNum.text);

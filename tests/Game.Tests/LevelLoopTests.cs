@@ -22,11 +22,6 @@ public class LevelLoopTests
         return play;
     }
 
-    static bool Shown(string panel)
-    {
-        GameObject go = UIManager.instance.GetPanel(panel);
-        return go != null && go.activeSelf;
-    }
 
     [Fact]
     public void The_HUD_shows_the_goal_the_hearts_and_the_skills_cooldowns_and_offers_the_robot_for_its_price()

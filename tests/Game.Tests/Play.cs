@@ -102,6 +102,17 @@ public sealed class Play : IDisposable
 
     public static DemoStartUI StartPanel { get { return UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>(); } }
 
+    public static bool Shown(string panel) { GameObject p = UIManager.instance.GetPanel(panel); return p != null && p.activeSelf; }
+
+    // the remote's key pressed and let go
+    public static void Press(KeyCode key)
+    {
+        Input.Press(key);
+        EngineLoop.Frame();
+        Input.Release(key);
+        EngineLoop.Frame();
+    }
+
     public static bool ResultShown() { return GameResultUI.instance != null && GameResultUI.instance.gameObject.activeInHierarchy; }
 
     // the player's tap on a point of the road scene (the main camera's screen point)
@@ -133,7 +144,7 @@ public sealed class Play : IDisposable
 
     // a good run: stage 1 shoots its monster from the left lane, 3 takes the crate's coins on the
     // right, 4 and 6 take their tutorials' taps (the shot, the weak point); 2 and 5 run straight on
-    static void PlayWell(int stage)
+    public static void PlayWell(int stage)
     {
         if (stage == 1)
         {

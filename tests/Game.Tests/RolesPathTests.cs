@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static Play;
-using static BuildsTests;
 
 // From the main menu to a level by the game's own buttons (issue 26): the roles screen's way on to
 // the weapon, device and pet screens of the role shown, and back; the same by the remote; the iOS
@@ -16,9 +15,8 @@ public class RolesPathTests
 
     static Play AtTheRoles()
     {
-        Play play = new Play();
-        LTUIInterface.instance.IsCgStartPlay = true;
-        play.Start().Run(3f);
+        Play play = new Play().Start().Run(3f);
+        Press(KeyCode.O);
         MainUI.instance.StartGame(null);
         return play;
     }
@@ -77,27 +75,60 @@ public class RolesPathTests
         }
     }
 
+    // the remote from the menu's start through the roles screen (the bottom row slides in as it
+    // opens: the focus starts on the role gift at its right end, left of it the pets, the device
+    // and the weapon) and the weapon screen (from its close right to its start) to the level map
+    static void RemoteToTheMap()
+    {
+        Press(KeyCode.Return);
+        EngineLoop.Run(1.5f);
+        Assert.True(Shown("IPTV/DemoRolesPanel1"));
+        for (int i = 0; i < 3; i++)
+            Press(KeyCode.LeftArrow);
+        Press(KeyCode.Return);
+        Assert.True(Shown("IPTV/DemoWeaponPanel1"));
+        Assert.False(Shown("IPTV/DemoRolesPanel1"));
+        for (int i = 0; i < 4; i++)
+            Press(KeyCode.RightArrow);
+        Press(KeyCode.Return);
+        Assert.True(Shown("IPTV/GameLevelsPanel"));
+    }
+
     [Fact]
-    public void The_remote_goes_from_the_menu_through_the_roles_and_weapon_screens_to_the_level_map()
+    public void The_remote_goes_from_the_menu_to_the_map_wins_stage_1_and_reaches_stage_2_and_its_challenge()
     {
         using (Play play = new Play("IPTV").Start().Run(3f))
         {
             Press(KeyCode.O);
             play.Run(1f);
+            RemoteToTheMap();
+            // Enter on stage 1, right twice to the start panel's start; left in the race to its monster
             Press(KeyCode.Return);
-            play.Run(1.5f);
-            Assert.True(Shown("IPTV/DemoRolesPanel1"));
-            // the bottom row slides in as the screen opens: the remote starts on the role gift at its
-            // right end, left of it are the pets, the device and the weapon
-            for (int i = 0; i < 3; i++)
-                Press(KeyCode.LeftArrow);
+            Press(KeyCode.RightArrow);
+            Press(KeyCode.RightArrow);
             Press(KeyCode.Return);
-            Assert.True(Shown("IPTV/DemoWeaponPanel1"));
-            Assert.False(Shown("IPTV/DemoRolesPanel1"));
-            // from close, right to start
-            for (int i = 0; i < 4; i++)
-                Press(KeyCode.RightArrow);
+            RunUntil(() => Racing() && PlayerControl.Instance.transform.position.z > 58f);
+            Press(KeyCode.LeftArrow);
+            RunUntil(ResultShown, 1200);
+            Assert.Equal(3, ModelLevelManager.instance.getLevelStarNumer(1));
+            Press(KeyCode.RightArrow);
             Press(KeyCode.Return);
+            RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Menu" && Shown("IPTV/MainPanel"));
+
+            // right to stage 2, whose start panel Enter opens; its close (first) back to the map
+            RemoteToTheMap();
+            Press(KeyCode.RightArrow);
+            Press(KeyCode.Return);
+            Assert.Equal(2, ModelLevelManager.instance.CurLevelID);
+            Press(KeyCode.Return);
+            Assert.False(Shown("IPTV/DemoStartPanel"));
+            // from stage 1 right and up to stage 2's challenge, and its close back to the map
+            Press(KeyCode.RightArrow);
+            Press(KeyCode.UpArrow);
+            Press(KeyCode.Return);
+            Assert.True(Shown("IPTV/ChallengePanel"));
+            Press(KeyCode.Return);
+            Assert.False(Shown("IPTV/ChallengePanel"));
             Assert.True(Shown("IPTV/GameLevelsPanel"));
             AssertNoExceptions();
         }

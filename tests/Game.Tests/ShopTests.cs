@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 // The commerce and service screens: the store (J25), gift packs (J26) and their pop-ups (J27),
 // the monthly gift (J28), the billing callbacks (J29), videos (J31), iOS extras (J32) and the
@@ -9,7 +10,6 @@ public class ShopTests
 {
     static int Count(int itemId) { return ItemManager.instance.GetItem(itemId).Count; }
     static int Tips { get { return UIManager.instance.AlertTipPanel.transform.childCount; } }
-    static bool Shown(string panel) { GameObject p = UIManager.instance.GetPanel(panel); return p != null && p.activeSelf; }
     static StoreItem Entry(string name) { return StoreUI.instance.transform.Find("Content/" + name).GetComponent<StoreItem>(); }
 
     [Fact]

@@ -9,11 +9,6 @@ using static Play;
 // then a restart keeps what was earned.
 public class WholeGameTests
 {
-    static bool Shown(string panel)
-    {
-        GameObject go = UIManager.instance.GetPanel(panel);
-        return go != null && go.activeSelf;
-    }
 
     static int Coins { get { return ItemManager.instance.GetItem(ItemID.Coin).Count; } }
 
