@@ -10,11 +10,12 @@ using static Play;
 // for a player who changes lanes there, and in the left lane monster 2 (z 99,
 // Resources/怪物/射击/俯视角/Monster_1, 3 health, drop group 1: three coins). The player model's
 // BulletEmitter fires homing bullets at it, MonsterControl.OnBulletHurt writes the FSM's 血量 and
-// sends 受伤, and the machine's death state drops the coins and recycles the monster.
+// sends 受伤; the machine's first state shows the model (Init hid it), its death state drops the
+// coins and recycles the monster.
 public class MonsterTests
 {
     [Fact]
-    public void A_monster_ahead_in_the_left_lane_is_shot_dies_drops_its_coins_and_counts_as_killed()
+    public void A_monster_ahead_in_the_left_lane_is_shown_shot_dies_drops_its_coins_and_counts_as_killed()
     {
         using (Play play = EnterStage())
         {
@@ -25,6 +26,8 @@ public class MonsterTests
             Assert.NotNull(monster.timeline);
             PlayMakerFSM fsm = monster.GetComponent<PlayMakerFSM>();
             Assert.Equal(3f, fsm.FsmVariables.FindFsmFloat("血量").Value);
+            play.Run(0.1f);
+            Assert.True(monster.monsterTrans.gameObject.activeInHierarchy);
 
             // into the left lane past its first content, through the trigger
             RunUntil(() => PlayerControl.Instance.transform.position.z > 58f);
