@@ -1,8 +1,8 @@
 // Stand-in for UnityEngine.Events (Unity engine): UnityAction delegates and UnityEvent with
 // runtime listeners, invoked in the order they were added, after the persistent ones the editor
 // sets (in a view: `path.Type.event = target/path.Component.Method`, a method without arguments
-// or with an Object argument left None; they are copied with the object, the target pointing at
-// the copy).
+// or with an Object argument left None, or `Method(1)`, `Method("text")`, `Method(true)` with one
+// argument; they are copied with the object, the target pointing at the copy).
 using System;
 using System.Collections.Generic;
 
@@ -21,7 +21,15 @@ namespace UnityEngine.Events
         {
             const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
             foreach (PersistentCall c in persistent.ToArray())
-                if (c.target != null)
+                if (c.target != null && c.argument != null)
+                {
+                    // one int, float, string or bool argument: "text" is a string, true/false a bool
+                    string a = c.argument;
+                    System.Reflection.MethodInfo m = Array.Find(c.target.GetType().GetMethods(flags), x => x.Name == c.method && x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType != typeof(Object));
+                    Type t = m.GetParameters()[0].ParameterType;
+                    m.Invoke(c.target, new[] { t == typeof(string) ? a.Trim('"') : Convert.ChangeType(a, t, System.Globalization.CultureInfo.InvariantCulture) });
+                }
+                else if (c.target != null)
                 {
                     // a method without arguments, or one taking an Object the editor left None
                     System.Reflection.MethodInfo m = c.target.GetType().GetMethod(c.method, flags, null, Type.EmptyTypes, null) ?? c.target.GetType().GetMethod(c.method, flags, null, new[] { typeof(Object) }, null);
@@ -35,6 +43,7 @@ namespace UnityEngine.Events
     {
         public Object target;
         public string method;
+        public string argument;
     }
 
     [Serializable]

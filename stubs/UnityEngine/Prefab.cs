@@ -4,7 +4,7 @@
 // and, where a value is needed that the editor would have set, one line per value
 //   Root/child/path.ComponentType.field = value
 // (numbers, text, true/false, enum names, (x, y, z) vectors and colours, a path in the same file
-// for a reference (a GameObject's path not in the file names the prefab Resources/<path>.prefab), [a, b] for a list, path.Component.Method for a UnityEvent's persistent call,
+// for a reference (a GameObject's path not in the file names the prefab Resources/<path>.prefab), [a, b] for a list, path.Component.Method for a UnityEvent's persistent call (path.Component.Method(1), ("text") or (true) with one argument),
 // (field: value, field: value) for an object of a [Serializable] class).
 // `path.GameObject.active = false` hides an object; `path.Type[1].field` sets the second of two
 // components of one type; `path.Type.field = null` leaves a reference empty. Unset
@@ -150,10 +150,13 @@ namespace UnityEngine
             if (typeof(Events.UnityEventBase).IsAssignableFrom(type))
             {
                 var ev = (Events.UnityEventBase)Activator.CreateInstance(type);
-                foreach (string call in SplitList(value))
+                foreach (string item in SplitList(value))
                 {
+                    // Method(argument): the one int, float, string or bool the inspector gives it
+                    int a = item.EndsWith(")") ? item.IndexOf('(') : -1;
+                    string call = a < 0 ? item : item.Substring(0, a);
                     int m = call.LastIndexOf('.'), c = call.LastIndexOf('.', m - 1);
-                    ev.persistent.Add(new Events.PersistentCall { target = objects[call.Substring(0, c)].GetComponent(FindType(call.Substring(c + 1, m - c - 1))), method = call.Substring(m + 1) });
+                    ev.persistent.Add(new Events.PersistentCall { target = objects[call.Substring(0, c)].GetComponent(FindType(call.Substring(c + 1, m - c - 1))), method = call.Substring(m + 1), argument = a < 0 ? null : item.Substring(a + 1, item.Length - a - 2).Trim() });
                 }
                 return ev;
             }

@@ -113,6 +113,15 @@ public sealed class Play : IDisposable
         EngineLoop.Frame();
     }
 
+    // the player's tap on a button of a shown view, by its path in the view (View/child/Button)
+    public static void Press(string path)
+    {
+        string[] parts = path.Split(new[] { '/' }, 2);
+        UnityEngine.UI.Button button = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == parts[0] || t.name == parts[0] + "(Clone)")
+            .Select(t => t.Find(parts[1])).Where(b => b != null && b.gameObject.activeInHierarchy).Select(b => b.GetComponent<UnityEngine.UI.Button>()).Single(b => b != null);
+        button.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+    }
+
     public static bool ResultShown() { return GameResultUI.instance != null && GameResultUI.instance.gameObject.activeInHierarchy; }
 
     // the player's tap on a point of the road scene (the main camera's screen point)
