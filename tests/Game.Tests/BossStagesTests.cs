@@ -24,7 +24,7 @@ public class BossStagesTests
             Assert.True(GameResultUI.instance.failObj.activeSelf);
             Assert.Equal(0, ModelLevelManager.instance.getLevelStarNumer(7));
             Assert.Equal(100 - 6 * 5, PhysicalSystem.instance.getPhysicalPoint());
-            GameResultUI.instance.OnClose();
+            Press("GameResultPanel/Close");
             RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Menu" && UIManager.instance.GetPanel(PanelNames.MainPanel).activeSelf);
             // 7 again: after the bombs the robot stands up; its thrown robots and then itself tapped down
             WinFromMap(7, () =>

@@ -30,21 +30,21 @@ public class CampaignTests
 
             // stage 1 run with no monster shot: no star, a failed run, its 5 points back
             MapItem(1).StartGame();
-            StartPanel.StartGame();
+            Press("DemoStartPanel/Start");
             RunUntil(Racing);
             Assert.Equal(95, PhysicalSystem.instance.getPhysicalPoint());
             RunUntil(ResultShown, 1200);
             Assert.True(GameResultUI.instance.failObj.activeSelf);
             Assert.Equal(0, ModelLevelManager.instance.getLevelStarNumer(1));
             Assert.Equal(100, PhysicalSystem.instance.getPhysicalPoint());
-            GameResultUI.instance.OnClose();
+            Press("GameResultPanel/Close");
             RunUntil(() => SceneManager.GetActiveScene().name == "Menu");
 
             // twenty taps on stage 1 (each start panel closed again) spend it all; the next is refused
             for (int i = 0; i < 20; i++)
             {
                 MapItem(1).StartGame();
-                StartPanel.OnClose();
+                Press("DemoStartPanel/Close");
             }
             MapItem(1).StartGame();
             Assert.Equal("体力不足，无法进入关卡！", LastTip);

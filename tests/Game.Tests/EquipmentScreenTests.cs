@@ -24,7 +24,7 @@ public class EquipmentScreenTests
         using (Play play = new Play().Start().Run(3f))
         {
             DemoWeaponUI.Show(850);
-            DemoWeaponUI.instance.ShowPropGifPanel();
+            Press("DemoWeaponPanel1/PropGift");
             WeaponGiftPanel gift = UIManager.instance.GetPanel(PanelNames.WeaponGiftPanel).GetComponent<WeaponGiftPanel>();
             Assert.Equal("30元", gift.priceItem.priceLabel.text);
             gift.OnBuyClick();
@@ -45,7 +45,7 @@ public class EquipmentScreenTests
         using (Play play = new Play().Start().Run(3f))
         {
             DemoWeaponUI.Show(850);
-            DemoWeaponUI.instance.ShowArmorGiftPanel();
+            Press("DemoWeaponPanel1/ArmorGift");
             ArmorGiftPanel gift = UIManager.instance.GetPanel(PanelNames.ArmorGiftPanel).GetComponent<ArmorGiftPanel>();
             Assert.Equal("30元", gift.priceItem.priceLabel.text);
             Assert.Equal("立即购买", gift.btnText.text);
@@ -64,7 +64,7 @@ public class EquipmentScreenTests
         using (Play play = new Play().Start().Run(3f))
         {
             DemoWeaponUI.Show(851);
-            DemoWeaponUI.instance.StartGame();
+            Press("DemoWeaponPanel1/Start");
             UnLockItemUI unlock = UIManager.instance.GetPanel(PanelNames.UnlockItemPanel).GetComponent<UnLockItemUI>();
             Assert.Equal("是否花费20钻石", unlock.priceLabel.text);
             unlock.OnConfirm();

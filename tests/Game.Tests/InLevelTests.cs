@@ -19,7 +19,7 @@ public class InLevelTests
             play.Run(0.3f);
             Assert.True(Time.timeScale < 1f);
             Vector3 at = PlayerControl.Instance.transform.position;
-            GameRunUI.instance.OnPause();
+            Press("GameRunPanel/Content/Pause");
             Assert.Equal(GameState.Running, Master.GameState);
 
             LTUIInterface.instance.mInf.HandleSwipe((int)SwipeDir.Up);
@@ -32,9 +32,9 @@ public class InLevelTests
             play.Run(1.5f);
             Assert.True(PlayerControl.Instance.transform.position.x > at.x);
 
-            GameRunUI.instance.OnPause();
+            Press("GameRunPanel/Content/Pause");
             Assert.Equal(GameState.Pause, Master.GameState);
-            PauseUI.instance.ContinueGame();
+            Press("GamePausePanel/Continue");
             RunUntil(() => Shown(PanelNames.GameResultPanel), 3000);
             AssertNoExceptions();
         }
@@ -71,9 +71,9 @@ public class InLevelTests
             RunUntil(Racing);
             Healthy healthy = PlayerControl.Instance.character.healthy;
             Assert.Equal(9, healthy.HealthyValue);
-            GameRunUI.instance.OnPause();
+            Press("GameRunPanel/Content/Pause");
             Assert.Equal("9", PauseUI.instance.currentDistance.text);
-            PauseUI.instance.ContinueGame();
+            Press("GamePausePanel/Continue");
             RunUntil(() => Master.GameState == GameState.Running);
             RunUntil(() => PlayerControl.Instance.transform.position.z > 22f);
             LTUIInterface.instance.mInf.HandleSwipe((int)SwipeDir.Right);
@@ -82,7 +82,7 @@ public class InLevelTests
             Assert.True(coins > 0);
             Assert.True(healthy.HealthyValue < 9);
 
-            GameRunUI.instance.OnPause();
+            Press("GameRunPanel/Content/Pause");
             Assert.Equal(coins.ToString(), PauseUI.instance.currentCoin.text);
             Assert.Equal(healthy.HealthyValue.ToString(), PauseUI.instance.currentDistance.text);
             AssertNoExceptions();
@@ -99,7 +99,7 @@ public class InLevelTests
         {
             WinFromMap(1, () => PlayWell(1));
             MapItem(2).StartGame();
-            StartPanel.StartGame();
+            Press("DemoStartPanel/Start");
             RunUntil(() => GameDataManager.getVali(G_DataType.Coin) == 1);
             GameRunUI hud = GameRunUI.instance;
             Assert.Equal("1", hud.CoinNum.text);

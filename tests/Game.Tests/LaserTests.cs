@@ -23,16 +23,16 @@ public class LaserTests
         Assert.Equal(5, ItemManager.instance.GetItem(301).Level);
         GameLevelsPanel.Show();
         GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
-        UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().pushPanel.OnPushBuyClick();
+        Play.Press("DemoStartPanel/Push/Buy");
         play.Run(1f);
         Assert.Equal(1, ItemManager.instance.GetItem(101).Count);
         RolesPanel.Show(101, true);
         // his weapon (20 diamonds) on the weapons screen, whose start picks him
         DemoWeaponUI.Show(851);
-        DemoWeaponUI.instance.StartGame();
+        Play.Press("DemoWeaponPanel1/Start");
         UIManager.instance.GetPanel(PanelNames.UnlockItemPanel).GetComponent<UnLockItemUI>().OnConfirm();
         play.Run(0.5f);
-        DemoWeaponUI.instance.StartGame();
+        Play.Press("DemoWeaponPanel1/Start");
         play.Enter(6);
         PlayerPrefs.SetInt("IsTutorial", 0);
         PlayerPrefs.SetInt("TutorialStep_WeakPoint", 1);

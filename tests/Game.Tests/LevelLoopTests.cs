@@ -68,7 +68,7 @@ public class LevelLoopTests
     {
         using (Play play = Race())
         {
-            GameRunUI.instance.OnPause();
+            Press("GameRunPanel/Content/Pause");
             Assert.Equal(GameState.Pause, Master.GameState);
             Assert.True(Shown(PanelNames.GamePausePanel));
             Assert.True(Singleton<Timekeeper>.instance.Clock("Root").paused);
@@ -76,7 +76,7 @@ public class LevelLoopTests
             play.Run(1f);
             Assert.Equal(at, PlayerControl.Instance.transform.position);
 
-            PauseUI.instance.ContinueGame();
+            Press("GamePausePanel/Continue");
             Assert.False(Shown(PanelNames.GamePausePanel));
             play.Run(2f);
             Assert.Equal(GameState.Pause, Master.GameState);
@@ -85,8 +85,8 @@ public class LevelLoopTests
             play.Run(0.5f);
             Assert.True(PlayerControl.Instance.transform.position.z > at.z + 2f);
 
-            GameRunUI.instance.OnPause();
-            PauseUI.instance.OnMenu();
+            Press("GameRunPanel/Content/Pause");
+            Press("GamePausePanel/Menu");
             RunUntil(() => SceneManager.GetActiveScene().name == "Menu" && Shown(PanelNames.MainPanel));
             AssertNoExceptions();
         }
@@ -142,13 +142,13 @@ public class LevelLoopTests
             LevelModelManager.Instance.levelID = 2;
             RunUntil(() => GameObject.FindObjectOfType<LevelRewardBoxControl>() != null);
             // paused while the box moves in, its countdown (the 10 s clip 倒计时) waits
-            GameRunUI.instance.OnPause();
+            Press("GameRunPanel/Content/Pause");
             Assert.Equal(GameState.Pause, Master.GameState);
             play.Run(GameObject.FindObjectOfType<LevelRewardBoxControl>().MoveTime + 1f);
             Assert.False(Shown(PanelNames.GameResultPanel));
             Assert.NotNull(GameObject.FindObjectOfType<LevelRewardBoxControl>());
             // resumed, the countdown runs out with no tap: the result
-            PauseUI.instance.ContinueGame();
+            Press("GamePausePanel/Continue");
             RunUntil(() => Shown(PanelNames.GameResultPanel));
             Assert.Null(GameObject.FindObjectOfType<LevelRewardBoxControl>());
             AssertNoExceptions();

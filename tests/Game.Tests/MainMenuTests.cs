@@ -25,21 +25,22 @@ public class MainMenuTests
             Assert.False(main.recoveryBtn.activeSelf);
             Assert.True(main.objNewbieGiftBtn.activeSelf);
 
-            main.OnSoundButtonClick();
+            Play.Press("MainPanel/SetupBtn");
+            Play.Press("MainPanel/Setup/Sound");
             Assert.False(MusicManager.instance.IsMusicOn);
             Assert.True(LTUIInterface.instance.IsMute);
-            main.OnSoundButtonClick();
+            Play.Press("MainPanel/Setup/Sound");
             Assert.True(MusicManager.instance.IsMusicOn);
             Assert.False(LTUIInterface.instance.IsMute);
 
-            main.OnHelpButtonClick();
+            Play.Press("MainPanel/Setup/Help");
             Assert.True(UIManager.instance.GetPanel(PanelNames.HelpPanel).activeSelf);
-            main.OpenKefu();
+            Play.Press("MainPanel/Setup/Kefu");
             Assert.True(UIManager.instance.GetPanel(PanelNames.KefuPanel).activeSelf);
-            main.OnClickNewbieGift();
+            Play.Press("MainPanel/NewbieGiftBtn");
             Assert.True(UIManager.instance.GetPanel(PanelNames.LittleGiftPanel).activeSelf);
 
-            main.StartGame(null);
+            Play.Press("MainPanel/StartBtn");
             Assert.False(main.gameObject.activeSelf);
             Assert.True(UIManager.instance.GetPanel(PanelNames.DemoRolesPanel).activeSelf);
             Assert.Equal(GameModel.NormalType, LTUIInterface.instance.gameModel);

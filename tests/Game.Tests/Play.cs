@@ -64,7 +64,7 @@ public sealed class Play : IDisposable
         GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
         if (level != 1)
             GameDataManager.setVal(G_DataType.SCENE_TEST, level);
-        UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
+        Press("DemoStartPanel/Start");
         return this;
     }
 
@@ -146,7 +146,7 @@ public sealed class Play : IDisposable
     {
         Xunit.Assert.False(MapItem(stage).closeObj.activeSelf);
         MapItem(stage).StartGame();
-        StartPanel.StartGame();
+        Press("DemoStartPanel/Start");
         RunUntil(StoryToldAndRacing);
         Xunit.Assert.Equal(stage, LevelModelManager.Instance.levelID);
     }
@@ -177,7 +177,7 @@ public sealed class Play : IDisposable
         playWell();
         RunUntil(ResultShown, frames);
         Xunit.Assert.Equal(3, ModelLevelManager.instance.getLevelStarNumer(stage));
-        GameResultUI.instance.OnClose();
+        Press("GameResultPanel/Close");
         RunUntil(() => SceneManager.GetActiveScene().name == "Menu" && UIManager.instance.GetPanel(PanelNames.MainPanel).activeSelf);
     }
 

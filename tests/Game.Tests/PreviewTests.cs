@@ -129,7 +129,7 @@ public class PreviewTests
         using (Play play = new Play().Start().Run(2f))
         {
             DemoWeaponUI.Show(851);
-            DemoWeaponUI.instance.OnClickSkill();
+            Play.Press("DemoWeaponPanel1/Skill");
             play.Run(0.5f);
             PreviewBox box = DemoSceneManager.instance.PrevBox;
             Assert.Equal("PlayerPrefab2(Clone)", box.RolePos.GetChild(0).name);

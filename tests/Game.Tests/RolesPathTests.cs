@@ -17,7 +17,7 @@ public class RolesPathTests
     {
         Play play = new Play().Start().Run(3f);
         Press(KeyCode.O);
-        MainUI.instance.StartGame(null);
+        Press("MainPanel/StartBtn");
         return play;
     }
 
@@ -30,10 +30,10 @@ public class RolesPathTests
             Assert.False(Shown(PanelNames.DemoRolesPanel));
             Assert.True(Shown(PanelNames.DemoWeaponPanel));
 
-            DemoWeaponUI.instance.StartGame();
+            Press("DemoWeaponPanel1/Start");
             Assert.True(Shown(PanelNames.GameLevelsPanel));
             GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
-            UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
+            Press("DemoStartPanel/Start");
             RunUntil(Racing);
             Assert.Equal(1, LevelModelManager.Instance.levelID);
             AssertNoExceptions();
@@ -47,14 +47,14 @@ public class RolesPathTests
         {
             // the next weapon is 艾斯's (101): its close shows him on the roles screen
             Tap("Bottom/WeaponBtn");
-            DemoWeaponUI.instance.OnNextClick();
-            DemoWeaponUI.instance.OnClose();
+            Press("DemoWeaponPanel1/Next");
+            Press("DemoWeaponPanel1/Close");
             Assert.True(Shown(PanelNames.DemoRolesPanel));
 
             // 艾斯's weapon and device
             Tap("Bottom/WeaponBtn");
             Assert.Equal(ItemManager.instance.GetItem(851).name, DemoWeaponUI.instance.nameText.text);
-            DemoWeaponUI.instance.OnClose();
+            Press("DemoWeaponPanel1/Close");
             Tap("Bottom/DeviceBtn");
             Assert.False(Shown(PanelNames.DemoRolesPanel));
             Assert.Equal(ItemManager.instance.GetItem(101).name, DemoDevicePanel.instance.TargetRoleName.text);

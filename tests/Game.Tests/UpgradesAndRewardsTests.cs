@@ -43,12 +43,12 @@ public class UpgradesAndRewardsTests
         using (Play play = new Play().Start().Run(2f))
         {
             DemoWeaponUI.Show(850);
-            DemoWeaponUI.instance.OnNextClick();
+            Play.Press("DemoWeaponPanel1/Next");
             // 艾斯's weapon: bought for diamonds, then its start asks for 艾斯
-            DemoWeaponUI.instance.StartGame();
+            Play.Press("DemoWeaponPanel1/Start");
             UIManager.instance.GetPanel(PanelNames.UnlockItemPanel).GetComponent<UnLockItemUI>().OnConfirm();
             play.Run(0.5f);
-            DemoWeaponUI.instance.StartGame();
+            Play.Press("DemoWeaponPanel1/Start");
             Assert.Equal("购买艾斯?", UIManager.instance.GetPanel(PanelNames.UnlockItemPanel).GetComponent<UnLockItemUI>().roleName.text);
         }
     }
@@ -88,7 +88,7 @@ public class UpgradesAndRewardsTests
 
             // the weapon screen opened from the fight panel goes back to it: 5 + 100 × 0.3 + 15
             DemoWeaponUI.Show(850, OpenUIFrom.UIFight);
-            DemoWeaponUI.instance.OnClose();
+            Play.Press("DemoWeaponPanel1/Close");
             Assert.Equal("50", UIFightValuePanel.instance.FightValueLbl.text);
             Play.AssertNoExceptions();
         }
@@ -106,25 +106,25 @@ public class UpgradesAndRewardsTests
             DemoWeaponUI.Show(852);
             for (int i = 0; i < 2; i++)
             {
-                DemoWeaponUI.instance.StartGame();
+                Play.Press("DemoWeaponPanel1/Start");
                 UIManager.instance.GetPanel(PanelNames.UnlockItemPanel).GetComponent<UnLockItemUI>().OnConfirm();
                 play.Run(0.5f);
             }
-            DemoWeaponUI.instance.StartGame();
+            Play.Press("DemoWeaponPanel1/Start");
             Assert.Equal(102, GameDataManager.getCurrentRoleId());
             play.Enter(2);
             Play.RunUntil(Play.Racing);
-            GameRunUI.instance.OnPause();
-            PauseUI.instance.OnUpgradeRole();
+            Play.Press("GameRunPanel/Content/Pause");
+            Play.Press("GamePausePanel/Upgrade");
             Tap(RoleUpgradePanel.instance, "Attack");
             Assert.Equal(2, RolePropertyManager.instance.GetRoleProperty(102).GetPropertyLevel((int)RolePropertyId.attack));
             Assert.Equal(900, Count(ItemID.Coin));
             RoleUpgradePanel.instance.OnClose();
-            PauseUI.instance.OnMenu();
+            Play.Press("GamePausePanel/Menu");
             Play.RunUntil(() => UIManager.instance.GetPanel(PanelNames.MainPanel)?.activeSelf == true);
 
             DemoWeaponUI.Show(852, OpenUIFrom.UIFight);
-            DemoWeaponUI.instance.OnClose();
+            Play.Press("DemoWeaponPanel1/Close");
             Assert.Equal("60", UIFightValuePanel.instance.FightValueLbl.text);
             Play.AssertNoExceptions();
         }

@@ -28,9 +28,9 @@ public class WholeGameTests
             UIManager.instance.GetPanel(PanelNames.MainPanel).GetComponent<MainUI>().StartGame(null);
             Assert.True(Shown(PanelNames.DemoRolesPanel));
             DemoWeaponUI.Show(850);
-            UIManager.instance.GetPanel(PanelNames.DemoWeaponPanel).GetComponent<DemoWeaponUI>().StartGame();
+            Press("DemoWeaponPanel1/Start");
             GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[0].StartGame();
-            UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>().StartGame();
+            Press("DemoStartPanel/Start");
             RunUntil(Racing);
 
             // the right lane's coin line
