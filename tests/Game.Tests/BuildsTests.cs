@@ -52,7 +52,7 @@ public class BuildsTests
             PayTools.BuyItem(1101, 35, 1, PayPos.SHOP, ok => bought = ok);
             EngineLoop.Frame();
             Assert.Equal("前往商城", NoticeUI.instance.btnText.text);
-            NoticeUI.instance.OnConfirm();
+            Press("NoticeUI/Confirm");
             EngineLoop.Frame();
             Assert.True(Shown("StorePanel_ios"));
             Assert.True(StoreUI.instance.gameObject.activeSelf);

@@ -42,7 +42,7 @@ public class ItemsAndPricesTests
             PayTools.BuyItem(Weapon, 2, 1, PayPos.SHOP, ok => topUp = ok);
             EngineLoop.Frame();
             Assert.Null(topUp);
-            NoticeUI.instance.OnConfirm();
+            Play.Press("NoticeUI/Confirm");
             EngineLoop.Run(0.2f);
             Assert.False(topUp);
             Assert.Equal(5, ItemManager.instance.GetItem(ItemID.Diamond).Count);

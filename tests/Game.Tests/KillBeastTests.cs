@@ -22,12 +22,12 @@ public class KillBeastTests
     {
         for (int i = 0; i < KillBeastManager.instance.GetBeastConfig().BeastHealth; i++)
         {
-            panel.OnRedBtnClick();
+            Play.Press("KillBeastPanel/RedBtn");
             play.Run(0.2f);
         }
         // the beast fades, the chest moves in and its move's end opens it
         play.Run(6.5f);
-        UIManager.instance.GetPanel(PanelNames.BeastRewardPanel).GetComponent<BeastRewardPanel>().OnConfirm();
+        Play.Press("BeastRewardPanel/Confirm");
     }
 
     [Fact]
@@ -41,7 +41,7 @@ public class KillBeastTests
             Assert.Equal("5/5", panel.HealthLabel.text);
             int coins = Count(ItemID.Coin);
 
-            panel.OnRedBtnClick();
+            Play.Press("KillBeastPanel/RedBtn");
             play.Run(4f);
             Assert.Equal(4, beast.CurBeastHealth);
             int gained = Count(ItemID.Coin) - coins;
@@ -131,7 +131,7 @@ public class KillBeastTests
             play.Restart().Run(3f);
             KillBeastPanel.Show();
             KillBeastPanel panel = KillBeastPanel.instance;
-            panel.OnRedBtnClick();
+            Play.Press("KillBeastPanel/RedBtn");
             play.Run(4f);
             Assert.Equal(0, KillBeastManager.instance.CurBeastHealth);
             Assert.False(panel.TopText.gameObject.activeSelf);

@@ -84,7 +84,7 @@ public class LevelEntryTests
 
             PushOneKeyPanel.Show(100);
             play.Run(1f);
-            Panel<PushOneKeyPanel>(PanelNames.PushOneKeyPanel).OnBuyClick();
+            Play.Press("PushOneKeyPanel/Buy");
             play.Run(1f);
             Assert.Equal(RoleManager.instance.GetRoleMaxLevel(), ItemManager.instance.GetItem(100).Level);
             Assert.Equal(40, ItemManager.instance.GetItem(ItemID.Diamond).Count);
@@ -172,7 +172,7 @@ public class LevelEntryTests
             ChallengePanel panel = Panel<ChallengePanel>(PanelNames.ChallengePanel);
             Assert.Equal("艾斯", panel.ModelName.text);
             Assert.Equal(2, panel.ExtraRewards.childCount);
-            panel.StartChallenge();
+            Play.Press("ChallengePanel/BtnChallenge");
             play.Run(3f);
             Assert.Equal("Game", SceneManager.GetActiveScene().name);
 
@@ -183,7 +183,7 @@ public class LevelEntryTests
             Assert.Equal(0, levels.SpecialLvChCount);
             play.Run(8f);
             Assert.Equal(0.5f, result.PercentSlider.value);
-            result.OnClose();
+            Play.Press("ChallengeResultPanel/Close");
             play.Run(3f);
             Assert.Equal("Menu", SceneManager.GetActiveScene().name);
 
@@ -191,12 +191,12 @@ public class LevelEntryTests
             ChallengePanel.Show(challenge);
             panel = Panel<ChallengePanel>(PanelNames.ChallengePanel);
             Assert.True(panel.BtnGet.activeSelf);
-            panel.GetRewards();
-            Panel<ChallengeRewardPanel>(PanelNames.ChallengeRewardPanel).OnClose();
+            Play.Press("ChallengePanel/BtnGet");
+            Play.Press("ChallengeRewardPanel/Close");
             Assert.Equal(1, ItemManager.instance.GetItem(101).Count);
-            Panel<ChallengeRewardPanel>(PanelNames.ChallengeRewardPanel).OnClose();
+            Play.Press("ChallengeRewardPanel/Close");
             Assert.Equal(30, ItemManager.instance.GetItem(ItemID.Diamond).Count);
-            panel.GetRewards();
+            Play.Press("ChallengePanel/BtnGet");
             Assert.Null(UIManager.instance.GetPanel(PanelNames.ChallengeRewardPanel));
         }
     }
@@ -239,7 +239,7 @@ public class LevelEntryTests
         {
             ModelLevelManager.instance.SpecialLvChCount = 0;
             ChallengePanel.Show(ModelLevelManager.instance.GetSpecialMessage(1));
-            Panel<ChallengePanel>(PanelNames.ChallengePanel).StartChallenge();
+            Play.Press("ChallengePanel/BtnChallenge");
             Assert.Equal("今日挑战次数已用完", LastTip);
             play.Run(2f);
             Assert.Equal("Menu", SceneManager.GetActiveScene().name);

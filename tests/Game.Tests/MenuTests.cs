@@ -40,20 +40,20 @@ public class MenuTests
             DailyLoginPanel panel = UIManager.instance.ShowPanel(PanelNames.DailyLoginPanel).GetComponent<DailyLoginPanel>();
             Assert.Equal("签 到", panel.BtnName.text);
 
-            panel.OnGetRewardClick();
+            Play.Press("DailyLoginPanel/GetBtn");
             Assert.Equal(coins + 500, Coins);
             Assert.Equal(1, panel.DailyRewardIndex);
             Assert.Equal("已签到", panel.BtnName.text);
             Assert.True(panel.rewardItems[0].HasGetObj.activeSelf);
 
             // twice in a day: refused
-            panel.OnGetRewardClick();
+            Play.Press("DailyLoginPanel/GetBtn");
             Assert.Equal(coins + 500, Coins);
             Assert.Equal(1, panel.DailyRewardIndex);
 
             // the next day: the second day's reward
             panel.LastDailyRewardTime = DateTime.Now.AddDays(-1);
-            panel.OnGetRewardClick();
+            Play.Press("DailyLoginPanel/GetBtn");
             Assert.Equal(diamonds + 10, ItemManager.instance.GetItem(ItemID.Diamond).Count);
             Assert.Equal(2, panel.DailyRewardIndex);
             Assert.DoesNotContain(EngineLoop.Errors, e => e.Contains("Exception"));
@@ -96,12 +96,12 @@ public class MenuTests
             GameObject go = UIManager.instance.ShowPanel(PanelNames.InputCodePanel, 300);
             InputCodePanel panel = go.GetComponent<InputCodePanel>();
 
-            panel.OnSure();
+            Play.Press("InputCodePanel/Sure");
             Assert.True(go.activeSelf);
             Assert.Equal(1, Tips);
 
             panel.inputText.text = "GIFT2024";
-            panel.OnSure();
+            Play.Press("InputCodePanel/Sure");
             Assert.False(go.activeSelf);
             Assert.DoesNotContain(EngineLoop.Errors, e => e.Contains("Exception"));
         }

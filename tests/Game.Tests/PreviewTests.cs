@@ -182,19 +182,19 @@ public class PreviewTests
             Assert.Equal("30元", vip.priceItem.priceLabel.text);
             Assert.Equal("艾斯", vip.CurModelName.text);
 
-            vip.OnGetRewardButton();
+            Play.Press("VipShowPanel/Get");
             play.Run(0.2f);
             Assert.Equal(0, VipManager.instance.getVipLevel());
 
             // paid (a test's own answer): VIP 1, the featured role, then today's reward
             PaymentManager.instance.paidForTests = true;
-            vip.OnGetRewardButton();
+            Play.Press("VipShowPanel/Get");
             play.Run(0.2f);
             Assert.Equal(1, VipManager.instance.getVipLevel());
             Assert.Equal(1, Count(101));
             Assert.Equal("领取", vip.btnLabel.text);
             int coins = Count(ItemID.Coin);
-            vip.OnGetRewardButton();
+            Play.Press("VipShowPanel/Get");
             Assert.Equal(coins + 500, Count(ItemID.Coin));
             play.Run(1.5f);
             Assert.Equal("已领取", vip.btnLabel.text);

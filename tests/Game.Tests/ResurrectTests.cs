@@ -76,7 +76,7 @@ public class ResurrectTests
             Input.Release(KeyCode.O);
             PaymentManager.instance.paidForTests = true;
             UIManager.instance.GetPanel(PanelNames.MainPanel).GetComponent<MainUI>().ShowVip();
-            VipShowPanel.instance.OnGetRewardButton();
+            Press("VipShowPanel/Get");
             play.Run(0.2f);
             PaymentManager.instance.paidForTests = false;
 

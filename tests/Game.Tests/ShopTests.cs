@@ -144,7 +144,7 @@ public class ShopTests
             Assert.Null(result);
             Assert.Equal("钻石不足，是否立即购买?", NoticeUI.instance.labMessage.text);
 
-            NoticeUI.instance.OnConfirm();
+            Press("NoticeUI/Confirm");
             EngineLoop.Frame();
             Assert.False(result);
             Assert.Equal(0, Count(1101));
@@ -153,7 +153,7 @@ public class ShopTests
             result = null;
             PayTools.BuyItem(1101, 2, 1, PayPos.SHOP, ok => result = ok);
             EngineLoop.Frame();
-            NoticeUI.instance.Close();
+            Press("NoticeUI/Close");
             EngineLoop.Frame();
             Assert.False(result);
 
@@ -164,7 +164,7 @@ public class ShopTests
 
             bool? special = null;
             DialogUISpecial.Show("", "", ok => special = ok);
-            DialogUISpecial.instance.OnClickBuyBtn();
+            Press("DialogUISpecial/Buy");
             Assert.True(special);
         }
     }
@@ -176,7 +176,7 @@ public class ShopTests
         {
             NoticeUI.Show("", null, null, false);
             NoticeUI.instance.getFreeItemBtn.giveDiamondNum = 10;
-            NoticeUI.instance.getFreeItemBtn.OnClickPlayVideo(-1);
+            Press("NoticeUI/FreeItem");
             bool? watched = null;
             IosFreeVideoManager.PlayVideo(-3, 1, 10, ok => watched = ok);
             EngineLoop.Frame();

@@ -29,7 +29,7 @@ public class UpgradesAndRewardsTests
             Tap(ArmorUpgradePanel.instance, "OneKeyEvoBtn");
             EngineLoop.Frame();
             Assert.Equal("钻石不足，是否立即购买?", NoticeUI.instance.labMessage.text);
-            NoticeUI.instance.OnConfirm();
+            Play.Press("NoticeUI/Confirm");
             play.Run(0.5f);
             Assert.Equal(1, UIArmorManager.instance.GetEvoLevel(1100));
             Assert.Equal(1, UIArmorManager.instance.GetArmorLevel(1100));

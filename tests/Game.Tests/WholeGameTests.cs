@@ -22,7 +22,8 @@ public class WholeGameTests
             Input.Release(KeyCode.O);
             Assert.True(Shown(PanelNames.MainPanel));
 
-            UIManager.instance.ShowPanel(PanelNames.DailyLoginPanel).GetComponent<DailyLoginPanel>().OnGetRewardClick();
+            UIManager.instance.ShowPanel(PanelNames.DailyLoginPanel);
+            Press("DailyLoginPanel/GetBtn");
             Assert.Equal(1500, Coins);
 
             UIManager.instance.GetPanel(PanelNames.MainPanel).GetComponent<MainUI>().StartGame(null);
