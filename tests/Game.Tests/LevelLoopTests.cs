@@ -55,9 +55,9 @@ public class LevelLoopTests
             Assert.True(Shown(PanelNames.RobotGiftPanel));
             RobotGiftPanel robot = UIManager.instance.GetPanel(PanelNames.RobotGiftPanel).GetComponent<RobotGiftPanel>();
             Assert.StartsWith("6", robot.BuyPrice.priceLabel.text);
-            robot.OnBuy();
+            Press("RobotGiftPanel/Confirm");
             Assert.Equal(0, ItemManager.instance.GetItem(ItemID.Road).Count);
-            robot.OnClose();
+            Press("RobotGiftPanel/Close");
             Assert.Equal(GameState.Running, Master.GameState);
             AssertNoExceptions();
         }

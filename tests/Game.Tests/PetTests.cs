@@ -41,22 +41,22 @@ public class PetTests
     {
         using (Play play = new Play().Start().Run(2f))
         {
-            LotteryPanel lottery = UIManager.instance.ShowPanel("LotteryPanel", 0).GetComponent<LotteryPanel>();
+            UIManager.instance.ShowPanel("LotteryPanel", 0);
             // the first login's lucky ticket pays
-            lottery.OnNormalLottery();
+            Play.Press("LotteryPanel/Normal");
             play.Run(1f);
             Assert.Equal(0, Count(1801));
             Assert.Equal(1, LotteryResultPanel.instance.rewardContainer.childCount);
 
             // no ticket: the coins pay
             int coins = Count(2);
-            LotteryResultPanel.instance.OnNormal();
+            Play.Press("LotteryResultPanel/Normal");
             play.Run(1f);
             Assert.Equal(coins - 500, Count(2));
 
             // a ten draw with no tickets is money: unpaid, no result
             UIManager.instance.HidePanel(PanelNames.LotteryResultPanel, true);
-            lottery.OnSuperLottery();
+            Play.Press("LotteryPanel/Super");
             play.Run(1f);
             Assert.True(LotteryResultPanel.instance == null || !LotteryResultPanel.instance.gameObject.activeSelf);
         }
@@ -70,7 +70,8 @@ public class PetTests
             int hatched = 0;
             GameEventDispatcher.addListener(PetAgeChangeEvent.Name, (s, e) => hatched = ((PetAgeChangeEvent)e).petID);
             ItemManager.instance.AddItem(1801, 19); // and the first login's ticket
-            UIManager.instance.ShowPanel("LotteryPanel", 0).GetComponent<LotteryPanel>().OnSuperLottery();
+            UIManager.instance.ShowPanel("LotteryPanel", 0);
+            Play.Press("LotteryPanel/Super");
             play.Run(3f);
             // ten tickets paid, one came back in the first pack
             Assert.Equal(11, Count(1801));

@@ -23,15 +23,15 @@ public class ShopTests
             Assert.Equal("60钻石", Entry("Diamonds").contentTex.text);
             Assert.False(Entry("FreeDiamond").gameObject.activeSelf);
 
-            Entry("Shield").OnPropClick();
+            Press("StorePanel/Content/Shield");
             Assert.Equal(800, Count(2));
             Assert.Equal(4, Count(8));
 
-            Entry("Diamonds").OnClick();
+            Press("StorePanel/Content/Diamonds");
             EngineLoop.Frame();
             Assert.Equal(20, Count(1));
 
-            StoreUI.instance.OnClose();
+            Press("StorePanel/Close");
             EngineLoop.Frame();
             Assert.False(Shown(PanelNames.StorePanel));
         }
@@ -43,12 +43,12 @@ public class ShopTests
         using (Play play = new Play().Start().Run(2f))
         {
             StoreUI.Show();
-            Entry("SuperGift").OnClick();
+            Press("StorePanel/Content/SuperGift");
             EngineLoop.Frame();
             Assert.True(Entry("SuperGift").gameObject.activeSelf);
 
             PaymentManager.instance.paidForTests = true;
-            Entry("SuperGift").OnClick();
+            Press("StorePanel/Content/SuperGift");
             EngineLoop.Frame();
             Assert.False(Entry("SuperGift").gameObject.activeSelf);
             Assert.Equal(6000, Count(2));
@@ -66,13 +66,13 @@ public class ShopTests
         using (Play play = new Play().Start().Run(2f))
         {
             jueselibao.Show(100);
-            UIManager.instance.GetPanel(PanelNames.jueselibao).GetComponent<jueselibao>().OnBuy();
+            Press("jueselibao/Buy");
             chongwulibao.Show(200);
-            UIManager.instance.GetPanel(PanelNames.chongwulibao).GetComponent<chongwulibao>().OnBuy();
+            Press("chongwulibao1/Buy");
             LittleGiftPanel.Show(300);
             UIManager.instance.GetPanel(PanelNames.LittleGiftPanel).GetComponent<LittleGiftPanel>().OnBuy();
             SuperPrivilegeGift.Show(400);
-            UIManager.instance.GetPanel(PanelNames.SuperPrivilegeGift).GetComponent<SuperPrivilegeGift>().OnBuy();
+            Press("SuperPrivilegeGift/Buy");
             EngineLoop.Frame();
 
             Assert.Equal(0, Count(101));
@@ -121,13 +121,13 @@ public class ShopTests
             Assert.False(MonthGiftMgr.instance.IsShowMonthGiftBtn());
             GiftCUPayMonthlyUI.Show();
             int tips = Tips;
-            GiftCUPayMonthlyUI.instance.OnButtonReceive();
+            Press("GiftCUPayMonthlyUI/Buy");
             EngineLoop.Frame();
             Assert.Equal(tips + 1, Tips);
 
             bool? bought = null;
             DialogUI_MonthGift.Show("订购", "", ok => bought = ok);
-            DialogUI_MonthGift.instance.OnClickCancelBtn();
+            Press("DialogUI_MonthGift/Cancel");
             Assert.False(bought);
         }
     }

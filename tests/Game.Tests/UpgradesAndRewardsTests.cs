@@ -158,7 +158,7 @@ public class UpgradesAndRewardsTests
             StoreUI.Show();
             Tap(StoreUI.instance, "Content/SuperGift/Tip");
             Assert.Equal("金币 + 5000", LastTip);
-            StoreUI.instance.OnClose();
+            Play.Press("StorePanel/Close");
 
             RolesPanel.Show(100, true);
             Transform bottom = RolesPanel.instance.transform.Find("Bottom");
