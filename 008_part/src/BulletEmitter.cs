@@ -104,7 +104,7 @@ public class BulletEmitter : MonoBehaviour
                 launchportTrans.gameObject.SetActive(false);
                 return;
             }
-            targetPos = target != null ? target.transform.position : aimPoint.position;
+            targetPos = target != null ? target.monsterTrans.position : aimPoint.position;
         }
         launchportTrans.gameObject.SetActive(true);
         for (int i = 0; i < cfg.firePoint.Length; i++)
@@ -154,7 +154,7 @@ public class BulletEmitter : MonoBehaviour
         {
             MonsterControl monster = MonsterManager.Instance.monsters[i];
             if (monster == null || !monster.gameObject.activeInHierarchy) continue;
-            Vector3 dir = monster.transform.position - pos;
+            Vector3 dir = monster.monsterTrans.position - pos;
             float dis = dir.magnitude;
             if (dis < bestDis && Vector3.Dot(dir, forward) > 0)
             {

@@ -136,7 +136,8 @@ public class InLevelTests
     // stage 6's third road, played as a new player: nearing the weak-point boss, the chasing monster
     // (monster 7, Monster_Chase_6) comes with its model shown, runs along the road at the player (the
     // gap closes at about twice his speed), then keeps to the place MonsterPosFixManager gives it, 8
-    // ahead of him; the weak point's tutorial slows, then stops time till the point is tapped
+    // ahead of him; the weak point's tutorial slows, then stops time till the point is tapped; the
+    // gun shoots the chaser down there
     [Fact]
     public void On_stage_6_the_chasing_monster_comes_runs_at_the_player_and_keeps_its_place_ahead()
     {
@@ -161,6 +162,14 @@ public class InLevelTests
             play.Run(0.5f);
             Assert.True(Vector3.Distance(model.position, player.position + player.forward * 8f) < 1.5f);
             Assert.True(model.gameObject.activeInHierarchy);
+
+            // the gun shoots it down ahead of him: killed (受伤, 死亡), counted, back in the pool
+            int kills = GameDataManager.getVali(G_DataType.KillMonsterNum);
+            RunUntil(() => !MonsterManager.Instance.monsters.Contains(chaser));
+            Assert.Equal(0f, fsm.FsmVariables.FindFsmFloat("血量").Value);
+            Assert.Equal(kills + 1, GameDataManager.getVali(G_DataType.KillMonsterNum));
+            Assert.True(Vector3.Dot(LevelModelManager.Instance.lastDieMonsterPos - player.position, player.forward) > 0);
+            Assert.Contains(chaser.gameObject, SpawnManager.Instance.objectDicPool[chaser.name]);
             AssertNoExceptions();
         }
     }
