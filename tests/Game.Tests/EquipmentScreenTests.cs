@@ -27,12 +27,12 @@ public class EquipmentScreenTests
             DemoWeaponUI.instance.ShowPropGifPanel();
             WeaponGiftPanel gift = UIManager.instance.GetPanel(PanelNames.WeaponGiftPanel).GetComponent<WeaponGiftPanel>();
             Assert.Equal("30元", gift.priceItem.priceLabel.text);
-            gift.OnBuyClick();
+            Press("WeaponGiftPanel/Buy");
             play.Run(0.5f);
             Assert.Equal(0, Count(851));
             Assert.True(gift.gameObject.activeSelf);
             // closing sets the label for the server's mode (unset: buy, with its price)
-            gift.OnClose();
+            Press("WeaponGiftPanel/Close");
             Assert.False(gift.gameObject.activeSelf);
             Assert.Equal("立即购买", gift.btnText.text);
             Assert.DoesNotContain(EngineLoop.Errors, e => e.Contains("Exception"));
@@ -49,10 +49,10 @@ public class EquipmentScreenTests
             ArmorGiftPanel gift = UIManager.instance.GetPanel(PanelNames.ArmorGiftPanel).GetComponent<ArmorGiftPanel>();
             Assert.Equal("30元", gift.priceItem.priceLabel.text);
             Assert.Equal("立即购买", gift.btnText.text);
-            gift.OnBuyClick();
+            Press("ArmorGiftPanel/Buy");
             play.Run(0.5f);
             Assert.Equal(0, Count(1101));
-            gift.OnClose();
+            Press("ArmorGiftPanel/Close");
             Assert.False(gift.gameObject.activeSelf);
             Assert.DoesNotContain(EngineLoop.Errors, e => e.Contains("Exception"));
         }
@@ -67,7 +67,7 @@ public class EquipmentScreenTests
             DemoWeaponUI.instance.StartGame();
             UnLockItemUI unlock = UIManager.instance.GetPanel(PanelNames.UnlockItemPanel).GetComponent<UnLockItemUI>();
             Assert.Equal("是否花费20钻石", unlock.priceLabel.text);
-            unlock.OnConfirm();
+            Press("UnlockItemPanel/Confirm");
             play.Run(0.5f);
             Assert.Equal(1, Count(851));
             Assert.Equal(0, ItemManager.instance.GetItem(ItemID.Diamond).Count);
@@ -96,7 +96,7 @@ public class EquipmentScreenTests
             Assert.Equal(2, ItemManager.instance.GetItem(850).Level);
             Assert.Equal(Color.white, panel.stars[1].color);
             Assert.Equal(Color.gray, panel.stars[2].color);
-            panel.OnClose();
+            Press("WeaponUpgradePanel/Close");
             Assert.False(panel.gameObject.activeSelf);
         }
     }

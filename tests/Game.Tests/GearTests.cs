@@ -119,14 +119,14 @@ public class GearTests
         using (Play play = new Play().Start().Run(2f))
         {
             BuyItemPanel.Show(1101);
-            BuyItemPanel.instance.OnBuyClick();
+            Play.Press("BuyItemPanel/Buy");
             EngineLoop.Frame();
             Assert.Equal(0, ItemManager.instance.GetItem(1101).Count);
             Assert.True(UIManager.instance.GetPanel(PanelNames.BuyItemPanel).activeSelf);
 
             // with the 60 diamonds it costs, the mech is bought and the panel closes
             ItemManager.instance.AddItem(ItemID.Diamond, 40);
-            BuyItemPanel.instance.OnBuyClick();
+            Play.Press("BuyItemPanel/Buy");
             EngineLoop.Frame();
             Assert.Equal(1, ItemManager.instance.GetItem(1101).Count);
             Assert.False(UIManager.instance.GetPanel(PanelNames.BuyItemPanel).activeSelf);

@@ -16,9 +16,9 @@ public class LaserTests
         Play play = new Play().Start().Run(2f);
         ItemManager.instance.AddItem(ItemID.Diamond, 100);
         DemoDevicePanel.Show(301);
-        DemoDevicePanel.instance.OnBottonBtnClick();
+        Play.Press("DemoDevicePanel/Bottom");
         play.Run(0.5f);
-        DemoDevicePanel.instance.OnBottonBtnClick();
+        Play.Press("DemoDevicePanel/Bottom");
         play.Run(0.5f);
         Assert.Equal(5, ItemManager.instance.GetItem(301).Level);
         GameLevelsPanel.Show();
@@ -30,7 +30,7 @@ public class LaserTests
         // his weapon (20 diamonds) on the weapons screen, whose start picks him
         DemoWeaponUI.Show(851);
         DemoWeaponUI.instance.StartGame();
-        UIManager.instance.GetPanel(PanelNames.UnlockItemPanel).GetComponent<UnLockItemUI>().OnConfirm();
+        Play.Press("UnlockItemPanel/Confirm");
         play.Run(0.5f);
         DemoWeaponUI.instance.StartGame();
         play.Enter(6);

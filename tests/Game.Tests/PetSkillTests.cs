@@ -17,15 +17,14 @@ public class PetSkillTests
             ItemManager.instance.AddItem(ItemID.Coin, 3000);
             ItemManager.instance.AddItem(ItemID.Diamond, 10);
             PetChooseUI.Show(31);
-            PetChooseUI pets = PetChooseUI.instance;
-            pets.OnBuyPetClick("按钮");
-            for (int i = 0; i < 4; i++) { pets.OnUpgradeClick(); play.Run(2f); }
-            pets.OnEvoPet();
+            Play.Press("PetChoosePanel/BtnBuy");
+            for (int i = 0; i < 4; i++) { Play.Press("PetChoosePanel/Upgrade"); play.Run(2f); }
+            Play.Press("PetChoosePanel/BtnEvo");
             play.Run(2f);
-            pets.OnUpgradeClick();
+            Play.Press("PetChoosePanel/Upgrade");
             play.Run(2f);
             Assert.Equal(7, ItemManager.instance.GetItem(31).Level);
-            pets.OnClose();
+            Play.Press("PetChoosePanel/Close");
 
             play.Enter(5);
             PlayerPrefs.SetInt("IsTutorial", 0);

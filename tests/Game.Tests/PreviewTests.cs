@@ -68,18 +68,18 @@ public class PreviewTests
             DemoDevicePanel.Show(300);
             DemoDevicePanel devices = DemoDevicePanel.instance;
             Assert.Equal("60秒", devices.CurCd.text);
-            devices.OnUpgradeClick();
+            Play.Press("DemoDevicePanel/Upgrade");
             Assert.Equal(2, ItemManager.instance.GetItem(300).Level);
             Assert.Equal(800, Count(ItemID.Coin));
             Assert.Equal("45秒", devices.CurCd.text);
 
             // one-key max costs 30 diamonds; with 20 it goes to payment and stays unpaid
-            devices.OnBottonBtnClick();
+            Play.Press("DemoDevicePanel/Bottom");
             play.Run(0.5f);
             Assert.Equal(2, ItemManager.instance.GetItem(300).Level);
 
             // the next device is not owned: its buy page
-            devices.OnNextClick();
+            Play.Press("DemoDevicePanel/Next");
             Assert.True(devices.BtnBuy.activeSelf);
             Assert.False(devices.BtnUpgrade.activeSelf);
         }
@@ -96,18 +96,18 @@ public class PreviewTests
             Assert.True(pets.BtnBuy.activeSelf);
             Assert.NotNull(DemoSceneManager.instance.petPos.GetChild(0).GetComponent<PetAnimsCtrl>());
 
-            pets.OnBuyPetClick("按钮");
+            Play.Press("PetChoosePanel/BtnBuy");
             Assert.Equal(1, Count(31));
             Assert.Equal(1000, Count(ItemID.Coin));
             Assert.True(pets.BtnUpgrade.activeSelf);
 
             // the bought pet goes along at once; the boat button takes it off again
             Assert.Equal(31, PetManager.SharedPetManager().GetSelectedPetId());
-            pets.OnBoatClick();
+            Play.Press("PetChoosePanel/Boat");
             Assert.Equal(-1, PetManager.SharedPetManager().GetSelectedPetId());
 
             // level 2 is a star: it flies to its place, then the first skill shows its upgrade
-            pets.OnUpgradeClick();
+            Play.Press("PetChoosePanel/Upgrade");
             Assert.Equal(2, ItemManager.instance.GetItem(31).Level);
             Assert.Equal(900, Count(ItemID.Coin));
             play.Run(1f);
@@ -115,10 +115,10 @@ public class PreviewTests
 
             // the next pet's model is not downloaded: its picture and the download part; with no
             // internet the download is refused with a tip
-            pets.OnNextClick();
+            Play.Press("PetChoosePanel/Next");
             Assert.True(pets.DownloadPart.activeSelf);
             int tips = UIManager.instance.AlertTipPanel.transform.childCount;
-            pets.OnDownloadPet();
+            Play.Press("PetChoosePanel/DownloadPart");
             Assert.Equal(tips + 1, UIManager.instance.AlertTipPanel.transform.childCount);
         }
     }
@@ -137,7 +137,7 @@ public class PreviewTests
 
             // bought from the preview: it closes and the weapon screen shows the owned weapon
             ItemManager.instance.AddItem(ItemID.Diamond, 10);
-            UIManager.instance.GetPanel(PanelNames.PreviewPanel).GetComponent<PreviewPanel>().OnBuyClick();
+            Play.Press("PreviewPanel/BuyBtn");
             play.Run(0.5f);
             Assert.Equal(1, Count(851));
             Assert.Null(UIManager.instance.GetPanel(PanelNames.PreviewPanel));
@@ -157,10 +157,10 @@ public class PreviewTests
             Assert.Equal("Mech1_1(Clone)", armor.armorPos.GetChild(0).name);
             Assert.Equal("10", armor.damageText.text);
             Assert.Equal("0/3", armor.upgradeText.text);
-            armor.BuyUpgradeCount();
+            Play.Press("ArmorUpgradePanel/Upgrade");
             Assert.Equal("1/3", armor.upgradeText.text);
-            armor.BuyUpgradeCount();
-            armor.BuyUpgradeCount();
+            Play.Press("ArmorUpgradePanel/Upgrade");
+            Play.Press("ArmorUpgradePanel/Upgrade");
             Assert.Equal("20", armor.damageText.text);
             Assert.Equal("5", armor.critText.text);
             Assert.Equal(700, Count(ItemID.Coin));
@@ -208,7 +208,7 @@ public class PreviewTests
         {
             // device 302 belongs to role 102
             DemoDevicePanel.Show(302);
-            DemoDevicePanel.instance.OnClose();
+            Play.Press("DemoDevicePanel/Close");
             play.Run(1f);
             Assert.False(DemoDevicePanel.instance.gameObject.activeSelf);
             Assert.True(RolesPanel.instance.gameObject.activeSelf);
@@ -220,10 +220,10 @@ public class PreviewTests
             DemoDevicePanel devices = DemoDevicePanel.instance;
             Assert.True(devices.DeviceGift.activeSelf);
             Assert.Equal("30元", devices.GiftPrice.priceLabel.text);
-            devices.OnBuyGift();
+            Play.Press("DemoDevicePanel/DeviceGift/Buy");
             play.Run(0.5f);
             Assert.Equal(0, Count(301));
-            devices.OnClose();
+            Play.Press("DemoDevicePanel/Close");
             play.Run(1f);
             Assert.Equal("PlayerPrefab1(Clone)", DemoSceneManager.instance.playerPos.transform.GetChild(0).name);
         }

@@ -58,13 +58,13 @@ public class RolesPathTests
             Tap("Bottom/DeviceBtn");
             Assert.False(Shown(PanelNames.DemoRolesPanel));
             Assert.Equal(ItemManager.instance.GetItem(101).name, DemoDevicePanel.instance.TargetRoleName.text);
-            DemoDevicePanel.instance.OnClose();
+            Press("DemoDevicePanel/Close");
             Assert.True(Shown(PanelNames.DemoRolesPanel));
 
             Tap("Bottom/PetBtn");
             Assert.True(Shown(PanelNames.PetChoosePanel));
             Assert.False(Shown(PanelNames.DemoRolesPanel));
-            PetChooseUI.instance.OnClose();
+            Press("PetChoosePanel/Close");
             Assert.True(Shown(PanelNames.DemoRolesPanel));
 
             // the role gift opens the light-the-hero screen, which off iOS closes at once

@@ -78,9 +78,9 @@ public class SkillTests
         {
             // the light stick raised to level 3 on the devices screen cools down in 30 s (at level 1, 60)
             DemoDevicePanel.Show(300);
-            DemoDevicePanel.instance.OnUpgradeClick();
+            Play.Press("DemoDevicePanel/Upgrade");
             play.Run(0.5f);
-            DemoDevicePanel.instance.OnUpgradeClick();
+            Play.Press("DemoDevicePanel/Upgrade");
             play.Run(0.5f);
             Assert.Equal(3, ItemManager.instance.GetItem(300).Level);
             play.Enter(5);

@@ -46,7 +46,7 @@ public class UpgradesAndRewardsTests
             DemoWeaponUI.instance.OnNextClick();
             // 艾斯's weapon: bought for diamonds, then its start asks for 艾斯
             DemoWeaponUI.instance.StartGame();
-            UIManager.instance.GetPanel(PanelNames.UnlockItemPanel).GetComponent<UnLockItemUI>().OnConfirm();
+            Play.Press("UnlockItemPanel/Confirm");
             play.Run(0.5f);
             DemoWeaponUI.instance.StartGame();
             Assert.Equal("购买艾斯?", UIManager.instance.GetPanel(PanelNames.UnlockItemPanel).GetComponent<UnLockItemUI>().roleName.text);
@@ -107,7 +107,7 @@ public class UpgradesAndRewardsTests
             for (int i = 0; i < 2; i++)
             {
                 DemoWeaponUI.instance.StartGame();
-                UIManager.instance.GetPanel(PanelNames.UnlockItemPanel).GetComponent<UnLockItemUI>().OnConfirm();
+                Play.Press("UnlockItemPanel/Confirm");
                 play.Run(0.5f);
             }
             DemoWeaponUI.instance.StartGame();
