@@ -46,7 +46,7 @@ public class UpgradesAndRewardsTests
             Play.Press("DemoWeaponPanel1/Next");
             // 艾斯's weapon: bought for diamonds, then its start asks for 艾斯
             Play.Press("DemoWeaponPanel1/Start");
-            UIManager.instance.GetPanel(PanelNames.UnlockItemPanel).GetComponent<UnLockItemUI>().OnConfirm();
+            Play.Press("UnlockItemPanel/Confirm");
             play.Run(0.5f);
             Play.Press("DemoWeaponPanel1/Start");
             Assert.Equal("购买艾斯?", UIManager.instance.GetPanel(PanelNames.UnlockItemPanel).GetComponent<UnLockItemUI>().roleName.text);
@@ -107,7 +107,7 @@ public class UpgradesAndRewardsTests
             for (int i = 0; i < 2; i++)
             {
                 Play.Press("DemoWeaponPanel1/Start");
-                UIManager.instance.GetPanel(PanelNames.UnlockItemPanel).GetComponent<UnLockItemUI>().OnConfirm();
+                Play.Press("UnlockItemPanel/Confirm");
                 play.Run(0.5f);
             }
             Play.Press("DemoWeaponPanel1/Start");
