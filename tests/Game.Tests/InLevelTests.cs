@@ -139,7 +139,7 @@ public class InLevelTests
     // ahead of him; the weak point's tutorial slows, then stops time till the point is tapped; the
     // gun shoots the chaser down there
     [Fact]
-    public void On_stage_6_the_chasing_monster_comes_runs_at_the_player_and_keeps_its_place_ahead()
+    public void On_stage_6_the_chasing_monster_comes_runs_at_the_player_keeps_its_place_ahead_and_is_shot_down()
     {
         using (Play play = EnterStage(6))
         {

@@ -33,7 +33,7 @@ public class LevelEntryTests
             Assert.Equal("击杀1个敌人", start.targetText.text);
             Assert.True(start.pushPanel.gameObject.activeSelf);
 
-            start.StartGame();
+            Play.Press("DemoStartPanel/Start");
             play.Run(3f);
             Assert.Equal("Game", SceneManager.GetActiveScene().name);
             Assert.Null(UIManager.instance.GetPanel(PanelNames.GameLevelsPanel));
@@ -57,7 +57,7 @@ public class LevelEntryTests
             play.Run(2f);
             Assert.Equal(2, result.stars.Count(s => s.gameObject.activeSelf));
 
-            result.OnClose();
+            Play.Press("GameResultPanel/Close");
             play.Run(3f);
             Assert.Equal("Menu", SceneManager.GetActiveScene().name);
             Assert.True(UIManager.instance.GetPanel(PanelNames.MainPanel).activeSelf);
@@ -76,7 +76,7 @@ public class LevelEntryTests
             CommonPushPanel offer = Panel<DemoStartUI>(PanelNames.DemoStartPanel).pushPanel;
             Assert.Equal("艾斯", offer.PushDesText.text);
             ItemManager.instance.AddItem(ItemID.Diamond, 80);
-            offer.OnPushBuyClick();
+            Play.Press("DemoStartPanel/Push/Buy");
             play.Run(1f);
             Assert.Equal(1, ItemManager.instance.GetItem(101).Count);
             Assert.Equal(50, ItemManager.instance.GetItem(ItemID.Diamond).Count);
@@ -138,7 +138,7 @@ public class LevelEntryTests
             levels.gameOverAndGetReward(25);
             GameLevelsPanel.Show();
             GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>()[2].StartGame();
-            Panel<DemoStartUI>(PanelNames.DemoStartPanel).StartGame();
+            Play.Press("DemoStartPanel/Start");
             for (int i = 0; i < 600 && StoryPanel.instance == null; i++)
                 EngineLoop.Frame();
             play.Run(1f);
@@ -225,9 +225,9 @@ public class LevelEntryTests
             Assert.True(result.failObj.activeSelf);
             Assert.Equal(1000 + 30, ItemManager.instance.GetItem(ItemID.Coin).Count);
 
-            result.ShowVip();
+            Play.Press("GameResultPanel/Vip");
             Assert.True(UIManager.instance.GetPanel(PanelNames.VipShowPanel).activeSelf);
-            result.OnClose();
+            Play.Press("GameResultPanel/Close");
             Assert.Equal(1000 + 30, ItemManager.instance.GetItem(ItemID.Coin).Count);
         }
     }

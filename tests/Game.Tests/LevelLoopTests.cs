@@ -124,7 +124,7 @@ public class LevelLoopTests
             Assert.Equal(3, result.stars.Count(star => star.gameObject.activeSelf));
             Assert.True(result.sucessObj.activeSelf);
             // not a VIP: the VIP extra opens the VIP screen instead
-            result.ShowVip();
+            Press("GameResultPanel/Vip");
             Assert.True(Shown("VipShowPanel"));
             Assert.Equal(coins + 351, ItemManager.instance.GetItem(ItemID.COIN).Count);
 

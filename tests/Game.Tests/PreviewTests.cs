@@ -40,7 +40,7 @@ public class PreviewTests
             DemoWeaponUI.Show(850);
             DemoWeaponUI weapons = DemoWeaponUI.instance;
             Assert.Equal("850", DemoSceneManager.instance.weaponPos.transform.GetChild(0).name);
-            weapons.OnUpgradeClick();
+            Play.Press("DemoWeaponPanel1/Upgrade");
             Assert.Equal(2, ItemManager.instance.GetItem(850).Level);
             Assert.Equal(800, Count(ItemID.Coin));
             // the new star flies to its place, then the stars show level 2
@@ -49,9 +49,9 @@ public class PreviewTests
             Assert.EndsWith("wq_xing0", weapons.LevelStarts.transform.FindChild("3").GetComponent<Image>().sprite.name);
 
             // the next weapon is not owned: its buy page, 20 diamonds
-            weapons.OnNextClick();
+            Play.Press("DemoWeaponPanel1/Next");
             Assert.True(weapons.BtnBuy.activeSelf);
-            weapons.OnBuyClick();
+            Play.Press("DemoWeaponPanel1/BtnBuy");
             play.Run(0.5f);
             Assert.Equal(1, Count(851));
             Assert.Equal(0, Count(ItemID.Diamond));

@@ -75,7 +75,7 @@ public class ResurrectTests
             play.Run(0.2f);
             Input.Release(KeyCode.O);
             PaymentManager.instance.paidForTests = true;
-            UIManager.instance.GetPanel(PanelNames.MainPanel).GetComponent<MainUI>().ShowVip();
+            Press("MainPanel/VipBtn");
             Press("VipShowPanel/Get");
             play.Run(0.2f);
             PaymentManager.instance.paidForTests = false;
