@@ -100,8 +100,6 @@ public sealed class Play : IDisposable
         return GameLevelsPanel.instance.GetComponentsInChildren<LevelItem>().Single(i => i.levelId == stage);
     }
 
-    public static DemoStartUI StartPanel { get { return UIManager.instance.GetPanel(PanelNames.DemoStartPanel).GetComponent<DemoStartUI>(); } }
-
     public static bool Shown(string panel) { GameObject p = UIManager.instance.GetPanel(panel); return p != null && p.activeSelf; }
 
     // the remote's key pressed and let go
