@@ -172,8 +172,10 @@ namespace UnityEngine
         public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
-            var list = new List<Component>();
-            Collect(this, type, includeInactive, list);
+            // the object's own components are always searched; its children only when it is active
+            var list = new List<Component>(GetComponents(type));
+            if (includeInactive || activeFlag)
+                foreach (Transform child in transformField.children) Collect(child.gameObject, type, includeInactive, list);
             return list.ToArray();
         }
         static void Collect(GameObject go, Type type, bool includeInactive, List<Component> list)

@@ -84,6 +84,30 @@ public class GearTests
         }
     }
 
+    // the weapon screen's one-key imbue takes the weapon to its top imbue; there its buttons hide
+    [Fact]
+    public void The_one_key_imbue_reaches_the_top_and_its_buttons_hide_there()
+    {
+        using (Play play = new Play().Start().Run(2f))
+        {
+            ItemManager.instance.AddItem(ItemID.Diamond, 100);
+            DemoWeaponUI.Show(850);
+            Play.Press("DemoWeaponPanel1/ImbueTab");
+            Play.Press("DemoWeaponPanel1/ModelImbue/OneKeyImbueTop");
+            play.Run(1f);
+            Assert.True(EquipManagerV2.instance.IsImbueMax(850));
+            int diamonds = ItemManager.instance.GetItem(ItemID.Diamond).Count;
+
+            Transform view = DemoWeaponUI.instance.transform;
+            Assert.False(view.Find("ModelImbue/OneKeyImbueTop").gameObject.activeInHierarchy);
+            Assert.False(view.Find("ModelImbueButtom/OneKeyImbueBott").gameObject.activeInHierarchy);
+            Play.Press("DemoWeaponPanel1/Close");
+            Assert.False(view.Find("ModelImbue").gameObject.activeSelf);
+            Assert.Equal(diamonds, ItemManager.instance.GetItem(ItemID.Diamond).Count);
+            Play.AssertNoExceptions();
+        }
+    }
+
     [Fact]
     public void Role_experience_raises_the_role_level_and_property_upgrades_follow_their_counts()
     {

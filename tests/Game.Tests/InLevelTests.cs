@@ -40,6 +40,28 @@ public class InLevelTests
         }
     }
 
+    // with no pet on board the HUD offers one: its tap opens the pet screen over the paused race,
+    // the game's camera hidden, and the screen's Close resumes the race
+    [Fact]
+    public void The_HUDs_pet_offer_opens_the_pet_screen_over_the_paused_race_and_its_close_resumes_it()
+    {
+        using (Play play = EnterStage(2))
+        {
+            RunUntil(Racing);
+            play.Run(1f);
+            Press("GameRunPanel/Content/PushPet");
+            Assert.Equal(GameState.Pause, Master.GameState);
+            Assert.True(Shown(PanelNames.PetChoosePanel));
+            Assert.Null(GameObject.Find("MainCamera"));
+
+            Press("PetChoosePanel/Close");
+            play.Run(0.5f);
+            Assert.Equal(GameState.Running, Master.GameState);
+            Assert.True(Camera.main.CompareTag("MainCamera"));
+            AssertNoExceptions();
+        }
+    }
+
     // stage 2: the buff prop at z 35 gives its shield for its buffKeepDuration (1 s), then the
     // buff ends and the next prop (z 80) gives it again
     [Fact]

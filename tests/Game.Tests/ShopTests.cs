@@ -37,6 +37,29 @@ public class ShopTests
         }
     }
 
+    // a robot gift push (type 4) shows its panel; closed, the store still closes by its button
+    [Fact]
+    public void The_store_closes_after_the_robot_gift_has_been_shown_and_closed()
+    {
+        using (Play play = new Play().Start().Run(2f))
+        {
+            GiftsPushManager push = GiftsPushManager.instance;
+            push.Is_Test = true;
+            push.m_test = "4_62_100_1";
+            push.CheckIsShowGift(62);
+            EngineLoop.Run(1.5f);
+            Press("RobotGiftPanel/Close");
+            Assert.False(Shown(PanelNames.RobotGiftPanel));
+
+            DemoWeaponUI.Show(850);
+            Press("DemoWeaponPanel1/Store");
+            Press("StorePanel/Close");
+            play.Run(1f);
+            Assert.False(Shown(PanelNames.StorePanel));
+            AssertNoExceptions();
+        }
+    }
+
     [Fact]
     public void A_store_gift_is_hidden_once_bought_and_stays_hidden()
     {
