@@ -412,6 +412,7 @@ public class MapRandom : MonoBehaviour
                 if (useLoop)
                 {
                     SceneMapId = mapContentStartID - 1;
+                    if (SceneMapId < 0) SceneMapId = 0;
                     ArrayMapId = 0;
                 }
                 else return null;
