@@ -80,8 +80,8 @@ public class TalkContent
     public string[] soundArry;
 
     /// <summary>
-    /// con is split on '#' into separate lines. sou must also parse as a whole integer for soundId,
-    /// otherwise int.Parse throws.
+    /// con is split on '#' into separate lines. sou is split on '#' too, and its first entry must
+    /// parse as an integer for soundId, otherwise int.Parse throws.
     /// </summary>
     public TalkContent(string con, int modelId, string off, string sou,string roleName)
     {
@@ -89,8 +89,8 @@ public class TalkContent
         this.contentArr = con.Split('#');
         this.modelId = modelId;
         this.offset = float.Parse(off);
-        this.soundId = int.Parse(sou);
         soundArry = sou.Split('#');
+        this.soundId = int.Parse(soundArry[0]);
         this.RoleName = roleName;
     }
 }
