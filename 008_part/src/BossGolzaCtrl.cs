@@ -679,10 +679,10 @@ public class BossGolzaCtrl : MonoBehaviour
 		else
 		{
 			// HealthPercent is scanned in order, and the first threshold below k wins. With
-			// {70,30} and k 50, k3 is 1. When none is exceeded, k3 stays 0.
+			// {70,30} and k 50, k3 is 1. When none is exceeded, k3 is the last (lowest) band.
 			float k = health / Health * 100;
 
-			int k3 = 0;
+			int k3 = Mathf.Max(0, HealthPercent.Length - 1);
 
 			//根据血量概率确定攻击列表
 			for (var i = 0; i < HealthPercent.Length; i++)
