@@ -113,7 +113,7 @@ public class BossGolzaStoneCtrl : MonoBehaviour
     public void Init(Vector3 offset,OnDestroy callback)
     {
         callBack = callback;
-      
+        this.offset = offset;
     }
 
     Vector3 target;
