@@ -19,7 +19,7 @@ public class BossSpawn : MonoBehaviour
     }
 
     void Update() {
-		if (!isCreated &&  MonsterManager.Instance.monsterKilledNum == bornAfterMonsterKilledNum) {
+		if (!isCreated &&  MonsterManager.Instance.monsterKilledNum >= bornAfterMonsterKilledNum) {
 			// Set before starting the coroutine so that later frames never start a second spawn.
 			isCreated = true;
 			StartCoroutine("CreateBoss");
