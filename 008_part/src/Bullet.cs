@@ -884,7 +884,7 @@ public class Bullet : MonoBehaviour {
 			playerMoveSpeed.z = PlayerControl.Instance.currentSpeed;
 			self.Translate(moveDirect * speed * deltaTime, Space.World);
 			if (!isNoDamage && !isPreView) {
-				if (Physics.Raycast(self.position - self.forward * 2, self.forward, out hitInfo, rayDis + 3, 1 << LayerMask.NameToLayer("Monster"))) {
+				if (Physics.Raycast(self.position - self.forward * 2, self.forward, out hitInfo, rayDis + 3, enemyLayer)) {
 					if (hitInfo.transform.gameObject.layer != LayerMask.NameToLayer("Trigger") && hitInfo.transform.gameObject.layer != LayerMask.NameToLayer("Player")) {
 					//伤害
 						dddamage = damage * Random.Range(damageRangeLow, damageRangeHigh);
