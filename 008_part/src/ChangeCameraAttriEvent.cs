@@ -43,6 +43,6 @@ public class ChangeCameraAttriEvent : GameEvent
         this.farClipPlane = farClipPlane;
         this.useOrthographic = useOrthographic;
         this.size = size;
-       
+        this.aniSpeed = aniSpeed;
     }
 }
