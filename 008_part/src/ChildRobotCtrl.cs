@@ -154,7 +154,7 @@ public class ChildRobotCtrl : MonoBehaviour
             return;
         }
         // With the default flySpeed of 50, t reaches 1 after 0.02 s.
-        t += Time.deltaTime * flySpeed;
+        t = Mathf.Min(t + Time.deltaTime * flySpeed, 1f);
         // Recomputed every frame, so the arc follows a moving boss and aims 2 units above it.
         targetPos = robotBossCtrl.transform.position + robotBossCtrl.transform.up * 2;
         transform.position = (1 - t) * (1 - t) * p0 + 2 * (1 - t) * t * p1 + t * t * targetPos;
