@@ -280,6 +280,7 @@ public class DefenseProtectObj : MonoBehaviour {
 		isDead = false;
 		curHp = Health;
 		HPBar.SetValue((float)curHp / (float)Health);
+		HPBar.gameObject.SetActive (true);
 		muzhuangAnimator.SetTrigger ("IdleTrigger");
 		curPlayerAnimator.SetTrigger("IdleTrigger");
 		// Two seconds of immunity and blinking, counted in Update only while running.
@@ -438,8 +439,8 @@ public class DefenseProtectObj : MonoBehaviour {
 		// used as a world position.
 		Vector3 oriPos = new Vector3 (Screen.width * 0.35f, Screen.height * 0.4f, 0);
 		ray = Camera.main.ScreenPointToRay(oriPos);
-		// The third argument of this overload is maxDistance, not a layer mask.
-		if (Physics.Raycast(ray, out hit, 1 << LayerMask.NameToLayer("Ground")))
+		// Rays are limited to the Ground layer with no distance limit.
+		if (Physics.Raycast(ray, out hit, Mathf.Infinity, 1 << LayerMask.NameToLayer("Ground")))
 		{
 			oriPos = hit.point;
 			oriPos.y = 0;
@@ -447,7 +448,7 @@ public class DefenseProtectObj : MonoBehaviour {
 		
 		Vector3 guobaoPos = new Vector3(Screen.width * 0.65f, Screen.height * 0.4f, 0);
 		ray = Camera.main.ScreenPointToRay(guobaoPos);
-		if (Physics.Raycast(ray, out hit, 1 << LayerMask.NameToLayer("Ground")))
+		if (Physics.Raycast(ray, out hit, Mathf.Infinity, 1 << LayerMask.NameToLayer("Ground")))
 		{
 			guobaoPos = hit.point;
 			guobaoPos.y = 0;
