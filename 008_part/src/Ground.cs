@@ -184,6 +184,7 @@ public class Ground : MonoBehaviour {
     /// </summary>
     public void ResetRoad() {
         isInScene = true;
+        roadID = defaultRoadID;
         SetTrackNode(defaultRoadID);
         startNodeId = GroundManager.Instance.isReverse ? trackNode.Length - 1 : 0;
         // Each object must have a Reset method, because SendMessage by default reports an error
