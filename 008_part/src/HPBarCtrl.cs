@@ -33,6 +33,7 @@ public class HPBarCtrl : MonoBehaviour
 
     private Material matHP;
     private Vector3 oriLocalScale;
+    private Vector3 initLocalScale;
 
     [HowinInspectorLabel("缩放系数")]
     public float scalefactor = 0.01f;
@@ -89,6 +90,7 @@ public class HPBarCtrl : MonoBehaviour
             matHP = rendererHP.material;
 
             oriLocalScale = self.localScale;
+            initLocalScale = self.localScale;
 
             inited = true;
         }
@@ -97,8 +99,8 @@ public class HPBarCtrl : MonoBehaviour
     public void SetMaster(MonsterControl monster,float value)
     {
         self.parent = monster.HPTrans;
-        // Multiplies the current scale, so calling this twice on one bar compounds the scale.
-        self.localScale = self.localScale * monster.hpScale;
+        // Multiplies the scale captured at Init, so reusing a bar does not compound the scale.
+        self.localScale = initLocalScale * monster.hpScale;
         self.localPosition = offSet;
 
         // Unhooks the previous owner so it no longer points at a bar it lost.
