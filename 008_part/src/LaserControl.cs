@@ -39,6 +39,7 @@ public class LaserControl : MonoBehaviour
 	
     public void Update()
     {
+        if (targets != null) return;
         Timer += speed*Time.deltaTime;
         if (Timer > DestroyTime) Timer = DestroyTime;
         // Grows the beam from 0 to full length; speed 2 with DestroyTime 2 reaches full length in
@@ -98,7 +99,7 @@ public class LaserControl : MonoBehaviour
         self.localScale = targetscale;
         self.LookAt(targetPos);
         yield return new WaitForSeconds(waitTime);
-        // Timer is shared with Update's growth, so both add to it while the scan runs.
+        // Timer is shared with Update's growth, which stays idle while the scan runs.
         while (targets.Count > curIndex)
         {
             Timer += Time.deltaTime;
