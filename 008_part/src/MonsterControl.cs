@@ -422,7 +422,7 @@ public class MonsterControl : MovementBehaviour {
 			}
 			hadPaused=true;
 		}
-		else if(Master.GameState==GameState.Running && hadPaused && aiFSMs!=null){
+		else if(Master.GameState==GameState.Running && Timekeeper.instance.Clock("Monster").timeScale!=0 && hadPaused && aiFSMs!=null){
 			for(int i=0;i<aiFSMs.Length;i++){
 				aiFSMs[i].aiFSM.pause = false;
 			}
@@ -435,7 +435,7 @@ public class MonsterControl : MovementBehaviour {
 			}
 			hadPaused=true;
 		}
-		else if(Timekeeper.instance.Clock("Monster").timeScale!=0&&hadPaused && aiFSMs!=null){
+		else if(Timekeeper.instance.Clock("Monster").timeScale!=0&&Master.GameState==GameState.Running&&hadPaused && aiFSMs!=null){
 			for(int i=0;i<aiFSMs.Length;i++){
 				aiFSMs[i].aiFSM.pause = false;
 			}
@@ -1278,7 +1278,12 @@ public class MonsterControl : MovementBehaviour {
 			Vector3 monsterPos = eInfo.curGround.transform.InverseTransformPoint (mt.position);
 			Vector3 groundHitPos = eInfo.curGround.transform.InverseTransformPoint (hit.point);
 			
-			eInfo.trackPoint.curIndex = GetWaypointIndex(eInfo.curGroundNodes,hit.point);
+			int waypointIndex = GetWaypointIndex(eInfo.curGroundNodes,hit.point);
+			if(waypointIndex < 0){
+				RefreshGroundNode(eInfo);
+				return eInfo;
+			}
+			eInfo.trackPoint.curIndex = waypointIndex;
 			// Reads the node after curIndex, so the index must leave room for a following node.
 			wayDistance = Vector3.Distance(eInfo.curGroundNodes[eInfo.trackPoint.curIndex].position, eInfo.curGroundNodes[eInfo.trackPoint.curIndex+1].position);
 			
