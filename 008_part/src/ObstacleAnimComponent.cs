@@ -227,8 +227,8 @@ public class ObstacleAnimComponent : MonoBehaviour
     }
     
     /// <summary>
-    /// The Hide check runs for every obstacle. Everything after it runs only for obstacles with an
-    /// activation type.
+    /// The Hide and Show checks run for every obstacle. The other states run only for obstacles
+    /// with an activation type.
     /// </summary>
     public void UpdateAnimation()
     {
@@ -237,7 +237,7 @@ public class ObstacleAnimComponent : MonoBehaviour
             CheckShow();
         }
         
-        if (activeType == ActiveType.无) return;
+        if (activeType == ActiveType.无 && animState != AnimState.Show) return;
 
         switch (animState)
         {
