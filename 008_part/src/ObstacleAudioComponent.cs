@@ -90,7 +90,7 @@ public class ObstacleAudioComponent : MonoBehaviour
                     if (!isPlayAudio && anim[audioAnimClip.name].normalizedTime > playAudioTime)
                     {
                         isPlayAudio = true;
-                        audioSource.Play();
+                        audioSource.PlayOneShot(audioClip);
                     }
                     if (isPlayAudio && anim[audioAnimClip.name].normalizedTime > 1)
                     {
