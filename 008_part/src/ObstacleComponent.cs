@@ -212,7 +212,7 @@ public class ObstacleComponent : MonoBehaviour
         }
         // Clears trigger state so a reused obstacle can trigger again.
         isTriggered = false;
-        isCanbeTap = false;
+        isCanbeTap = true;
         triggerEndTime = 0f;
         isHitFly = false;
     }
