@@ -204,11 +204,13 @@ public class ObstacleComponentFieldInfo
 		this.useParaCurveMove = attribute.useParaCurveMove;
 		this.paraCurveMoveTime = attribute.paraCurveMoveTime;
 		this.upspeed = attribute.upspeed;
-		// paraTarget is read without a null check, so a two-point attribute must always have a
-		// parabola target assigned.
-		this.paraTargetName = attribute.paraTarget.name;
-		this.paraCurveMove_localPosition = attribute.paraTarget.localPosition;
-		this.paraCurveMove_localRotation = attribute.paraTarget.localRotation;
+		// paraTarget may be unassigned; the parabola target fields then keep their defaults.
+		if (attribute.paraTarget != null)
+		{
+			this.paraTargetName = attribute.paraTarget.name;
+			this.paraCurveMove_localPosition = attribute.paraTarget.localPosition;
+			this.paraCurveMove_localRotation = attribute.paraTarget.localRotation;
+		}
 	}
 
 	public void SetSplineObstacleInfo(SplineObstacleAttribute attribute)
