@@ -88,6 +88,8 @@ public class ObstacleContainer : MonoBehaviour
 	public void Init()
 	{
 		enabled = false;
+		Collider col = GetComponent<Collider>();
+		if (col != null) col.enabled = true;
 		if (type == ObstacleContainerType.两点移动)
 		{
 			moveObstacleAttribute.Reset();
