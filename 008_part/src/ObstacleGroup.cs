@@ -218,6 +218,7 @@ public class ObstacleGroup : MonoBehaviour
                 ObstacleTrigger triggerCom = triggObj.GetComponent<ObstacleTrigger>();
                 triggerCom.DeSerialize(obstacleTriggerInfoList[curObstacleTriggerIndex]);
                 triggerCom.Init();
+                obstacleTriggerList[curObstacleTriggerIndex] = triggerCom;
                 curObstacleTriggerIndex++;
             }
         }
@@ -426,6 +427,7 @@ public class ObstacleGroup : MonoBehaviour
         {
             startShow = true;
             curObstacleTriggerIndex = 0;
+            obstacleTriggerList = new ObstacleTrigger[obstacleTriggerInfoList.Length];
         }
 
         //产生道具
@@ -582,6 +584,17 @@ public class ObstacleGroup : MonoBehaviour
                 if (buffProps[i] != null && buffProps[i].transform.parent == Self)
                 {
                     SpawnManager.Instance.PutbackSpawnObject(buffProps[i]);
+                }
+            }
+        }
+        if (obstacleTriggerList != null)
+        {
+            for (int i = 0; i < obstacleTriggerList.Length; i++)
+            {
+                if (obstacleTriggerList[i] != null)
+                {
+                    SpawnManager.Instance.PutbackSpawnObject(obstacleTriggerList[i].gameObject);
+                    obstacleTriggerList[i] = null;
                 }
             }
         }
