@@ -949,7 +949,7 @@ public class ObstacleMoveComponent : MonoBehaviour
 
     /// <summary>
     /// Unlike Deserialize, this clears the attributes and builds fresh ones. 向目标移动 restores only
-    /// its speed. 原地漂浮 and 圆形移动 leave their attribute null.
+    /// its speed. 原地漂浮 and 圆形移动 get a fresh attribute with default values.
     /// </summary>
     public void DeSerialize(BaseMovePathInfo info)
     {
@@ -979,8 +979,10 @@ public class ObstacleMoveComponent : MonoBehaviour
                 move2TargetAttribute.speed = info.MoveTarget_speed;
                 break;
             case ObstacleMoveType.原地漂浮:
+                waveObstacleAttribute = new WaveObstacleAttribute();
                 break;
             case ObstacleMoveType.圆形移动:
+                circleAttribute = new CircleAttribute();
                 break;
             case ObstacleMoveType.折线移动:
                 lineMoveObstacleAttribute = new LineMoveObstacleAttribute();
