@@ -84,13 +84,15 @@ public class PetBossAwardItem : MonoBehaviour {
                     scaleDir += (Vector3)(Time.deltaTime * groupBase * growSpeed);
                     rewardItems[i].localPosition = scaleDir;
 
-                    growSpeed += accSpeed * Time.deltaTime;
+                    if(i == rewardItems.Length - 1)
+                        growSpeed += accSpeed * Time.deltaTime;
                 }
                 else
                 {
                     //追踪阶段
                     rewardItems[i].position = Vector3.Lerp(rewardItems[i].position,target.position + Vector3.up * downOffset,Time.deltaTime * followSpeed);
-                    followSpeed += followAccSpeed * Time.deltaTime;
+                    if(i == rewardItems.Length - 1)
+                        followSpeed += followAccSpeed * Time.deltaTime;
                 }
             }
 
