@@ -87,6 +87,7 @@ public class PetBossCtrl : MonsterControl
     public bool useAccCameraChange;
     private float targetX;
     private Vector3 loaclPos;
+    private bool isSlowTimeRunning = false;
 
     private void Awake()
     {
@@ -587,6 +588,7 @@ public class PetBossCtrl : MonsterControl
 	//增加慢动作降低boss血量时添加的慢动作功能
 	IEnumerator SlowTime()
 	{
+		isSlowTimeRunning = true;
 		yield return new WaitForSeconds (slowTimeDelay);
         float slowTimer = 0;
         // timeScale falls by deltaTime × slowTimeSpeed until it reaches slowTimeScale. Because
@@ -602,6 +604,7 @@ public class PetBossCtrl : MonsterControl
             yield return new WaitForEndOfFrame();
         }
         Time.timeScale = 1f;
+        isSlowTimeRunning = false;
         PlayerControl.Instance.EnableInput = true;
         if (LTUIInterface.instance != null)
         {
@@ -612,6 +615,21 @@ public class PetBossCtrl : MonsterControl
     private void RecoverHurtMat()
     {
         petMesh.material.SetInt("_ShaderType", 0);
+    }
+
+    private void HideAfterDeadBomb()
+    {
+        if (isSlowTimeRunning)
+        {
+            isSlowTimeRunning = false;
+            Time.timeScale = 1f;
+            PlayerControl.Instance.EnableInput = true;
+            if (LTUIInterface.instance != null)
+            {
+                LTUIInterface.instance.SkillAvailable = true;
+            }
+        }
+        gameObject.SetActive(false);
     }
 
 
@@ -647,8 +665,8 @@ public class PetBossCtrl : MonsterControl
 
         CloseRoadLoop();
         DortanorLog.Log("send boss DeadEvent");
-        // Deactivating stops Update at once; the object is destroyed 3 seconds later.
-        gameObject.SetActive(false);
+        // The object is deactivated once the death explosions have finished; it is destroyed 3 seconds after this call.
+        Invoke("HideAfterDeadBomb", Mathf.Max(0f, DeadBombDelayTime + DeadBombContinueTime - BossDeadDelyTime));
 
         GameDataManager.addVal(G_DataType.BOSS, 1);
 
