@@ -113,6 +113,8 @@ public class PetBossFireCtrl : MovementBehaviour {
 			Vector3 hitp = info.curGround.transform.InverseTransformPoint(hit.point);
 			
 			info.trackPoint.curIndex = GetWaypointIndex(info.curGroundNodes, hit.point);
+			if(info.trackPoint.curIndex < 0)
+				info.trackPoint.curIndex = GetNearestWaypointIndex(info.curGroundNodes, hit.point);
 
 			// This reads curIndex and curIndex+1, so the segment index must have a following node.
 			wayDistance = Vector3.Distance(info.curGroundNodes[info.trackPoint.curIndex].position, info.curGroundNodes[info.trackPoint.curIndex+1].position);
@@ -188,6 +190,22 @@ public class PetBossFireCtrl : MovementBehaviour {
 			}
 		}
 		return -1;
+	}
+
+	private int GetNearestWaypointIndex(Transform[] trackNode, Vector3 pos)
+	{
+		int best = 0;
+		float bestSqr = float.MaxValue;
+		for(int i=0; i<trackNode.Length-1; i++)
+		{
+			float sqr = (trackNode[i].position - pos).sqrMagnitude;
+			if(sqr < bestSqr)
+			{
+				bestSqr = sqr;
+				best = i;
+			}
+		}
+		return best;
 	}
 
     public void StartMove(Vector3 target, float speed)
