@@ -373,7 +373,7 @@ public class PetModelController : MonoBehaviour
             // Only acts while the base layer is in a state tagged "PetSkill".
             if (aniControl.animator.GetCurrentAnimatorStateInfo(0).IsTag("PetSkill"))
             {
-                if (PetSkillCloseUpCamera.enabled)
+                if (PetSkillCloseUpCamera != null && PetSkillCloseUpCamera.enabled)
                 {
                     //永远看向宠物
                     PetSkillCloseUpCamera.transform.LookAt(aniControl.animator.transform);
