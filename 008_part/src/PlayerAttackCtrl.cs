@@ -184,7 +184,7 @@ public class PlayerAttackCtrl : MonoBehaviour {
 
 			////////////////////////////////////////////
 			/// 判断是否进入战斗，必须先判断此条件，否则无法进入firecross游戏
-			if(!playerControl.isShootMode && !(PlayerControl.Instance.character.isRide))
+			if(!playerControl.isShootMode && (PlayerControl.Instance.character == null || !PlayerControl.Instance.character.isRide))
 			{
 				UpdateAttackInRuning();
 			}
@@ -196,10 +196,10 @@ public class PlayerAttackCtrl : MonoBehaviour {
 			#region iptv
 			if(DataController.IsIPTV)
 			{
-				if(Input.GetKey(KeyCode.UpArrow)||Input.GetKey(KeyCode.LeftArrow)||Input.GetKey(KeyCode.RightArrow)||Input.GetKey(KeyCode.DownArrow))//当4个按钮中有任何一个按钮被按下a
+				if(Input.GetKeyDown(KeyCode.UpArrow)||Input.GetKeyDown(KeyCode.LeftArrow)||Input.GetKeyDown(KeyCode.RightArrow)||Input.GetKeyDown(KeyCode.DownArrow))//当4个按钮中有任何一个按钮被按下a
 				{
-					// While an arrow key is held, this starts a new clear coroutine and spawns a
-					// particle every frame.
+					// Each press of an arrow key starts a new clear coroutine and spawns a
+					// particle.
 					IptvClearAroundMonster();
 					
 					if(MonsterManager.Instance!=null){
@@ -209,8 +209,7 @@ public class PlayerAttackCtrl : MonoBehaviour {
 									//bugfix, boss出现弱点时摇杆攻击移除弱点
 									MonsterManager.Instance.monsters[i].IptvDestroyAllWeakPoint();
 								}else{
-									// The boss takes 3 damage on every frame that any arrow key is
-									// held, so the damage grows with how long the key is held.
+									// The boss takes 3 damage on each press of an arrow key.
 									MonsterManager.Instance.monsters[i].OnBulletHurt(3);//大约点3次。因为摇杆攻击伤害太低。
 								}
 							}
