@@ -130,12 +130,12 @@ public class PlayerModelController : MonoBehaviour {
                     cleanObstacle.Init(count, equipSkillDuration);
                 }
 
-                // timer is a field shared with the clear-skill countdown in LateUpdate; both
-                // coroutine and LateUpdate reset and add to it while the clear skill runs.
-                timer = 0f;
-                while (timer < equipSkillInterval)
+                // spawnTimer is local so the clear-skill countdown in LateUpdate keeps its own
+                // timer while the clear skill runs.
+                float spawnTimer = 0f;
+                while (spawnTimer < equipSkillInterval)
                 {
-                    timer += Time.deltaTime;
+                    spawnTimer += Time.deltaTime;
                     yield return 1;
                 }
             }
@@ -196,8 +196,7 @@ public class PlayerModelController : MonoBehaviour {
             else
             {
                 // Without an equip prefab the scan-and-laser sequence runs and ends the skill
-                // itself; it can also be ended earlier by LateUpdate once timer passes EndTime, in
-                // which case both paths run the end steps.
+                // itself; LateUpdate does not end it on this path.
                 StartCoroutine("ScanEnemy");
             }
         }
@@ -323,7 +322,7 @@ public class PlayerModelController : MonoBehaviour {
                 timer += Time.deltaTime;
                 // Here EndTime is compared with seconds accumulated in timer, not with normalized
                 // time.
-                if (timer >= EndTime)
+                if (timer >= EndTime && equipSkillPrefab != null)
                 {
                     
                     isPlayNewSkilling = false;
@@ -359,7 +358,7 @@ public class PlayerModelController : MonoBehaviour {
                     }
                 }
             }
-            else
+            else if (equipSkillPrefab != null)
             {
                 isPlayNewSkilling = false;
                 if (SkillCloseUpCamera != null)
