@@ -81,6 +81,7 @@ public class SpawnCreater : MonoBehaviour
 
         // Restores one pickup per position stored on the group.
         goldNum = pickGroup.position.Length;
+        normalGoldCount = goldNum;
     }
 
     //显示或创建空的制表
@@ -212,6 +213,7 @@ public class SpawnCreater : MonoBehaviour
             golds = null;
         }
         // Removes every remaining child, spline point objects included.
+        ClearSplineController();
         while (transform.childCount > 0)
         {
             DestroyImmediate(transform.GetChild(0).gameObject);
