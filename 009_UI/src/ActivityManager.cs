@@ -321,6 +321,12 @@ public class UIActivityManager
             catch (Exception ex)
             {
                 HowinLog.Error("解析竞技场数据出错了 : " + ex.Message);
+                mRankData.rankItems.Clear();
+                mRankData.rankMaps.Clear();
+                if (OnGotActivityRankDataCallback != null)
+                {
+                    OnGotActivityRankDataCallback(false);
+                }
             }
         }
         else
