@@ -127,6 +127,7 @@ public class BeastRewardPanel : IptvPanel
                 {
                     // Pet already owned: the fragments are not added but kept for exchangeCoin to
                     // turn into coins.
+                    exchangeCoin();
                     fragment = ItemManager.instance.CloneItem(rewards[i].itemId, rewards[i].Count); // 兑换碎片使用这种方法，不会触发统计
                 }
             }
