@@ -236,11 +236,13 @@ public class CommonPushPanel : MonoBehaviour
         {
             case 1:
                 CreateRoleModel();
-                StartCoroutine(PlayAudio("选人音效组", pushItemId - 100, roleWaitTime[pushItemId-100]));
+                if (pushItemId - 100 >= 0 && pushItemId - 100 < roleWaitTime.Length)
+                    StartCoroutine(PlayAudio("选人音效组", pushItemId - 100, roleWaitTime[pushItemId-100]));
                 break;
             case 2:
                 CreateRoleModel();
-                StartCoroutine(PlayAudio("选人音效组", pushItemId - 100, roleWaitTime[pushItemId - 100]));
+                if (pushItemId - 100 >= 0 && pushItemId - 100 < roleWaitTime.Length)
+                    StartCoroutine(PlayAudio("选人音效组", pushItemId - 100, roleWaitTime[pushItemId - 100]));
                 break;
             case 3:
                 CreateEquipModel();
