@@ -146,6 +146,7 @@ public class DemoDevicePanel : IptvPanel
     #region UI相关
     void RefreshPage()
     {   
+        deviceMgr = DeviceManager.instance;
         //神光棒赠品情况
         if (deviceId == DeviceManager.instance.DeviceStartId - 1 ||
             deviceId == DeviceManager.instance.DeviceStartId + DeviceManager.instance.DeviceCount)
