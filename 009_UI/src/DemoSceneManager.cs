@@ -174,7 +174,7 @@ public class DemoSceneManager : MonoBehaviour
         targetY = playerPos.transform.localEulerAngles.y + dy;
         if (targetY < 0)
             targetY += 360;
-        if (targetY > 360)
+        if (targetY >= 360)
             targetY = targetY % 360;
         // A step rotation cancels any coasting auto-rotation, so both never drive playerPos in the
         // same frame.
@@ -454,6 +454,10 @@ public class DemoSceneManager : MonoBehaviour
     public void NextPlayerIn()
     {
         //重新创建当前的模型
+        if (lastPlayer != null && lastPlayer != playerModel)
+        {
+            UnityEngine.Object.Destroy(lastPlayer);
+        }
         lastPlayer = playerPos.transform.AddChild(RoleManager.instance.GetRoleModelWithWeapon(roleId));
         lastPlayer.SetRecursivelyLayer(LayerMask.NameToLayer("UI"));
         lastPlayerAni = lastPlayer.GetComponent<UIAnimatorControl>();
@@ -505,7 +509,7 @@ public class DemoSceneManager : MonoBehaviour
     {
         // Destroys the old model only when a new one exists, then promotes the new model and its
         // animator to the current pair.
-        if (playerModel != null && lastPlayer != null)
+        if (playerModel != null && lastPlayer != null && playerModel != lastPlayer)
         { 
             //替换模型和ani
             UnityEngine.Object.Destroy(playerModel);
