@@ -27,6 +27,10 @@ public class DialogUISpecial : IptvPanel
         {
             instance.m_CallBack = _callBack;
         }
+        else
+        {
+            instance.m_CallBack = null;
+        }
 
         is_Buy = false;
     }
