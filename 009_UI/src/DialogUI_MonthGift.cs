@@ -24,6 +24,7 @@ public class DialogUI_MonthGift : MonoBehaviour
     {
         UIManager.instance.ShowPanel(PanelNames.DialogUI_MonthGift, UIManager.instance.GetTopPanelZ() + 1000);
         instance.Refresh(_title, _describe);
+        instance.m_CallBack = null;
         if(_callBack!=null)
         {
             instance.m_CallBack = _callBack;
