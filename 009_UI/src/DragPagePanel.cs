@@ -179,4 +179,5 @@ public class DragPagePanel : MonoBehaviour , IBeginDragHandler, IDragHandler, IE
 }
 
 
+[System.Serializable]
 public class PageChangeEvent : UnityEvent<int> { }
