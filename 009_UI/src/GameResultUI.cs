@@ -55,6 +55,8 @@ public class GameResultUI : IptvPanel {
         // finalPoint has to be set before RefreshPage, which passes it to gameOverAndGetReward to
         // build overMessage.
         instance.finalPoint = point;
+        // The VIP claim flag is reset once per Show, so a later refresh keeps it.
+        instance.isGetVipReward = false;
         CommonDefine.FreeResurrectionGiftInaGameCount = 0;
         // Coins are credited once per Show. RefreshPage can run again on a role-unlock event, so
         // crediting here keeps a refresh from paying the coins twice.
@@ -73,10 +75,6 @@ public class GameResultUI : IptvPanel {
 
 	void RefreshPage() {
 		overMessage = ModelLevelManager.instance.gameOverAndGetReward(finalPoint);
-        // Each refresh resets the VIP claim flag. After a refresh, ShowVip or OnClose can grant
-        // VIP_Reward again.
-        isGetVipReward = false;
-
         LTUIInterface.instance.SendGameOverLog(overMessage.starNumber > 0);
         if (DataController.instance.IsShowPushInResult())
         {
@@ -185,9 +183,9 @@ public class GameResultUI : IptvPanel {
 
     public void OnClose() {
         MusicManager.instance.PlayBtnClick();
-        // Closing grants the VIP reward to any VIP that has not claimed it. Unlike ShowVip, this
-        // path does not check the star count.
-        if (!isGetVipReward && VipManager.instance.getVipLevel() >= 1) {
+        // Closing grants the VIP reward to any VIP that won and has not claimed it, as ShowVip
+        // does.
+        if (!isGetVipReward && VipManager.instance.getVipLevel() >= 1 && overMessage.starNumber > 0) {
             ModelLevelManager.instance.getRewardByItems(overMessage.VIP_Reward);
         }
         OnMenu();
@@ -208,7 +206,7 @@ public class GameResultUI : IptvPanel {
     public void ShowVip() {
         MusicManager.instance.PlayBtnClick();
         // Non-VIPs are shown the VIP panel. VIPs can claim only after a win, and only once per
-        // refresh.
+        // Show.
         if (VipManager.instance.getVipLevel() <= 0) {
             AldeniaManager.instance.logSender.SendPageLog(false, "游戏结算界面", "显示vip界面按钮", "");
             VipShowPanel.Show("游戏结算界面");
