@@ -321,6 +321,7 @@ public class GuidUI : MonoBehaviour
         {
             isShowEnergyGuider = false;
         }
+        lastTime = 0f;
         if (curObject != null && curObject.layer != LayerMask.NameToLayer("Default"))
         {
             curObject.SetRecursivelyLayer(LayerMask.NameToLayer("Default"));
