@@ -199,7 +199,7 @@ public class IptvManager : MonoBehaviour
       if (CurrentPanel.CheckButtonEnable(curButtonID) == false)
       {
         RefreshButtonID();
-        if (curButtonID >= 0 && panelList[panelList.Count - 1].IsShowFinger)
+        if (curButtonID >= 0 && panelList.Count > 0 && panelList[panelList.Count - 1].IsShowFinger)
         {
           setFingerTip();
         }
@@ -537,7 +537,7 @@ public class IptvManager : MonoBehaviour
       if (curButtonID == -1)
       {
         RefreshButtonID();
-        if (curButtonID >= 0 && panelList[panelList.Count - 1].IsShowFinger)
+        if (curButtonID >= 0 && panelList.Count > 0 && panelList[panelList.Count - 1].IsShowFinger)
         {
           setFingerTip();
         }
