@@ -107,8 +107,8 @@ public class KillBeastPanel : IptvPanel {
 
 
 //被击杀部分相关
-	private float screenXScale=1280f/Screen.height;
-	private float screenYScale=1280f/Screen.height;
+	private float screenXScale;
+	private float screenYScale;
 	private bool movingFlag = false;
 	private Vector3 lastPos;
 	private Vector3 nowPos;
@@ -157,6 +157,8 @@ public class KillBeastPanel : IptvPanel {
 	void Awake()
 	{
 		instance = this;
+		screenXScale=1280f/Screen.height;
+		screenYScale=1280f/Screen.height;
 	}
 		
 	void Start () {
