@@ -182,8 +182,12 @@ public class PreviewBox : MonoBehaviour
         // Converts the pet id to a one-based skill index (31 becomes 1); prevId keeps this
         // converted value.
         petId = petId - 31 + 1;
-        if (petCtr != null)
-            petCtr.PlaySkill(petId);
+        if (petCtr == null)
+        {
+            loopAni = false;
+            return;
+        }
+        petCtr.PlaySkill(petId);
         //使用发射一次子弹的时间得到预览时间
         loopTime = petCtr.LoopSkillTime;
         //保存
