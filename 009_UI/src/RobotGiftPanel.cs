@@ -107,6 +107,7 @@ public class RobotGiftPanel : IptvPanel
 	/// </summary>
 	public void StartCountDown()
     {
+		durationTime = 5f;
 		countDownSlider.maxValue = durationTime - 1;
 		countDownSlider.gameObject.SetActive(true);
 
@@ -116,7 +117,7 @@ public class RobotGiftPanel : IptvPanel
     }
 
     /// <summary>
-    /// durationTime is never reset, so a second countdown on the same instance ends at once.
+    /// StartCountDown resets durationTime, so each countdown on the same instance runs in full.
     /// </summary>
     IEnumerator CountDown()
     {
