@@ -239,14 +239,15 @@ public class StartSceneCtrl : MonoBehaviour
     }
     IEnumerator DestroyPlayer()
 	{
+		GameObject newPlayer = player2;
 		yield return new WaitForSeconds(durTime);
 		// player1 is only destroyed when a replacement exists, and is then repointed to it, so
 		// exactly one model stays referenced after the swap.
-		if (player1!=null && player2!=null) {
+		if (player1!=null && newPlayer!=null && player1!=newPlayer) {
 			Destroy(player1);              
 		}
-		if(player2!=null){
-			player1 = player2;
+		if(newPlayer!=null){
+			player1 = newPlayer;
 			LTUIInterface.instance.mInf.playHumanHello(player1);
 		}
 	}
