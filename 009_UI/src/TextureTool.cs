@@ -162,7 +162,7 @@ public class TextureTool : MonoBehaviour
 
                 if (File.Exists(vo.Path))
                 {
-                    www = new WWW(vo.Path);
+                    www = new WWW("file://" + vo.Path);
 
                     yield return www;
 
