@@ -137,7 +137,7 @@ public class TutorialUI : IptvPanel
         Debug.Log("showClick");
         cur = clickPanel;
         showClick = true;
-        textPanel.SetActive(true);
+        cur.SetActive(true);
     }
 
     public void Hide()
