@@ -56,9 +56,9 @@ public class ConfigAnalyse{
     public static bool  Probability(int i)
     {
 
-        // Next(0,100) returns 0..99, so i=0 still passes 1% of the time and i>=99 always passes. A
+        // Next(0,100) returns 0..99, so i=0 never passes and i=100 always passes. A
         // new Random per call can repeat values when called in quick succession.
-        return !(i < new System.Random().Next(0, 100));
+        return new System.Random().Next(0, 100) < i;
 
     }
 
