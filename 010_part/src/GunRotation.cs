@@ -27,6 +27,6 @@ public class GunRotation : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         // rotateSpeed is degrees per frame, not per second, so speed varies with frame rate.
-        self.Rotate(axis, rotateSpeed, Space.Self);
+        self.Rotate(axis, rotateSpeed, Space.World);
 	}
 }
