@@ -39,11 +39,22 @@ public class ImageAnimIgnoreTimeScale : MonoBehaviour
 
     private float CurTime;
 
+    private int initLoopTime;
+
+    void Awake()
+    {
+        initLoopTime = loopTime;
+    }
+
 
     void OnEnable()
     {
         //播放动画初始化播放动画
         curIndex = 0;
+        if (loopTime == 0)
+        {
+            loopTime = initLoopTime;
+        }
         image = GetComponent<Image>();
         // The first frame is shown right away; an empty ImageName array throws here on the modulo.
         ImageUtil.SetSprite(image, ImageName[curIndex % ImageName.Length]);
