@@ -48,9 +48,9 @@ public class ImageAnimation : MonoBehaviour
         // around.
         curIndex++;
         ImageUtil.SetSprite(image,ImageNames[curIndex % ImageNames.Length]);
-        // Stops once curIndex exceeds loopTime, so loopTime counts image changes, not full cycles;
+        // Stops once loopTime full cycles through ImageNames have been shown;
         // a negative loopTime keeps changing forever.
-        if (curIndex > loopTime && loopTime >= 0)
+        if (curIndex >= loopTime * ImageNames.Length && loopTime >= 0)
         {
         }
         else
