@@ -218,6 +218,10 @@ public class SimpleThrowItem : MonoBehaviour {
         if (finishEvent != null) {
             finishEvent.Invoke();
         }
+
+        if (aniEndCallback != null) {
+            aniEndCallback();
+        }
     }
 
     [ContextMenu("播放")]
