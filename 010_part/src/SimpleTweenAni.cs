@@ -179,6 +179,11 @@ public class SimpleTweenAni : MonoBehaviour {
                 break;
         }
 
+        if (tween == null)
+        {
+            return;
+        }
+
         // A curve, when enabled, replaces the Ease in path.
         if (isUseCurve)
         {
