@@ -55,7 +55,8 @@ public class SimpleTweenAni_Curve : MonoBehaviour {
     {
         if (tween != null)
         {
-            tween.Restart();
+            tween.Kill();
+            tween = null;
         }
 
         switch (aniType)
@@ -117,9 +118,8 @@ public class SimpleTweenAni_Curve : MonoBehaviour {
                 {
                     this.transform.localRotation = Quaternion.Euler(from);
                 }
-                // DORotate tweens world rotation, while `from` sets local rotation. They agree
-                // only under an unrotated parent.
-                tween = this.transform.DORotate(to, duration, rotateMode)
+                // DOLocalRotate tweens local rotation, matching how `from` sets local rotation.
+                tween = this.transform.DOLocalRotate(to, duration, rotateMode)
                                 .SetLoops(loopTime, loopType)
                                 .OnStepComplete(OnAniOver)
                                 .SetDelay(delay);
@@ -173,6 +173,11 @@ public class SimpleTweenAni_Curve : MonoBehaviour {
                                             .SetDelay(delay);
 
                 break;
+        }
+
+        if (tween == null)
+        {
+            return;
         }
 
         // isUseCurve is on by default, so curve must be set unless path is wanted.
