@@ -144,6 +144,12 @@ using DG.Tweening;
             mText = content;
             fontColor = _color;
             CreateLabel();
+            foreach (Transform child in this.transform)
+            {
+                SpriteRenderer childSprite = child.GetComponent<SpriteRenderer>();
+                if (childSprite != null)
+                    childSprite.color = fontColor;
+            }
 
         }
 
