@@ -8,12 +8,15 @@ public static class UI_TransformExtension
     public static void DeleteAllChild(this Transform t)
     {
         GameObject g;
-        // Destroy only takes effect at the end of the frame, so childCount stays the same during
-        // the loop and indexing by i reaches every child.
-        for (int i = 0; i < t.childCount; ++i)
+        // Outside play mode children are destroyed at once, so the loop runs from the last index
+        // down and indexing by i reaches every child.
+        for (int i = t.childCount - 1; i >= 0; --i)
         {
             g = t.GetChild(i).gameObject;
-            UnityEngine.Object.Destroy(g);
+            if (Application.isPlaying)
+                UnityEngine.Object.Destroy(g);
+            else
+                UnityEngine.Object.DestroyImmediate(g);
         }
     }
 
