@@ -49,9 +49,9 @@ public class UI_SpriteLabel : MonoBehaviour
             }
             else if (alignment == AlignmentType.center)
             {
-                // For three characters the offsets are -1.75, -0.75 and 0.25 steps, where one step
+                // For three characters the offsets are -1, 0 and 1 steps, where one step
                 // is width plus xSpace.
-                prefab.transform.localPosition = new Vector3((i - (charArray.Length + 0.5f) / 2) * (xSpace + _sprite.rectTransform.rect.width), 0, 0);
+                prefab.transform.localPosition = new Vector3((i - (charArray.Length - 1) / 2f) * (xSpace + _sprite.rectTransform.rect.width), 0, 0);
             }
             else if (alignment == AlignmentType.right)
             {
