@@ -47,9 +47,9 @@ public class ModelLevelUtil
     }
     public static bool Probability(int i)
     {
-        // True when a roll from 0 to 99 is at most i, so i=30 passes 31 times in 100; i of 99 or
-        // more always passes.
-        return !(i < new System.Random().Next(0, 100));
+        // True when a roll from 0 to 99 is below i, so i=30 passes 30 times in 100; i=0 never
+        // passes and i of 100 always passes.
+        return new System.Random().Next(0, 100) < i;
     }
     public static DateTime GetNowTime()
     {
