@@ -89,8 +89,8 @@ public class GameRunUI : IptvPanel
     List<BossHurtTipsEls> HurtTips_speed = new List<BossHurtTipsEls>();
     List<BossHurtTipsEls> HurtTips_ball = new List<BossHurtTipsEls>();
     float bossHealthPercent;
-    float screenXScale = 854f / Screen.height;
-    float screenYScale = 854f / Screen.height;
+    float screenXScale;
+    float screenYScale;
     #endregion
     #region 门
     public GameObject DoorObj;
@@ -180,6 +180,8 @@ public class GameRunUI : IptvPanel
     private void Awake()
     {
         instance = this;
+        screenXScale = 854f / Screen.height;
+        screenYScale = 854f / Screen.height;
         GameEventDispatcher.addListener("G_CollectionCoinEvent", OnCoinCollectEvent);
         GameEventDispatcher.addListener(G_DataType.KillMonsterEvent, OnKillMonsterEvent);
         GameEventDispatcher.addListener("ItemCountChangeEvent", OnItemCountChange);
