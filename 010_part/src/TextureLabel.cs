@@ -105,7 +105,7 @@ using DG.Tweening;
                 }
                 else if (alignment == AlignmentType.center)
                 {
-                    go.transform.localPosition = new Vector3(-(i - (charArray.Length + 0.5f) / 2) * xSpace, 0, 0);
+                    go.transform.localPosition = new Vector3(-(i - (charArray.Length - 1) / 2f) * xSpace, 0, 0);
                 }
                 else if (alignment == AlignmentType.right)
                 {
