@@ -49,4 +49,22 @@ public class VipTests
             Assert.Equal("0", VipManager.instance.getBuffCoinAdd());
         }
     }
+
+    [Fact]
+    public void A_VIP_who_loses_a_stage_gets_no_VIP_reward_when_the_result_closes()
+    {
+        using (Play play = new Play().Start().Run(2f))
+        {
+            PaymentManager.instance.paidForTests = true;
+            VipManager.instance.OnUpgradeVip();
+            EngineLoop.Frame();
+            // stage 1 run with no monster shot: no star
+            Play.StartFromMap(1);
+            Play.RunUntil(Play.ResultShown, 1200);
+            Assert.True(GameResultUI.instance.failObj.activeSelf);
+            int coins = ItemManager.instance.GetItem(ItemID.Coin).Count;
+            Play.Press("GameResultPanel/Close");
+            Assert.Equal(coins, ItemManager.instance.GetItem(ItemID.Coin).Count);
+        }
+    }
 }
