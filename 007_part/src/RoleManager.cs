@@ -495,7 +495,7 @@ public class RoleManager
 	/// <summary>
 	/// Returns true while the current role is still below the max level, false once it reaches it.
 	/// </summary>
-	public bool IsCruRoleMaxLevel () 
+	public bool CanCurRoleLevelUp () 
 	{
 		int cruId = GameDataManager.getCurrentRoleId();
 		if (GetRoleLevel (cruId) >= GetRoleMaxLevel()) 

@@ -139,7 +139,7 @@ public class PushItem
 		/**
 		 * 输出角色升级消息
 		 */
-		if (RoleManager.instance.IsCruRoleMaxLevel())
+		if (RoleManager.instance.CanCurRoleLevelUp())
 		{
 			list.Add((int)PushMessageType.UpRole);
 		}

@@ -96,7 +96,7 @@ public class UIPushManager : MonoBehaviour
 		/**
 		 * 输出角色升级消息
 		 */
-		if (RoleManager.instance.IsCruRoleMaxLevel())
+		if (RoleManager.instance.CanCurRoleLevelUp())
 		{
 			list.Add(2);
 		}
