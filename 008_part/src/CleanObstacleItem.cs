@@ -255,8 +255,8 @@ public class CleanObstacleItem : MovementBehaviour
 			pathId = GetPathId(hitInfo.collider, hitInfo.point);
 			// pathId is 1-based.
 			enemyTrackInfo.curGroundNodes = enemyTrackInfo.curGround.trackNodes[pathId - 1].nodes;
-			Vector3 vector = enemyTrackInfo.curGround.transform.InverseTransformPoint(tr.position);
-			Vector3 vector2 = enemyTrackInfo.curGround.transform.InverseTransformPoint(hitInfo.point);
+			Vector3 itemPos = enemyTrackInfo.curGround.transform.InverseTransformPoint(tr.position);
+			Vector3 groundHitPos = enemyTrackInfo.curGround.transform.InverseTransformPoint(hitInfo.point);
 			enemyTrackInfo.trackPoint.curIndex = GetWaypointIndex(enemyTrackInfo.curGroundNodes, hitInfo.point);
 			if (enemyTrackInfo.trackPoint.curIndex == -1)
 			{
@@ -264,21 +264,21 @@ public class CleanObstacleItem : MovementBehaviour
 			}
 			// curIndex + 1 is in range, since GetWaypointIndex returns at most Length - 2.
 			wayDistance = Vector3.Distance(enemyTrackInfo.curGroundNodes[enemyTrackInfo.trackPoint.curIndex].position, enemyTrackInfo.curGroundNodes[enemyTrackInfo.trackPoint.curIndex + 1].position);
-			Vector3 vector3 = enemyTrackInfo.curGround.transform.InverseTransformPoint(enemyTrackInfo.curGroundNodes[enemyTrackInfo.trackPoint.curIndex].position);
-			Vector3 vector4 = enemyTrackInfo.curGround.transform.InverseTransformPoint(enemyTrackInfo.curGroundNodes[enemyTrackInfo.trackPoint.curIndex + 1].position);
-			wayDir = (vector4 - vector3).normalized;
-			Vector3 vector5 = vector2 - vector3;
+			Vector3 curWayStartPos = enemyTrackInfo.curGround.transform.InverseTransformPoint(enemyTrackInfo.curGroundNodes[enemyTrackInfo.trackPoint.curIndex].position);
+			Vector3 curWayEndPos = enemyTrackInfo.curGround.transform.InverseTransformPoint(enemyTrackInfo.curGroundNodes[enemyTrackInfo.trackPoint.curIndex + 1].position);
+			wayDir = (curWayEndPos - curWayStartPos).normalized;
+			Vector3 wayDirEx = groundHitPos - curWayStartPos;
 			// Projects the offset to the hit point onto the segment to get the distance along it.
 			// For example, an offset of 4 at 60 degrees gives 2.
-			float num = Vector3.Angle(wayDir, vector5);
-			float num2 = (Vector3.Dot(Vector3.up, Vector3.Cross(wayDir, vector5)) < 0f) ? 1 : (-1);
-			num *= num2;
-			float magnitude = vector5.magnitude;
-			curWayDistance = magnitude * Mathf.Cos(num * ((float)Math.PI / 180f));
+			float angle = Vector3.Angle(wayDir, wayDirEx);
+			float hurtDir = (Vector3.Dot(Vector3.up, Vector3.Cross(wayDir, wayDirEx)) < 0f) ? 1 : (-1);
+			angle *= hurtDir;
+			float groundHitDistanceFromStart = wayDirEx.magnitude;
+			curWayDistance = groundHitDistanceFromStart * Mathf.Cos(angle * Mathf.Deg2Rad);
 			enemyTrackInfo.trackPoint.deltaDistance = curWayDistance;
 			// Replaces the inspector trackHeight with the projectile's height above the projected
 			// track point, in ground space.
-			trackHeight = vector.y - (vector3 + wayDir * curWayDistance).y;
+			trackHeight = itemPos.y - (curWayStartPos + wayDir * curWayDistance).y;
 			RefreshGroundNode(enemyTrackInfo);
 			return enemyTrackInfo;
 		}
