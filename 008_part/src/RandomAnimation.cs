@@ -30,17 +30,17 @@ public class RandomAnimation : MonoBehaviour
 	{
 		// Picks a point from 0 to 0.99 of the total weight; with weights 30 and 70, 0.45 of 100
 		// gives 45 and selects index 1.
-		float num = (float)UnityEngine.Random.Range(0, 100) * 0.01f * (float)this.totalP;
-		float num2 = 0f;
+		float point = UnityEngine.Random.Range(0, 100) * 0.01f * this.totalP;
+		float weightSum = 0f;
 		for (int i = 0; i < this.p.Length; i++)
 		{
 			// Strict comparisons mean a point exactly on a boundary, including 0, falls through to
 			// index 0.
-			if (num > num2 && num < num2 + (float)this.p[i])
+			if (point > weightSum && point < weightSum + this.p[i])
 			{
 				return i;
 			}
-			num2 += (float)this.p[i];
+			weightSum += this.p[i];
 		}
 		return 0;
 	}
