@@ -678,27 +678,27 @@ public class BossGolzaCtrl : MonoBehaviour
 		}
 		else
 		{
-			// HealthPercent is scanned in order, and the first threshold below k wins. With
-			// {70,30} and k 50, k3 is 1. When none is exceeded, k3 is the last (lowest) band.
-			float k = health / Health * 100;
+			// HealthPercent is scanned in order, and the first threshold below curPercent wins. With
+			// {70,30} and curPercent 50, band is 1. When none is exceeded, band is the last (lowest).
+			float curPercent = health / Health * 100;
 
-			int k3 = Mathf.Max(0, HealthPercent.Length - 1);
+			int band = Mathf.Max(0, HealthPercent.Length - 1);
 
 			//根据血量概率确定攻击列表
 			for (var i = 0; i < HealthPercent.Length; i++)
 			{
-				if (k > HealthPercent[i])
+				if (curPercent > HealthPercent[i])
 				{
-					k3 = i;
+					band = i;
 					break;
 				}
 			}
             // Each entry is a comma-separated list of attack ids, and one is picked uniformly.
             // "1,1,2" gives 1 two-thirds of the time. A non-numeric item makes int.Parse throw.
-            string[] k1 = AttackConfigs[k3].Split(',');
+            string[] attackIds = AttackConfigs[band].Split(',');
             //随机确定攻击列表中的攻击方式
-			int k6 = int.Parse(k1[Random.Range(0,k1.Length)]);
-			return k6;
+			int attackId = int.Parse(attackIds[Random.Range(0,attackIds.Length)]);
+			return attackId;
 		}
 	}
 
