@@ -34,7 +34,7 @@ public class AnimationByDistance : MonoBehaviour
 	public void Update()
 	{
 		// Squared distances avoid a square root; 50 units becomes a threshold of 2500.
-		if (!this.isActive && (this.self.position - this.playerTrans.position).sqrMagnitude < (float)(this.activeDistance * this.activeDistance))
+		if (!this.isActive && (this.self.position - this.playerTrans.position).sqrMagnitude < this.activeDistance * this.activeDistance)
 		{
 			this.isActive = true;
 			base.GetComponent<Animation>().Play(this.animClip.name);
