@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-// Promotion ads (J31) and the iOS extras (J32): the ad SDK has no promotions and no video is
+// Promotion ads and the iOS extras: the ad SDK has no promotions and no video is
 // watched (the iOS restore is in BuildsTests).
 public class AdsAndIosTests
 {

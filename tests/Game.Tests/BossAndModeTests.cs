@@ -5,11 +5,11 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static Play;
 
-// J76–J80, J83: bosses, the defence and chase modes and the gift showcase, in a level run from the start.
+// Bosses, the defence and chase modes and the gift showcase, in a level run from the start.
 public class BossAndModeTests
 {
     [Fact]
-    public void J78_the_robot_boss_throws_bombs_then_its_robots_and_falls_to_the_players_taps_paying_a_ticket()
+    public void The_robot_boss_throws_bombs_then_its_robots_and_falls_to_the_players_taps_paying_a_ticket()
     {
         using (Play play = EnterStage(7))
         {
@@ -38,7 +38,7 @@ public class BossAndModeTests
     }
 
     [Fact]
-    public void J83_the_gift_step_on_the_road_shows_no_showcase_while_the_server_switch_is_unset_and_the_race_goes_on()
+    public void The_gift_step_on_the_road_shows_no_showcase_while_the_server_switch_is_unset_and_the_race_goes_on()
     {
         using (Play play = EnterStage(7))
         {
@@ -57,7 +57,7 @@ public class BossAndModeTests
     }
 
     [Fact]
-    public void J83_with_the_servers_switch_on_the_gift_step_shows_the_heroes_offers_the_pack_unpaid_and_the_race_goes_on()
+    public void With_the_servers_switch_on_the_gift_step_shows_the_heroes_offers_the_pack_unpaid_and_the_race_goes_on()
     {
         using (Play play = new Play())
         {
@@ -102,7 +102,7 @@ public class BossAndModeTests
     }
 
     [Fact]
-    public void J79_the_role_skill_clears_the_guards_the_gun_cannot_hold_and_the_hostages_rescue_ends_the_level()
+    public void The_role_skill_clears_the_guards_the_gun_cannot_hold_and_the_hostages_rescue_ends_the_level()
     {
         using (Play play = StandUntilTheGuardsCome())
         {
@@ -118,7 +118,7 @@ public class BossAndModeTests
     }
 
     [Fact]
-    public void J79_left_to_the_gun_the_guards_get_past_the_player_and_kill_the_hostage_which_offers_the_revive()
+    public void Left_to_the_gun_the_guards_get_past_the_player_and_kill_the_hostage_which_offers_the_revive()
     {
         using (Play play = StandUntilTheGuardsCome())
         {
@@ -129,7 +129,7 @@ public class BossAndModeTests
     }
 
     [Fact]
-    public void J77_Golza_comes_up_to_the_defending_player_whose_gun_breaks_its_attack_points_and_the_level_is_won()
+    public void Golza_comes_up_to_the_defending_player_whose_gun_breaks_its_attack_points_and_the_level_is_won()
     {
         using (Play play = EnterStage(9))
         {

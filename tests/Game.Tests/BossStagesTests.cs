@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// J43, J44, J47, J76–J79: the boss stages after stages 1–6, each won from the level map by beating its
+// The boss stages after stages 1–6, each won from the level map by beating its
 // boss (7 robot, 9 Golza, 10 pet boss) or by holding the hostage's stand (8).
 public class BossStagesTests
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// The remote-control build (J34, GAME_BUILD=IPTV) and the iOS build (J32, J29, GAME_BUILD=iOS),
+// The remote-control build (GAME_BUILD=IPTV) and the iOS build (GAME_BUILD=iOS),
 // each run from its start.
 public class BuildsTests
 {

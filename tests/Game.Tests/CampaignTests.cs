@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static Play;
 
-// J14, J43, J44, J47 the campaign from the level map: each stage entered by its own LevelItem,
+// The campaign from the level map: each stage entered by its own LevelItem,
 // spending its stamina; a win by a real run, scored from what the run counted (kills, coins,
 // seconds held), opens the next stage; stages 7–10 are the boss levels.
 public class CampaignTests

@@ -3,9 +3,9 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static Play;
 
-// The last equipment screens of issue 6: the weapon and mech gifts and the unlock dialog (J9, J13),
-// the weapon upgrade stars (J13), the in-level skill art (J13) and the preview models' animation
-// events (J8).
+// The last equipment screens: the weapon and mech gifts and the unlock dialog,
+// the weapon upgrade stars, the in-level skill art and the preview models' animation
+// events.
 public class EquipmentScreenTests
 {
     static int Count(int itemId) { return ItemManager.instance.GetItem(itemId).Count; }

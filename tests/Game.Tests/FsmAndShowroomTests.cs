@@ -4,7 +4,7 @@ using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using Xunit;
 
-// J41 a monster's attack as an action of its PlayMakerFSM (AttackLogic); J84 the mech showroom
+// A monster's attack as an action of its PlayMakerFSM (AttackLogic); the mech showroom
 // that the mech preview opens (ArmorInfoPanel → RowingUIGameInterface.PreViewMechWeapon →
 // MechPreViewController).
 public class FsmAndShowroomTests

@@ -10,19 +10,19 @@ public class GearTests
     {
         using (Play play = new Play().Start().Run(2f))
         {
-            // J55 roles: five roles, the first owned, with their level rows
+            // Roles: five roles, the first owned, with their level rows
             Assert.Equal(5, RoleManager.instance.GetRoleCount());
             Assert.True(RoleManager.instance.IsRoleUnlock(0));
             Assert.Equal(4, RoleManager.instance.GetLockedRoleIds().Count);
             Assert.Equal(3f, RoleManager.instance.getRoleLevelAttr(100, 2).blood);
-            // J56 bullet and mech stats per level
+            // Bullet and mech stats per level
             Assert.Equal(4, RoleBulletPropertyManager.instance.GetBulletPropertyConfig(100, 2).bulletNumber);
             Assert.Null(MechPropertyManager.instance.GetMechPropertyConfig(1100, 9));
-            // J39 devices: role 100's device at level 1 has the first CD; 2 and 302 are one device
+            // Devices: role 100's device at level 1 has the first CD; 2 and 302 are one device
             Assert.Equal(60, DeviceManager.instance.GetCurDeviceCD());
             Assert.Equal(302, DeviceManager.instance.GetDeviceConfig(2).m_DeviceId);
             Assert.False(DeviceManager.instance.IsAllDeviceGot());
-            // J40 weapon skills
+            // Weapon skills
             Assert.Equal("技能3", UISkillManager.instance.GetSkillConfig(3).skillName);
             Assert.DoesNotContain(EngineLoop.Errors, e => e.Contains("Exception"));
         }
@@ -155,7 +155,7 @@ public class GearTests
             Assert.Equal(1, ItemManager.instance.GetItem(1101).Count);
             Assert.False(UIManager.instance.GetPanel(PanelNames.BuyItemPanel).activeSelf);
 
-            // J30: VipManager reaches the role models through VipImp
+            // VipManager reaches the role models through VipImp
             Assert.NotNull(VipManager.instance.GetModelById(101));
             Assert.Null(VipManager.instance.GetModelById(300));
         }

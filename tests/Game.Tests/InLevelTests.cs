@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// J81, J19, J68, J75, J18, J17, J82, J61 in a level, from the start and by the player's input
+// In a level, from the start and by the player's input
 public class InLevelTests
 {
 
@@ -219,7 +219,7 @@ public class InLevelTests
         }
     }
 
-    // J61: the panels' root is the canvas (CanvasRectManager); the HUD (PanelRectItem) is scaled
+    // The panels' root is the canvas (CanvasRectManager); the HUD (PanelRectItem) is scaled
     // from its 720x1280 design to the canvas, here a taller screen's 720x1560
     [Fact]
     public void The_HUD_is_scaled_from_its_design_size_to_the_canvas()

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J57 buying and upgrading by price id, J58 config strings, and the items, saves and configs
+// Buying and upgrading by price id, config strings, and the items, saves and configs
 // they rest on.
 public class ItemsAndPricesTests
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J23 and J36 the kill-the-beast minigame: hits drop coins ("+N", the rolling counter), the beast
+// The kill-the-beast minigame: hits drop coins ("+N", the rolling counter), the beast
 // dies, its chest gives the reward once, and the next beast comes after the refresh cycle.
 public class KillBeastTests
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J74's laser: the role skill of a role whose model sends no wave (艾斯, role 101,
+// The laser: the role skill of a role whose model sends no wave (艾斯, role 101,
 // Resources/Players/Player_2) marks the monsters on screen (Players/Skills/Biaoji_2), fires one
 // laser (Players/Skills/Laser_2, LaserControl) at each and kills them all
 // (PlayerModelController.ScanEnemy); with nothing on screen five lasers go at random points.

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static Play;
 
-// J68–J70, J72, J19, J81 the level's content from the start: stage 1's first road segment
+// The level's content from the start: stage 1's first road segment
 // (Road_1_1, the map's obstacleID 1) carries obstacle group 1, Resources/ObstacleGroups/Road_1_1_1:
 // in the right lane a coin line (z 20–28) and a stone (z 45); in the left lane a shield prop
 // (z 30), a stone (z 50) and a trigger box (z 55) whose events show the first-play tutorial's

@@ -4,8 +4,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// J14 entering a stage, J15 offers, J16 the loading screen, J20 stories, J21 the result screen,
-// J22 challenges, J46 the difficulty card, J50 the level UI bridge (ModelLevelImp).
+// Entering a stage, offers, the loading screen, stories, the result screen,
+// challenges, the difficulty card, the level UI bridge (ModelLevelImp).
 public class LevelEntryTests
 {
     static string LastTip

@@ -6,7 +6,7 @@ using Chronos;
 using Xunit;
 using static Play;
 
-// J17, J18, J82, J21 the loop of a level from the start: the race with its HUD, pause and resume,
+// The loop of a level from the start: the race with its HUD, pause and resume,
 // the level's end through the reward box to the result screen, and back to the menu.
 public class LevelLoopTests
 {

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-// J14, J22, J34 the level map: each open stage and, once its stage is open, each special level's
+// The level map: each open stage and, once its stage is open, each special level's
 // challenge (XML/SpecialLevelConfig.xml) are entered from the map by their own buttons; on the
 // remote (RolesPathTests) the arrows move between them and Enter presses one.
 public class LevelMapTests

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static Play;
 
-// J63–J67, J71 a level run from the start: stage 1 entered from the level map, the game scene,
+// A level run from the start: stage 1 entered from the level map, the game scene,
 // GameControl's chain (assets, spawns, ground, player), the opening cutscene, then the race along
 // the road's grounds; steering by swipes, hurt, death and revive.
 public class LevelRunFromStartTests

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J42 the road and map sequence of a level (MapRandom): fixed maps, packages played in order, a
+// The road and map sequence of a level (MapRandom): fixed maps, packages played in order, a
 // boss stretch, and the end of a sequence that does not loop.
 public class LevelRunTests
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The main menu hub (J3, MainUI) and the start-up reward orders it grants (J4, MissionOrderLogic).
+// The main menu hub (MainUI) and the start-up reward orders it grants (MissionOrderLogic).
 public class MainMenuTests
 {
     static int Coins { get { return ItemManager.instance.GetItem(ItemID.Coin).Count; } }

@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The menu scene: the opening video (J2), the daily login bookkeeping (J5), the seven-day
-// check-in (J6), the gift code (J7) and the floating tips (J35).
+// The menu scene: the opening video, the daily login bookkeeping, the seven-day
+// check-in, the gift code and the floating tips.
 public class MenuTests
 {
     static int Coins { get { return ItemManager.instance.GetItem(ItemID.Coin).Count; } }

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static Play;
 
-// J73–J75 a monster on stage 1's first road, from the start: obstacle group Road_1_1_1 holds,
+// A monster on stage 1's first road, from the start: obstacle group Road_1_1_1 holds,
 // between the middle and the left lane, a narrow trigger box (z 64) that starts shoot mode and fire
 // for a player who changes lanes there, and in the left lane monster 2 (z 99,
 // Resources/怪物/射击/俯视角/Monster_1, 3 health, drop group 1: three coins). The player model's

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J69 touching obstacles, from the start on stage 3's road: its first segment (Road_1_1, the map's
+// Touching obstacles, from the start on stage 3's road: its first segment (Road_1_1, the map's
 // obstacleID 3) carries obstacle group 3, Resources/ObstacleGroups/Road_1_1_3: in the middle lane a
 // stone figure (Mover_3, z 55) that slides toward the player once he is 20 ahead of it, plays its
 // attack and then its roar as he nears and hums meanwhile; in the right lane a crate (Crate_3, z 25)

@@ -5,11 +5,11 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static Play;
 
-// J76: the pet boss fight on level 10's road, from the start.
+// The pet boss fight on level 10's road, from the start.
 public class PetBossTests
 {
     [Fact]
-    public void J76_the_pet_boss_comes_off_the_road_casts_its_skill_is_hit_by_the_boost_dies_and_pays()
+    public void The_pet_boss_comes_off_the_road_casts_its_skill_is_hit_by_the_boost_dies_and_pays()
     {
         using (Play play = EnterStage(10))
         {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J72's pet skill from the HUD's PetSkill button: the pet bought on the pet screen goes on board,
+// The pet skill from the HUD's PetSkill button: the pet bought on the pet screen goes on board,
 // runs beside the player on stage 5 (Pets/Prefab/Pet_Game_1) and fires its skill's fireballs
 // (Pets/Skill/Fireball_1); their count and the button's cooldown follow the pet's level.
 public class PetSkillTests

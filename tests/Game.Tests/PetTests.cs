@@ -4,8 +4,8 @@ using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
-// Pets: their models and download (J51, J11's download panel), eggs and draws (J52, J24), the
-// skill preview and the pet events (J53), upgrades.
+// Pets: their models and download (the download panel), eggs and draws, the
+// skill preview and the pet events, upgrades.
 public class PetTests
 {
     static int Count(int itemId) { return ItemManager.instance.GetItem(itemId).Count; }

@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The menu's 3D preview stage (J8) and the screens over it: weapons (J9), devices (J10), pets
-// (J11), the skill preview with buy (J12), mechs (J13) and the VIP panel (J30).
+// The menu's 3D preview stage and the screens over it: weapons, devices, pets,
+// the skill preview with buy, mechs and the VIP panel.
 public class PreviewTests
 {
     static int Count(int itemId) { return ItemManager.instance.GetItem(itemId).Count; }

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-// J71 death in a level and the revive screen (GameRessurectPanel); J62 the VIP's free revive and a
+// Death in a level and the revive screen (GameRessurectPanel); the VIP's free revive and a
 // VIP kept across starts.
 public class ResurrectTests
 {

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-// From the main menu to a level by the game's own buttons (issue 26): the roles screen's way on to
+// From the main menu to a level by the game's own buttons: the roles screen's way on to
 // the weapon, device and pet screens of the role shown, and back; the same by the remote; the iOS
 // menu's 福利 button.
 public class RolesPathTests

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static Play;
 
-// J85 the game scene's scenery (GameScene.prefab "Scenery") and the road's builds during a level
+// The game scene's scenery (GameScene.prefab "Scenery") and the road's builds during a level
 // entered from the menu: curved-world and fog values, the sky box, the debug overlay, quality-level
 // effects, the animated scenery and the combined build meshes.
 public class SceneryTests

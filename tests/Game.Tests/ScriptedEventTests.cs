@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J70 scripted level events from the start: stage 4's first road carries obstacle group 4
+// Scripted level events from the start: stage 4's first road carries obstacle group 4
 // (Resources/ObstacleGroups/Road_1_1_4): a trigger box at z 30 in the middle lane whose event
 // queue runs on its Chronos timeline: at once two flying monsters out at its path point 0.5 s
 // apart (简单出怪), the close camera for 2 s (镜头切换), the guns' free-direction fire

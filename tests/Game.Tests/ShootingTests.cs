@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J74–J75 on stage 6's first road (obstacle group Resources/ObstacleGroups/Road_1_1_6.bytes): a
+// On stage 6's first road (obstacle group Resources/ObstacleGroups/Road_1_1_6.bytes): a
 // trigger at z 15 sends the claw monster (monster 3, z 48) its FSM's 攻击: AttackLogic claws the
 // screen (ClawEffect) and hurts the player; a trigger at z 36 starts shoot mode and fire; the shooter
 // (monster 4, right lane, z 110) calls MonsterAttack.UpdateAttack each frame and fires bullets at the

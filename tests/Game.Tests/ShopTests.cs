@@ -3,9 +3,9 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-// The commerce and service screens: the store (J25), gift packs (J26) and their pop-ups (J27),
-// the monthly gift (J28), the billing callbacks (J29), videos (J31), iOS extras (J32) and the
-// activity ranking (J33); the remote control (J34) is in BuildsTests.
+// The commerce and service screens: the store, gift packs and their pop-ups,
+// the monthly gift, the billing callbacks, videos, iOS extras and the
+// activity ranking; the remote control is in BuildsTests.
 public class ShopTests
 {
     static int Count(int itemId) { return ItemManager.instance.GetItem(itemId).Count; }

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J72, J73 skills from the HUD's buttons (GameRunPanel's CallRobot, DeviceSkill and WeaponSkill,
+// Skills from the HUD's buttons (GameRunPanel's CallRobot, DeviceSkill and WeaponSkill,
 // tapped as a player taps them) on stage 5, whose first road carries obstacle group 5
 // (Resources/ObstacleGroups/Road_1_1_5): a grow-up box in the left lane (z 60), a stone in the
 // middle lane (z 75) and one in the right lane (z 90). Props and skills are refused during the

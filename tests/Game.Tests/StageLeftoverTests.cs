@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// J13 the call-the-mech panel (CallArmorPanel) during a level entered from the menu.
+// The call-the-mech panel (CallArmorPanel) during a level entered from the menu.
 public class StageLeftoverTests
 {
     static Play RaceStageOne()

@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J43-J49 stages (005): the campaign loaded at boot, unlocking by tickets, entering, results,
-// special levels, stamina, stories and the online reward; J14/J15 the level list and offers.
+// Stages (005): the campaign loaded at boot, unlocking by tickets, entering, results,
+// special levels, stamina, stories and the online reward; the level list and offers.
 public class StageTests
 {
     [Fact]

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// J68 streaming content, from the start: stage 2's first road segment (Road_1_1, the map's
+// Streaming content, from the start: stage 2's first road segment (Road_1_1, the map's
 // obstacleID 2) carries obstacle group 2, Resources/ObstacleGroups/Road_1_1_2 (ShowDistance 30): in
 // the middle lane a coin line on a curve (spline points z 15, 20, 25; SpawnCreater lays its five
 // coins along it when the group is built) and buff props (z 35 and 80, obstacle 4, Buff_1); a stone in

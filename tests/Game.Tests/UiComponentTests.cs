@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J59 animation components, J60 sprite-digit labels, J61 screen layout, on a panel's objects.
+// Animation components, sprite-digit labels, screen layout, on a panel's objects.
 public class UiComponentTests
 {
     static GameObject UiObject(string name, Transform parent)

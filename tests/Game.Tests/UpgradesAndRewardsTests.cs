@@ -2,9 +2,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 22: the mech's one-key evolve (J13/J37), the weapon's role (J9), the weapon upgrade panel
-// (J13), role upgrades and the fight value (J54), the online reward (J49), the store's super gift
-// tip (J25), the roles screen's bottom buttons (J59) and the test tips (J35), each through its
+// The mech's one-key evolve, the weapon's role, the weapon upgrade panel,
+// role upgrades and the fight value, the online reward, the store's super gift
+// tip, the roles screen's bottom buttons and the test tips, each through its
 // screen's own buttons.
 public class UpgradesAndRewardsTests
 {

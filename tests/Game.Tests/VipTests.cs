@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// J62 VIP membership: bought through payment, expiring after its days, a daily reward once a
+// VIP membership: bought through payment, expiring after its days, a daily reward once a
 // day, free revives and buffs.
 public class VipTests
 {

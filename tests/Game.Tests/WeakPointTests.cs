@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J75 on stage 6's third road (obstacle group Resources/ObstacleGroups/Road_1_1_7.bytes): the weak-point
+// On stage 6's third road (obstacle group Resources/ObstacleGroups/Road_1_1_7.bytes): the weak-point
 // boss (monster 6) shows a weak point through its FSM's Call Method (ShowRandomWeakPoints(1, 0)); the
 // first time, the tutorial (GuidUI over the HUD) stops time until the point is tapped; bullets don't hurt
 // the boss, three taps break the point for half its health, and the weapon skill's end breaks the next
