@@ -89,8 +89,8 @@ public class ObstacleTrigger : MonoBehaviour
 		{
 			return;
 		}
-		BoxCollider component = base.GetComponent<BoxCollider>();
-		Gizmos.DrawWireCube(base.transform.position + component.center, component.size);
+		BoxCollider box = base.GetComponent<BoxCollider>();
+		Gizmos.DrawWireCube(base.transform.position + box.center, box.size);
 	}
 
 	private void Awake()
@@ -241,7 +241,7 @@ public class ObstacleTrigger : MonoBehaviour
 				if (!LTUIInterface.instance.HasGotGameGifts() && LTUIInterface.instance.IsShowGameGifts())
 				{
 					Master.GameState = GameState.Pause;
-					((Clock)Singleton<Timekeeper>.instance.Clock("Monster")).paused = true;
+					Singleton<Timekeeper>.instance.Clock("Monster").paused = true;
 					Master.canPause = false;
 					GameObject gameObject = UnityEngine.Object.Instantiate(PlayerControl.Instance.CallAllAtmPrefab);
 					gameObject.transform.position = PlayerControl.Instance.playerModelCtrl.trans.position;
@@ -288,11 +288,11 @@ public class ObstacleTrigger : MonoBehaviour
 			curKillNum = 0;
 			// TargetIDs is a comma-separated list of integers, such as "3,7". An empty or
 			// non-numeric entry makes int.Parse throw, and the event is not completed.
-			string[] array = cfg.TargetIDs.Split(',');
-			TargetIds = new int[array.Length];
+			string[] targetIdStrs = cfg.TargetIDs.Split(',');
+			TargetIds = new int[targetIdStrs.Length];
 			for (int i = 0; i < TargetIds.Length; i++)
 			{
-				TargetIds[i] = int.Parse(array[i]);
+				TargetIds[i] = int.Parse(targetIdStrs[i]);
 			}
 			// Monsters are woken after wakeMonsterTime on the trigger's timeline, or at once when
 			// it is zero or less.
@@ -428,20 +428,20 @@ public class ObstacleTrigger : MonoBehaviour
 			break;
 		case ExecuteType.显示障碍方案:
 		{
-			Obstacles componentInParent = GetComponentInParent<Obstacles>();
+			Obstacles obstacles = GetComponentInParent<Obstacles>();
 			// obstacleID counts from 1. Out-of-range or empty slots are skipped without an error.
-			int num = cfg.obstacleID - 1;
-			if (!(componentInParent != null))
+			int index = cfg.obstacleID - 1;
+			if (!(obstacles != null))
 			{
 				break;
 			}
-			if (num >= 0 && num < componentInParent.obstacle.Length && componentInParent.obstacle[num] != null)
+			if (index >= 0 && index < obstacles.obstacle.Length && obstacles.obstacle[index] != null)
 			{
-				componentInParent.obstacle[num].SetActive(true);
-				ObstacleGroup component = componentInParent.obstacle[num].GetComponent<ObstacleGroup>();
-				if (component != null && PlayerControl.Instance != null && Master.GameState != GameState.LevelComplete)
+				obstacles.obstacle[index].SetActive(true);
+				ObstacleGroup group = obstacles.obstacle[index].GetComponent<ObstacleGroup>();
+				if (group != null && PlayerControl.Instance != null && Master.GameState != GameState.LevelComplete)
 				{
-					component.ShowObstacles();
+					group.ShowObstacles();
 				}
 			}
 			break;
@@ -891,22 +891,22 @@ public class ObstacleTrigger : MonoBehaviour
 		// Two passes: the first counts the matching entries so the array can be sized exactly, and
 		// the second fills it from the end. With no matches the array is empty, the coroutine does
 		// nothing, and the busy flag stays false.
-		int num = 0;
+		int count = 0;
 		for (int i = 0; i < afterWavaExecuteQuene.Length; i++)
 		{
 			if (afterWavaExecuteQuene[i].waveId == waveID)
 			{
 				HowinLog.Log("wave FINNISH" + waveID);
-				num++;
+				count++;
 			}
 		}
-		curWaveExecute = new ExecuteConfig[num];
+		curWaveExecute = new ExecuteConfig[count];
 		for (int j = 0; j < afterWavaExecuteQuene.Length; j++)
 		{
 			if (afterWavaExecuteQuene[j].waveId == waveID)
 			{
-				num--;
-				curWaveExecute[num] = afterWavaExecuteQuene[j];
+				count--;
+				curWaveExecute[count] = afterWavaExecuteQuene[j];
 			}
 		}
 		// Sorted by startTime so the gap timing in ExecuteWaveQuene works. Array.Sort is not
@@ -1166,21 +1166,21 @@ public class ObstacleTrigger : MonoBehaviour
 	/// </summary>
 	public BaseMovePathInfo[] GetAllMovePathInfos()
 	{
-		MonsterMovePathConfig[] componentsInChildren = base.transform.GetComponentsInChildren<MonsterMovePathConfig>();
-		if (componentsInChildren != null)
+		MonsterMovePathConfig[] pathConfigs = base.transform.GetComponentsInChildren<MonsterMovePathConfig>();
+		if (pathConfigs != null)
 		{
-			BaseMovePathInfo[] array = new BaseMovePathInfo[componentsInChildren.Length];
-			for (int i = 0; i < array.Length; i++)
+			BaseMovePathInfo[] infos = new BaseMovePathInfo[pathConfigs.Length];
+			for (int i = 0; i < infos.Length; i++)
 			{
-				array[i] = new BaseMovePathInfo();
-				array[i].createPointName = componentsInChildren[i].name;
-				array[i].localCreatePos = componentsInChildren[i].gameObject.transform.localPosition;
-				array[i].localCreateRot = componentsInChildren[i].gameObject.transform.localEulerAngles;
-				array[i].needDestroyWhenMoveEnd = componentsInChildren[i].needDestroyWhenMoveEnd;
-				array[i].MoveType = (int)componentsInChildren[i].type;
-				array[i].Serialize(componentsInChildren[i]);
+				infos[i] = new BaseMovePathInfo();
+				infos[i].createPointName = pathConfigs[i].name;
+				infos[i].localCreatePos = pathConfigs[i].gameObject.transform.localPosition;
+				infos[i].localCreateRot = pathConfigs[i].gameObject.transform.localEulerAngles;
+				infos[i].needDestroyWhenMoveEnd = pathConfigs[i].needDestroyWhenMoveEnd;
+				infos[i].MoveType = (int)pathConfigs[i].type;
+				infos[i].Serialize(pathConfigs[i]);
 			}
-			return array;
+			return infos;
 		}
 		return null;
 	}
