@@ -243,9 +243,9 @@ public class ObstacleTrigger : MonoBehaviour
 					Master.GameState = GameState.Pause;
 					Singleton<Timekeeper>.instance.Clock("Monster").paused = true;
 					Master.canPause = false;
-					GameObject gameObject = UnityEngine.Object.Instantiate(PlayerControl.Instance.CallAllAtmPrefab);
-					gameObject.transform.position = PlayerControl.Instance.playerModelCtrl.trans.position;
-					gameObject.transform.forward = PlayerControl.Instance.playerModelCtrl.trans.forward;
+					GameObject atmShow = UnityEngine.Object.Instantiate(PlayerControl.Instance.CallAllAtmPrefab);
+					atmShow.transform.position = PlayerControl.Instance.playerModelCtrl.trans.position;
+					atmShow.transform.forward = PlayerControl.Instance.playerModelCtrl.trans.forward;
 				}
 				else
 				{
@@ -259,16 +259,16 @@ public class ObstacleTrigger : MonoBehaviour
 			break;
 		case ExecuteType.相机淡入:
 		{
-			GameObject gameObject3 = new GameObject();
-			CameraFadeControl cameraFadeControl = gameObject3.AddComponent<CameraFadeControl>();
-			cameraFadeControl.Init(cfg.color, cfg.durationTime, cfg.aniSecondParam, true);
+			GameObject fadeObj = new GameObject();
+			CameraFadeControl fade = fadeObj.AddComponent<CameraFadeControl>();
+			fade.Init(cfg.color, cfg.durationTime, cfg.aniSecondParam, true);
 			break;
 		}
 		case ExecuteType.相机淡出:
 		{
-			GameObject gameObject2 = new GameObject();
-			CameraFadeControl cameraFadeControl2 = gameObject2.AddComponent<CameraFadeControl>();
-			cameraFadeControl2.Init(cfg.color, cfg.durationTime, cfg.aniSecondParam, false);
+			GameObject fadeObj = new GameObject();
+			CameraFadeControl fade = fadeObj.AddComponent<CameraFadeControl>();
+			fade.Init(cfg.color, cfg.durationTime, cfg.aniSecondParam, false);
 			break;
 		}
 		case ExecuteType.关卡结束:
@@ -1002,7 +1002,6 @@ public class ObstacleTrigger : MonoBehaviour
 	/// </summary>
 	public void DeSerialize(ObstacleTriggerInfo obstacleTriggerInfo)
 	{
-		Transform transform = base.transform;
 		containerId = obstacleTriggerInfo.containerId;
 		transform.localPosition = obstacleTriggerInfo.localPosition;
 		transform.localRotation = obstacleTriggerInfo.localRotation;
@@ -1019,16 +1018,16 @@ public class ObstacleTrigger : MonoBehaviour
 		{
 			for (int i = 0; i < obstacleTriggerInfo.movePathInfos.Length; i++)
 			{
-				GameObject gameObject = new GameObject();
-				gameObject.name = obstacleTriggerInfo.movePathInfos[i].createPointName;
-				gameObject.transform.parent = transform;
-				gameObject.transform.localPosition = obstacleTriggerInfo.movePathInfos[i].localCreatePos;
-				gameObject.transform.localEulerAngles = obstacleTriggerInfo.movePathInfos[i].localCreateRot;
-				MonsterMovePathConfig monsterMovePathConfig = gameObject.AddComponent<MonsterMovePathConfig>();
+				GameObject pointObj = new GameObject();
+				pointObj.name = obstacleTriggerInfo.movePathInfos[i].createPointName;
+				pointObj.transform.parent = transform;
+				pointObj.transform.localPosition = obstacleTriggerInfo.movePathInfos[i].localCreatePos;
+				pointObj.transform.localEulerAngles = obstacleTriggerInfo.movePathInfos[i].localCreateRot;
+				MonsterMovePathConfig monsterMovePathConfig = pointObj.AddComponent<MonsterMovePathConfig>();
 				monsterMovePathConfig.type = (ObstacleMoveType)obstacleTriggerInfo.movePathInfos[i].MoveType;
 				monsterMovePathConfig.DeSerialize(obstacleTriggerInfo.movePathInfos[i]);
 				// Point names must be unique; a duplicate makes Dictionary.Add throw.
-				movePathTransList.Add(gameObject.name, gameObject.transform);
+				movePathTransList.Add(pointObj.name, pointObj.transform);
 			}
 		}
 		if (obstacleTriggerInfo.camPathNames != null && obstacleTriggerInfo.camPathNames.Length > 0)
