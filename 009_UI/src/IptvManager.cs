@@ -549,7 +549,7 @@ public class IptvManager : MonoBehaviour
         if (CurrentPanel.buttonList[curButtonID].gameObject.activeSelf == false || CurrentPanel.buttonList[curButtonID].gameObject.activeInHierarchy == false)
         {
           RefreshButtonID();
-          if (curButtonID >= 0 && panelList[panelList.Count - 1].IsShowFinger)
+          if (curButtonID >= 0 && panelList.Count > 0 && panelList[panelList.Count - 1].IsShowFinger)
           {
             setFingerTip();
           }
