@@ -39,6 +39,7 @@ public class MechPropertyManager : MonoBehaviour {
 				return new MechLevelPropertyConfig(){
 														level = mechProConfigs[i].level,
 														cdTime = mechProConfigs[i].cdTime,
+														minCdTime = mechProConfigs[i].minCdTime,
 														bulletDamage = mechProConfigs[i].bulletDamage,
 														bulletNumber = mechProConfigs[i].bulletNumber,
 														shootRate = mechProConfigs[i].shootRate,

@@ -43,6 +43,7 @@ public class RoleBulletPropertyManager : MonoBehaviour {
 				return new BulletLevelPropertyConfig(){
 														level = bulletProConfigs[i].level,
 														cdTime = bulletProConfigs[i].cdTime,
+														minCdTime = bulletProConfigs[i].minCdTime,
 														bulletDamage = bulletProConfigs[i].bulletDamage,
 														bulletNumber = bulletProConfigs[i].bulletNumber,
 														shootRate = bulletProConfigs[i].shootRate,
