@@ -372,6 +372,8 @@ public class RobotBossCtrl : MonoBehaviour {
             Instantiate(throwChildParticle, childRobots[dir].transform.position + Vector3.up*1.8f, childRobots[dir].transform.rotation);
             childRobots[dir].transform.parent = null;
             childThrows[dir] = childRobots[dir].GetComponent<ChildRobotCtrl>();
+            if (dir == 0) leftChildThrow = childThrows[dir];
+            else if (dir == 2) rightChildThrow = childThrows[dir];
             // The flag turns true once attackNum is above phase2AttackNum.
             childThrows[dir].EnableMove(dir - 1, attackNum > phase2AttackNum);
 
@@ -434,14 +436,14 @@ public class BossAction
     public float recoverTime;
 
     /// <summary>
-    /// The format is "attackNum_attackCD_recoverTime", for example "3_1.5_2". float.Parse follows
-    /// the current culture's decimal separator.
+    /// The format is "attackNum_attackCD_recoverTime", for example "3_1.5_2", with a dot decimal on
+    /// any device.
     /// </summary>
     public BossAction(string action)
     {
         string[] actionDetail = action.Split('_');
         attackNum = int.Parse(actionDetail[0]);
-        attackCD = float.Parse(actionDetail[1]);
-        recoverTime = float.Parse(actionDetail[2]);
+        attackCD = float.Parse(actionDetail[1], System.Globalization.CultureInfo.InvariantCulture);
+        recoverTime = float.Parse(actionDetail[2], System.Globalization.CultureInfo.InvariantCulture);
     }
 }
