@@ -111,7 +111,7 @@ public class ArmorUpgradePanel : MonoBehaviour
         // The first show sets them without animation.
         damageAniItem.SetValue((float)levelConfig.demage / (float)maxLevelConfig.demage, (float)nextLevelConfig.demage / (float)maxLevelConfig.demage, !isFirst);
 
-        critAniItem.SetValue((float)levelConfig.penetration / (float)maxLevelConfig.penetration, (float)nextLevelConfig.penetration / (float)maxLevelConfig.penetration, !isFirst);
+        critAniItem.SetValue((float)levelConfig.crit / (float)maxLevelConfig.crit, (float)nextLevelConfig.crit / (float)maxLevelConfig.crit, !isFirst);
 
         critText.text = "" + levelConfig.crit;
         nextCrit.text = "" + nextLevelConfig.crit;
