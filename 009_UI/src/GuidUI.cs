@@ -136,7 +136,7 @@ public class GuidUI : MonoBehaviour
                 {
                     EndTowerTutorial();
                 }
-                if (DataController.IsIPTV)
+                if (DataController.IsIPTV && curObject != null)
                 {
                     if (Input.GetKey(KeyCode.UpArrow) ||
                     Input.GetKey(KeyCode.DownArrow) ||
@@ -354,7 +354,7 @@ public class GuidUI : MonoBehaviour
                 tutorialType = UITutorialType.None;
                 break;
             
-            // The skill type is kept, so Update keeps watching the skill button after this.
+            // The skill type is kept for the skill button's tap, which clears it (GameRunUI).
             case UITutorialType.Skill:
                 break;
         } 
