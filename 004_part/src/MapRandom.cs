@@ -549,11 +549,13 @@ public class MapRandom : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the segment index moves. ArrayMapId and RandomPackMapId keep their values.
+    /// The segment index moves on and a package starts again from its first map.
     /// </summary>
     public MapConfig SkipMap(int skipNum)
     {
         SceneMapId += skipNum;
+        ArrayMapId = 0;
+        RandomPackMapId = -1;
         return GetNextMapContent();
     }
 
@@ -571,6 +573,8 @@ public class MapRandom : MonoBehaviour
                 {
                     SceneID = sceneId;
                     SceneMapId = mapId - 1;
+                    ArrayMapId = 0;
+                    RandomPackMapId = -1;
                     return GetNextMapContent();
                 }
             }

@@ -37,6 +37,9 @@ public class LevelRunTests
             Assert.Equal(MapType.特殊, map.GetNextMapContent().type);
             Assert.Null(map.GetNextMapContent());
             Assert.Equal(4, map.GetRoadCount(1));
+            // a jump to the package (ChangeSceneAndMap's) from within it starts it at its first map
+            Assert.Equal(2, map.GotoNewSceneAndMap(1, 2).mapID);
+            Assert.Equal(2, map.GotoNewSceneAndMap(1, 2).mapID);
 
             // a package's decorations are read on their own (the check that parsed them tested
             // the obstacle ids)
