@@ -634,6 +634,8 @@ public class ModelLevelManager : MonoBehaviour
         if (cfgName == "SpecialLevelConfig")
         {
             LoadSpecialLevelConfig();
+            foreach (SpecialLevelConfig item in this.specialLevelMessage)
+                item.InitData();
         }
     }
 
